@@ -1,0 +1,58 @@
+using System;
+using Project.Goods;
+using Project.Services;
+using UnityEngine;
+
+namespace Project
+{
+	[Serializable]
+	public class DailyBonus : ISyncData
+	{
+		public static readonly DailyBonus Current = new DailyBonus();
+
+		public DateTime lastTakenDate;
+		public int continualTakeTimes;
+
+
+		string ISyncData.GetSyncData (IObjectSerializer serializer)
+		{
+			return serializer.SerializeObject(this);
+		}
+		
+		void ISyncData.SetSyncData (IObjectSerializer serializer, string data)
+		{
+			serializer.PopulateObject(this, data);
+		}
+
+
+		public bool IsTakenToday()
+		{
+			// Uses the UTC calendar date, so the day changes at UTC midnight and not at local
+			// midnight.
+			return lastTakenDate.Date == DateTime.UtcNow.Date;
+		}
+
+		public bool CanTakeToday(int day, int maxDays)
+		{
+			// The streak day is capped at maxDays. Example: maxDays 5 and streak 7 means only day
+			// 5 or later can be taken.
+			return !IsTakenToday() && Mathf.Min(continualTakeTimes+1, maxDays) == Mathf.Min(day, maxDays);
+		}
+
+		public void Taken()
+		{
+			// если вчера не было - начинаем с начала
+			int dayDiff = (DateTime.UtcNow.Date - lastTakenDate.Date).Days;
+			Debug.Log("dayDiff: " + dayDiff);
+			// Only a consecutive day adds to the streak; a repeat on the same day (0) leaves it as
+			// is, and a gap resets it to 0.
+			if (dayDiff == 1)// вчера - просто +1
+				continualTakeTimes++;
+			else if (dayDiff > 1)
+				continualTakeTimes = 0;
+
+			lastTakenDate = DateTime.UtcNow;
+		}
+
+	}
+}

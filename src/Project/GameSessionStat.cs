@@ -1,0 +1,9 @@
+using System;
+
+namespace Project
+{
+	[Serializable]
+	public class GameSessionStat
+	{
+	}
+}

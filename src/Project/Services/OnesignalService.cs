@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Project.Services
+{
+	public class OnesignalService : MonoBehaviour
+	{
+		void Start ()
+		{
+
+		}
+	}
+}

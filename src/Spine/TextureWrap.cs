@@ -1,0 +1,12 @@
+namespace Spine
+{
+	/// <summary>
+	/// Texture wrap modes read from atlas data.
+	/// </summary>
+	public enum TextureWrap
+	{
+		MirroredRepeat,
+		ClampToEdge,
+		Repeat
+	}
+}
