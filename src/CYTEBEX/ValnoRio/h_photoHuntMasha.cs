@@ -155,12 +155,11 @@ namespace CYTEBEX.ValnoRio
                     break;
                 case mm_photoAnimal.eAnimal.pig:
 				image.sprite = pig;
-				// pig and tiger use the same sprite for the blurred layer.
-				imageBlur.sprite = pig;
+				imageBlur.sprite = pigBlur;
                     break;
                 case mm_photoAnimal.eAnimal.tiger:
 				image.sprite = tiger;
-				imageBlur.sprite = tiger;
+				imageBlur.sprite = tigerBlur;
                     break;
                 case mm_photoAnimal.eAnimal.penguin:
 				image.sprite = penguin;

@@ -95,7 +95,6 @@ namespace CYTEBEX.ValnoRio {
 		public override void gameplay() {
 			if (Gameplay.IsPlaying)
 			{
-				gameTimer += Time.deltaTime;
 				mm_AppleCounters.Tick();
 				
 				UpdateSpeed();

@@ -1,7 +1,5 @@
 using System;
 using Project;
-using Project.Common;
-using Project.Common.Extensions;
 using Project.Examples;
 using UnityEngine;
 using CYTEBEX.ValnoRio.Bees;
@@ -77,7 +75,6 @@ namespace CYTEBEX.ValnoRio
         public override void gameplay()
         {
             actionTimer -= Time.deltaTime;
-            gameTimer += Time.deltaTime;
 
             // Difficulty ramps linearly from 0 to 1 over maxDifficultyTime. At 10 s with 20 s it
             // is 0.5, and it stays at 1 after that.

@@ -184,14 +184,14 @@ namespace CYTEBEX.ValnoRio {
 				if (fgoodSide) {
 					SoundManager.Instance.PlaySound("goldenLogCollected");
 					mm_basicGameRules.inst.applyScoreChange(reward, Vector3.up*250);
-					HelperEffects.GetEffect(HelperEffects.EffectType.TAP_GOLDEN, transform.parent, transform.position).Destroy(1.5f);
+					HelperEffects.GetEffect(HelperEffects.EffectType.TAP_GOLDEN, transform.parent, transform.position, 150).Destroy(1.5f);
 				}
 				break;
 			case TLogType.time:
 				if (fgoodSide) {
 					SoundManager.Instance.PlaySound("clockCandy_taken");
 					mm_basicGameRules.inst.applyTimeChange(timeModifier, new Vector3(-350, 250, 0));
-					HelperEffects.GetEffect(HelperEffects.EffectType.TAP_CLOCK, transform.parent, transform.position).Destroy(1.5f);
+					HelperEffects.GetEffect(HelperEffects.EffectType.TAP_CLOCK, transform.parent, transform.position, 150).Destroy(1.5f);
 				}
 				break;
 			}

@@ -4,9 +4,6 @@ using Project.Examples;
 using UnityEngine;
 using Project;
 using Random = UnityEngine.Random;
-using Project.Urls;
-using Project.Config;
-using Project.Config.Game;
 using Spine.Unity;
 
 namespace CYTEBEX.ValnoRio
@@ -137,8 +134,6 @@ namespace CYTEBEX.ValnoRio
 		public override void gameplay()
 		{
 			actionTimer -= Time.deltaTime;
-
-			gameTimer += Time.deltaTime;
 
 			// spawn animals
 			if (mm_photoAnimal.ActiveCount < activeSlots)

@@ -1,5 +1,4 @@
 using System.Collections;
-using CYTEBEX.Utils;
 using UnityEngine;
 using System.Collections.Generic;
 using Project;

@@ -1,5 +1,4 @@
 using Project;
-using Project.Common.Extensions;
 using Project.GameSettings;
 using UnityEngine;
 
