@@ -1,5 +1,4 @@
 using System;
-using Project.Goods;
 using Project.Services;
 using UnityEngine;
 

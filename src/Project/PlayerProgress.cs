@@ -3,7 +3,6 @@ using System.Collections;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using UnityEngine;
-using Project.Localization;
 using Project;
 
 namespace Project

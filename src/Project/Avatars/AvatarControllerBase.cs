@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Project.Animations;
-using Project.Audio;
 using Project.Services;
 
 namespace Project.Avatars

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 
 using Spine;
-using Project.Audio;
 
 namespace Project.Avatars
 {

@@ -1,4 +1,3 @@
-using Project.Serialization;
 using System.Collections.Generic;
 
 namespace Project.Bonuses

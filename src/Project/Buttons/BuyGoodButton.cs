@@ -5,7 +5,6 @@ using Project.Events;
 using Project.Shop;
 using Project.Dialogs;
 using Project.Services;
-using Project.Helpers;
 using Project.Views;
 
 namespace Project.Buttons

@@ -1,4 +1,3 @@
-using Project.InputControl;
 using UnityEngine;
 
 namespace Project.Buttons

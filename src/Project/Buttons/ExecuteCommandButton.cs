@@ -1,5 +1,4 @@
 using Project.Commands;
-using Project.InputControl;
 using UnityEngine;
 
 namespace Project.Buttons

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Project.Services;
-using Project.Helpers;
 using Project.Views;
 using Project.Shop;
 

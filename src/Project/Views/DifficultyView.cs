@@ -3,11 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Project.Avatars.Masha;
 using Project.Events;
-using Project.Historical;
-using Project.Models;
-using Project.Parents;
-using Project.Payments;
-using Project.Utils;
 using UnityEngine;
 
 namespace Project.Views

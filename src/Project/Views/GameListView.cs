@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Project.Parents;
-using Project.Payments;
 using UnityEngine;
 
 namespace Project.Views

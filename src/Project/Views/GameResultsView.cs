@@ -1,9 +1,5 @@
-using Gameplay.MashaCollections;
 using Project.Avatars;
 using Project.Avatars.Masha;
-using Project.Buttons.Controls;
-using Project.Payments;
-using Project.Utils;
 using UnityEngine;
 
 namespace Project.Views

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Project.Controllers;
 using Project.Events;
-using Project.Historical;
-using Project.Utils;
 using UnityEngine;
 
 namespace Project.Views

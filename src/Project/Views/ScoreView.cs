@@ -1,5 +1,4 @@
 using System;
-using Project.Payments;
 using UnityEngine;
 
 namespace Project.Views

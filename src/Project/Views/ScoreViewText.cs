@@ -1,4 +1,3 @@
-using Project.Payments;
 using UnityEngine;
 
 namespace Project.Views

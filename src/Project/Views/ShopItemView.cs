@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Project.Helpers;
 using Project.Services;
 using Project.Controllers;
 using Project.Events;

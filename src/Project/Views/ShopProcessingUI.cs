@@ -1,5 +1,4 @@
 using Project.Events;
-using Project.Helpers;
 
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using Project.Controllers;
 using Project.Dialogs;
-using Project.Helpers;
 using Project.Services;
 using Project.Shop;
 

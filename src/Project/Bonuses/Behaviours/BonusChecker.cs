@@ -10,7 +10,6 @@ using Project.Dialogs;
 using Project.Events;
 using Project.Services;
 using Project.Managers;
-using Project.Audio;
 using Project.Notifications;
 using SmartLocalization;
 

@@ -1,14 +1,16 @@
 using Project;
 
-namespace CYTEBEX.ValnoRio
+namespace Project.Examples
 {
-    public class BeeContext : IGameplayContext
+    public class TestContext : IGameplayContext
     {
         private Game _game;
         private MGTime _time;
         private int _score;
+        private int _stars;
+        private GameResult _result = new GameResult();
 
-        public BeeContext()
+        public TestContext()
         {
             _game = Game.CreateInstance<Game>();
             _game.name = "unknown";
@@ -19,9 +21,9 @@ namespace CYTEBEX.ValnoRio
             _score = 0;
         }
 
-        public void Update()
+        public void Update(float baseDeltaTime)
         {
-            _time.Update();
+            _time.Update(baseDeltaTime);
         }
 
         public void Reset()
@@ -57,6 +59,36 @@ namespace CYTEBEX.ValnoRio
             UnityEngine.Debug.Log("Fix results");
         }
 
+        public float GetCompletion()
+        {
+            return 0f;
+        }
+
+        public int GetStarScore(int starNum)
+        {
+            return 0;
+        }
+
+        public int GetReachedStars()
+        {
+            return _stars;
+        }
+
+        public DifficultyMode Difficulty
+        {
+            get { return DifficultyMode.Normal; }
+        }
+
+        public GameResult Result
+        {
+            get { return _result; }
+        }
+
+        public GameResult PrevResult
+        {
+            get { return _result; }
+        }
+
         public Game Game
         {
             get { return _game; }
@@ -69,7 +101,8 @@ namespace CYTEBEX.ValnoRio
 
         public int Stars
         {
-            get { return 0; }
+            get { return _stars; }
+            set { _stars = value; }
         }
 
         public MGTime Time

@@ -1,0 +1,9 @@
+namespace Project
+{
+	/// <summary>
+	/// An event kept by EventManager.
+	/// </summary>
+	public interface IEvent
+	{
+	}
+}
