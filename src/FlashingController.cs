@@ -81,9 +81,8 @@ public class FlashingController : MonoBehaviour
 	{
 		if(onlyOnce)
 		{
-			// Uses scene name plus object name, which is a shorter key than the one StartFlashing
-			// writes.
-			bool result = PlayerPrefs.GetInt(Application.loadedLevelName + gameObject.name, 0) == 0;
+			// Reads the key StartFlashing writes.
+			bool result = PlayerPrefs.GetInt(Application.loadedLevelName + gameObject.name +  gameObject + GetAdditionalId(), 0) == 0;
 			return result;
 		}
 		return true;

@@ -56,7 +56,7 @@ public class NewDiffLevelView : MonoBehaviour, IEventListener<GameEvent> {
 	public void UpdateView()
 	{
 		var item = AppSettings.current.difficulty.GetItem(mode);
-		UIHelper.SetText(titleHolder, Controllers.LocalizationController.GetText( item.levelName));
+		UIHelper.SetText(titleHolder, Project.Controllers.LocalizationController.GetText( item.levelName));
 		UIHelper.SetTexture(avatarView, item.levelTexture);
 	}
 

@@ -17,7 +17,7 @@ public class StartButtonController : MonoBehaviour
 	    button.isEnabled = state;
 	    if (state)
 	    {
-	        GetComponent<FlashingController>().StartFlashing();
+	        GetComponent<FlashingController>().StartFlashing(0f);
 	    }
 	    else
 	    {

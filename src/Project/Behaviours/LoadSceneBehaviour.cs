@@ -43,7 +43,7 @@ namespace Project.Behaviours
 				yield return new WaitForSeconds(delay);
 			}
 
-			SceneLoader.LoadScene(sceneName, loaderSceneName);
+			SceneLoader.LoadScene(sceneName, loaderSceneName, null);
 
 			// Waits one frame after requesting the load before destroying itself.
 			yield return null;

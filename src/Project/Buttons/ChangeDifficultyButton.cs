@@ -17,7 +17,7 @@ namespace Project.Buttons
 		}
 
 		/// <summary>
-		/// Cycles the difficulty: None goes to Normal, Normal goes to Hard, and any other value
+		/// Cycles the difficulty: Easy goes to Normal, Normal goes to Hard, and any other value
 		/// goes to Easy.
 		/// </summary>
 		protected override void DoOnClick()
@@ -25,7 +25,7 @@ namespace Project.Buttons
 			DifficultyMode mode = App.CurrentDifficulty;
 			
 			// switch to next available value
-			if (mode == DifficultyMode.None)
+			if (mode == DifficultyMode.Easy)
 			{
 				mode = DifficultyMode.Normal;
 			}

@@ -256,7 +256,7 @@ namespace Project.Controllers {
 				if (gameIsOpened && !gameIsJustOpened)
 				{
 					if (HUDFlashingContainer.Instance != null)
-						HUDFlashingContainer.Instance.onGameClick.StartFlashing();
+						HUDFlashingContainer.Instance.onGameClick.StartFlashing(0f);
 
 					SoundManager.Instance.PlaySound ("noCandysClick");
 					yield return StartCoroutine (RunGame (game, false));
@@ -334,7 +334,7 @@ namespace Project.Controllers {
 			}
 
 			SoundManager.Instance.PlaySound ("startGame");
-			App.RunGame(game, isGoodAlreadyConsumed);
+			App.RunGame(game, isGoodAlreadyConsumed, true);
 		}
 
 		private IEnumerator showNotAvailableGameDialog(int starsMissCount) {

@@ -82,7 +82,7 @@ namespace Project.Views
 
         private void HandleOnClick(GameObject obj)
         {
-            Payments.DialogCandy.Instance.ShowCandyDialog();
+            DialogCandy.Instance.ShowCandyDialog();
             if (OnClick != null)
             {
                 OnClick(this);
