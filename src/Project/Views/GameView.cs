@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Project.Controllers;
 using Project.Events;
-using Project.Historical;
-using Project.Utils;
 using UnityEngine;
 
 namespace Project.Views
@@ -84,7 +82,7 @@ namespace Project.Views
 
         private void HandleOnClick(GameObject obj)
         {
-            Payments.DialogCandy.Instance.ShowCandyDialog();
+            DialogCandy.Instance.ShowCandyDialog();
             if (OnClick != null)
             {
                 OnClick(this);
