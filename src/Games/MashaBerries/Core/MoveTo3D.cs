@@ -62,6 +62,11 @@ namespace Games.MashaBerries.Core
 			return MoveToStart (moveTo, moveSpeed, false, true);
 		}
 		
+		public MoveTo3D MoveToStart (Vector3 moveTo, float moveSpeed, bool isLocalPosition)
+		{
+			return MoveToStart (moveTo, moveSpeed, isLocalPosition, true);
+		}
+		
 		public MoveTo3D MoveToStart (Vector3 moveTo, float moveSpeed, bool isLocalPosition, bool isLerpMovement)
 		{
 			// The coroutine reads gameManager, so MovingTo must only be started from here.

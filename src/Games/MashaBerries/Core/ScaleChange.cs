@@ -29,7 +29,7 @@ namespace Games.MashaBerries.Core
 			return Activate (fromScale, toScale, useTimeForCalculationSpeed, speed, stricktFitnessToFinalScaleOnlyForConstantSpeed, isLerp);
 		}
 		
-		public ScaleChange Activate (RectTransform rectTransform, Vector2 fromScale, Vector2 toScale, bool useTimeForCalculationSpeed, float speed, bool stricktFitnessToFinalScaleOnlyForConstantSpeed, bool isLerp)
+		public ScaleChange Activate (RectTransform rectTransform, Vector2 fromScale, Vector2 toScale, bool useTimeForCalculationSpeed, float speed, bool stricktFitnessToFinalScaleOnlyForConstantSpeed = true, bool isLerp = false)
 		{
 			objectType = ObjectType.RectTransform;
 			hashRectTransform = rectTransform;

@@ -48,7 +48,7 @@ namespace Games.MashaBerries.GameEngine.Managers.GameManager
         {
             // Registering with the gameplay context comes before any manager lookup, so the
             // context knows this element even when a lookup later fails.
-            Project.Project.Gameplay.AddElement(this);
+            Project.Gameplay.AddElement(this);
             berriesManager = GameEngine.GetInstance().GetManager<BerriesManager>();
             jarManager = GameEngine.GetInstance().GetManager<JarManager>();
             tutorialManager = GameEngine.GetInstance().GetManager<TutorialManager.TutorialManager>();
@@ -56,7 +56,7 @@ namespace Games.MashaBerries.GameEngine.Managers.GameManager
             mashaAnimationManager = GameEngine.GetInstance().GetManager<MashaAnimationManager.MashaAnimationManager>();
             // The cast assumes the current game's specific params are BerriesGameParameters; any
             // other type throws here.
-            gameSettings = (BerriesGameParameters)Project.Project.Gameplay.Context.Game.GetSpecificParams();
+            gameSettings = (BerriesGameParameters)Project.Gameplay.Context.Game.GetSpecificParams();
         }
 
         protected override void StartInherit(GameEngineToken token)
@@ -119,7 +119,7 @@ namespace Games.MashaBerries.GameEngine.Managers.GameManager
             isGameStarted = true;
             // The gameplay clock starts last, so no round time is counted while managers are still
             // being switched on.
-            Project.Project.Gameplay.Context.Time.Start();
+            Project.Gameplay.Context.Time.Start();
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Games.MashaBerries.GameEngine.Managers.GameManager
             musicManager.AudioStopAll();
             isGamePaussed = true;
             isGameStarted = false;
-            Project.Project.Gameplay.Context.Time.Stop();
+            Project.Gameplay.Context.Time.Stop();
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace Games.MashaBerries.GameEngine.Managers.GameManager
             mashaAnimationManager.PauseTimer();
             musicManager.AudioStopAll();
             isGameStarted = false;
-            Project.Project.Gameplay.Context.Time.Stop();
+            Project.Gameplay.Context.Time.Stop();
         }
 
         public void ResumeGame()
@@ -206,7 +206,7 @@ namespace Games.MashaBerries.GameEngine.Managers.GameManager
 
         public void AddTime(int value)
         {
-            Project.Project.Gameplay.Context.Time.AddLimit(value);
+            Project.Gameplay.Context.Time.AddLimit(value);
 
             if (GameEngine.GetInstance().canvasInterface && GameEngine.GetInstance().canvasInterface.IfActive())
                 GameEngine.GetInstance().canvasInterface.AddTime(value);
@@ -214,7 +214,7 @@ namespace Games.MashaBerries.GameEngine.Managers.GameManager
 
         public void AddPoints(int value)
         {
-            Project.Project.Gameplay.Context.AddScore(value);
+            Project.Gameplay.Context.AddScore(value);
 
             if (GameEngine.GetInstance().canvasInterface && GameEngine.GetInstance().canvasInterface.IfActive())
                 GameEngine.GetInstance().canvasInterface.AddPoints(value);

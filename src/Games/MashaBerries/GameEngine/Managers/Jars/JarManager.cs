@@ -4,14 +4,12 @@ using Games.MashaBerries.GameEngine;
 using Games.MashaBerries.GameEngine.Managers.BarriesManager.Controllers;
 using Games.MashaBerries.GameEngine.Managers.BearPawsManager;
 using Games.MashaBerries.GameEngine.Managers.Jars.Controllers;
-using Games.MashaBerries.Graph;
 using Games.MashaBerries.Managers.Jars.Settings;
 using Games.MashaBerries.Types;
 using Games.MashaBerries.UI;
 using Project;
 using UnityEngine;
 using System.Linq;
-using Games.MashaBerries.Services;
 
 namespace Games.MashaBerries.GameEngine.Managers.Jars
 {
@@ -47,7 +45,7 @@ namespace Games.MashaBerries.GameEngine.Managers.Jars
 
         protected override void InitializeInherit(GameEngineToken token)
         {
-            gameParameters = (BerriesGameParameters)Project.Project.Gameplay.Context.Game.GetSpecificParams();
+            gameParameters = (BerriesGameParameters)Project.Gameplay.Context.Game.GetSpecificParams();
             putNewJars = new List<BerryTypes>();
             takeAwayTheJars = new List<JarController>();
             takeAwayTheJarTimer = new BRITETIX_Timer();
@@ -144,7 +142,7 @@ namespace Games.MashaBerries.GameEngine.Managers.Jars
         {
             foreach (var item in jarControllers)
             {
-                Destroy(item.GetGameObject());
+                Object.Destroy(item.GetGameObject());
             }
         }
 

@@ -57,10 +57,6 @@ namespace Games.MashaBerries.GameEngine.Managers.MusicManager
 			}
 		}
 
-		/// <summary>
-		/// Only the clip and loop are assigned here. Because the source is not playing, the next
-		/// GetAudioSource call may hand the same source out again.
-		/// </summary>
 		public void PlayMashaSoundAudioClip(Games.MashaBerries.Types.MashaAnimationType mashaAnimationType)
 		{
 			var audioClip = this.GetMashaSoundAudioClip(mashaAnimationType);
@@ -68,6 +64,7 @@ namespace Games.MashaBerries.GameEngine.Managers.MusicManager
 
 			audioSource.clip = audioClip;
 			audioSource.loop = false;
+			audioSource.Play();
 		}
 
 		public void AudioPlay(Games.MashaBerries.Types.MusicType musicType, bool loop)
@@ -77,6 +74,7 @@ namespace Games.MashaBerries.GameEngine.Managers.MusicManager
 
 			audioSource.clip = audioClip;
 			audioSource.loop = loop;
+			audioSource.Play();
 		}
 
 		public void AudioStop(Games.MashaBerries.Types.MusicType musicType)

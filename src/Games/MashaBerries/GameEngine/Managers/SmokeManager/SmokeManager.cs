@@ -43,11 +43,14 @@ namespace Games.MashaBerries.GameEngine.Managers.SmokeManager
 			this.panelSmoke.GetSmokeImage().color = new Color(oldColor.r, oldColor.g, oldColor.b, oldColor.a + 0.004f);
 		}
 
-		/// <summary>
-		/// Unsubscribes, resets the smoke and destroys the mover on every physics tick. A later
-		/// tick would then use a destroyed mover.
-		/// </summary>
 		protected override void FixedUpdateInherit(GameEngineToken token)
+		{
+		}
+		
+		/// <summary>
+		/// Unsubscribes, resets the smoke and destroys the mover before a rebuild.
+		/// </summary>
+		protected override void DestroyInherit(GameEngineToken token)
 		{
 			this.moveTo3D.OnMovingStart -= this.ListenerMovingStart;
 			this.moveTo3D.OnMovingInterruption -= this.ListenerMovingInterruption;
@@ -58,10 +61,6 @@ namespace Games.MashaBerries.GameEngine.Managers.SmokeManager
 			this.panelSmoke.GetSmokeImage().color = new Color(oldColor.r, oldColor.g, oldColor.b, 0.0f);
 
 			UnityEngine.Object.Destroy(this.moveTo3D);
-		}
-		
-		protected override void DestroyInherit(GameEngineToken token)
-		{
 		}
 
 		private void ListenerMovingInterruption(Games.MashaBerries.Core.MoveTo3D script)

@@ -144,7 +144,7 @@ namespace Games.MashaBerries.GameEngine.Managers.Jars.Controllers
             }
         }
 
-        public void TakeAwayTheJar(Vector3 moveTo, float moveSpeed, bool isLocalPosition, bool isLerpMovement)
+        public void TakeAwayTheJar(Vector3 moveTo, float moveSpeed, bool isLocalPosition = false, bool isLerpMovement = true)
         {
             GetMoveTo3D().MoveToStart(moveTo, moveSpeed, isLocalPosition, isLerpMovement);
             SoundManager.Instance.PlaySound("bearTookTag");
@@ -153,7 +153,7 @@ namespace Games.MashaBerries.GameEngine.Managers.Jars.Controllers
             taskType = TaskType.TakeAwayTheJar;
         }
 
-        public void PutThejar(Vector3 moveTo, float moveSpeed, bool isLocalPosition, bool isLerpMovement)
+        public void PutThejar(Vector3 moveTo, float moveSpeed, bool isLocalPosition = false, bool isLerpMovement = true)
         {
             // Putting and moving aside use strict mode, but taking away does not.
             GetMoveTo3D().EnableStrictlyMode();
@@ -183,10 +183,8 @@ namespace Games.MashaBerries.GameEngine.Managers.Jars.Controllers
         {
             GetCanvasGroup().blocksRaycasts = true;
             clickedBerriesController = berriesController;
-            // Difficulty values are compared as ints because they come from two different enum
-            // types; the glow shows only on easy, while click targeting is enabled on every
-            // difficulty.
-            if ((int)Project.Project.App.CurrentDifficulty == (int)Project.Gameplay.App.CurrentDifficulty.easy)
+            // The glow shows only on easy, while click targeting is enabled on every difficulty.
+            if (Project.App.CurrentDifficulty == Project.DifficultyMode.Easy)
             {
                 glow.SetActive(true);
             }
@@ -248,7 +246,7 @@ namespace Games.MashaBerries.GameEngine.Managers.Jars.Controllers
         {
             // Clicks are ignored while gameplay is paused or finished, and the chosen berry is
             // kept for a later click.
-            if (Project.Project.Gameplay.Paused || Project.Project.Gameplay.Finished) return;
+            if (Project.Gameplay.Paused || Project.Gameplay.Finished) return;
             if (clickedBerriesController != null)
             {
                 // A click on a non-matching jar still clears the chosen berry, so the player must
