@@ -295,7 +295,7 @@ namespace UnityEngine
 		public float normalizedTime { get { return norm; } }
 		public float length { get { return len; } }
 		public bool loop { get { return false; } }
-		public bool IsTag(string tag) { return false; }
+		public bool IsTag(string tag) { return tagHashInternal != 0 && Animator.StringToHash(tag) == tagHashInternal; }
 	}
 	public partial struct AnimatorTransitionInfo
 	{
@@ -366,7 +366,7 @@ namespace UnityEngine
 		public void CrossFade(string stateName, float duration, int layer) { Play(stateName); }
 		public void Rebind() { }
 		public void Update(float deltaTime) { }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { hash = stateHash, norm = Time.time - stateStart, len = 1f }; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { hash = stateHash, norm = Time.time - stateStart, len = 1f, tagHashInternal = TagOf(stateHash) }; }
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layer) { return new AnimatorTransitionInfo(); }
 		public bool IsInTransition(int layer) { return false; }

@@ -83,21 +83,21 @@ public class mm_Apple : MonoBehaviour {
             break;
         case TApple.time:
             reward = 5;
-            spr.sprite = time;
+            spr.sprite = this.time;
             scrollSpeed = 0.7f;
             EffectController time = HelperEffects.GetEffect (HelperEffects.EffectType.CLOCK_GLOW, transform, new Vector3 (0, 0, -10), 130);
             time.SetSortingLayer("ActiveObjects");
             break;
         case TApple.gold:
             reward = 50;
-            spr.sprite = gold;
+            spr.sprite = this.gold;
             scrollSpeed = 0.8f;
                 EffectController gold = HelperEffects.GetEffect (HelperEffects.EffectType.GOLDEN_GLOW, transform, new Vector3 (0, -20, -10), 140);
             gold.SetSortingLayer("ActiveObjects");
             break;
         case TApple.boost:
             reward = 5;
-            spr.sprite = boost;
+            spr.sprite = this.boost;
             scrollSpeed = 0.8f;
                 EffectController boost = HelperEffects.GetEffect (HelperEffects.EffectType.GOLDEN_GLOW, transform, new Vector3 (0, -20, -10), 140);
             boost.SetSortingLayer("ActiveObjects");

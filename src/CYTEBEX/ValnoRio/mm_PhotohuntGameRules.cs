@@ -4,7 +4,6 @@ using Project.Examples;
 using UnityEngine;
 using Project;
 using Random = UnityEngine.Random;
-using Spine.Unity;
 
 namespace CYTEBEX.ValnoRio
 {
