@@ -704,6 +704,7 @@ namespace UnityEngine
 
 		public static void Simulate()
 		{
+			foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>()) rb.Move(Time.deltaTime);
 			Collider2D[] all = Colliders().ToArray();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < all.Length; i++)

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's members the mm_* mini-games call: SmoothDamp with speed cap and delta, GetKeyDown by name, animator state tags.
+// Stand-in for the Unity engine's members the mm_* mini-games call: SmoothDamp with speed cap and delta, GetKeyDown by name,
+// animator state tags, 2D bodies moved by their velocity (no gravity, no collisions).
 using System;
 using System.Collections.Generic;
 
@@ -54,5 +55,15 @@ namespace UnityEngine
 	{
 		public int userNameHash { get { return 0; } }
 		public bool IsUserName(string name) { return false; }
+	}
+
+	public partial class Rigidbody2D
+	{
+		/// <summary>One physics step: a simulated, non-kinematic body moves by its velocity.</summary>
+		internal void Move(float dt)
+		{
+			if (simulated && !isKinematic && bodyType == RigidbodyType2D.Dynamic && velocity != Vector2.zero)
+				transform.position += (Vector3)(velocity * dt);
+		}
 	}
 }
