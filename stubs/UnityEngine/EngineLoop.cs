@@ -366,7 +366,9 @@ namespace UnityEngine
 		/// </summary>
 		public static void Reset(bool keepSavedData = false)
 		{
-			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
+			// Objects go as at quit: OnDisable and OnDestroy run, so the game's static registries let go of them.
+			foreach (GameObject g in objects.ToArray())
+				if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using Project;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +23,28 @@ namespace Game.Tests
 		{
 			EngineLoop.Reset();
 			UnityEngine.Debug.Lines.Clear();
+		}
+
+		/// <summary>Sets a serialized field, as the scene file would.</summary>
+		protected static T Set<T>(T target, string field, object value)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null) { f.SetValue(target, value); return target; }
+			}
+			throw new ArgumentException(field);
+		}
+
+		/// <summary>The splash scene's boot object, as the host builds it, started and run to the first scene.</summary>
+		protected static void StartApp()
+		{
+			GameObject boot = new GameObject("Splash");
+			boot.SetActive(false);
+			AppLoader loader = boot.AddComponent<AppLoader>();
+			loader.firstNavigation = Resources.Load<NavigationInfo>("Navigation/Start");
+			boot.SetActive(true);
+			Run(0.1f);
 		}
 
 		/// <summary>Runs frames of 20 ms for the given seconds.</summary>
