@@ -37,11 +37,16 @@ namespace TouchScript
 		{
 			get
 			{
-				if (instance == null)
+				// A manager left outside the running scene (made while the engine was being reset) is replaced.
+				if (instance == null || !ReferenceEquals(FindObjectOfType<TouchManager>(), instance))
 				{
-					var go = new GameObject("TouchScript");
-					DontDestroyOnLoad(go);
-					instance = go.AddComponent<TouchManager>();
+					instance = FindObjectOfType<TouchManager>();
+					if (instance == null)
+					{
+						var go = new GameObject("TouchScript");
+						DontDestroyOnLoad(go);
+						instance = go.AddComponent<TouchManager>();
+					}
 				}
 				return instance;
 			}
