@@ -56,7 +56,7 @@ namespace TouchScript
 
 		void Awake()
 		{
-			if (instance != null && instance != this) { Destroy(this); return; }
+			if (instance != null && instance != this && ReferenceEquals(FindObjectOfType<TouchManager>(), instance)) { Destroy(this); return; }
 			instance = this;
 		}
 
