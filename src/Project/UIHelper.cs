@@ -28,6 +28,12 @@ namespace Project
 				label.text = text;
 		}
 
+		public static void SetText(UILabel label, string text)
+		{
+			if (label != null)
+				label.text = text;
+		}
+
 		public static void SetTexture(GameObject target, Texture texture)
 		{
 			UITexture view = target != null ? target.GetComponent<UITexture>() : null;

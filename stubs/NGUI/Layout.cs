@@ -250,7 +250,7 @@ public static class NGUITools
 	}
 
 	/// <summary>Sets the layer of the object and all its children.</summary>
-	public static void SetLayer(this GameObject go, int layer)
+	public static void SetLayer(GameObject go, int layer)
 	{
 		go.layer = layer;
 		foreach (Transform child in go.transform) SetLayer(child.gameObject, layer);

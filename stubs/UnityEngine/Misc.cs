@@ -263,3 +263,20 @@ namespace UnityEngine
 		public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
 	}
 }
+
+namespace UnityEngine
+{
+	public partial class GUIStyle
+	{
+		public string name = "";
+		/// <summary>A style of the skin by name; it has a blank background.</summary>
+		public static implicit operator GUIStyle(string str) { var s = new GUIStyle { name = str }; s.normal.background = new Texture2D(32, 32); return s; }
+	}
+
+	public interface ISocialPlatform { }
+	/// <summary>Unity's social API: no platform is active.</summary>
+	public static class Social
+	{
+		public static ISocialPlatform Active { get; set; }
+	}
+}
