@@ -19,7 +19,7 @@ namespace Project.Services
 
         private static SoomlaStoreService _instance = null;
         private bool _initialized = false;
-        private CustomStoreAssets _customAssets = new CustomStoreAssets();
+        private CustomStoreAssets _customAssets = new CustomStoreAssets(1);
         private Dictionary<string, Good> _goods = new Dictionary<string, Good>();
 
         void IGameShop.BuyItem(string itemId)
@@ -130,11 +130,7 @@ namespace Project.Services
 
             foreach (var item in items)
             {
-                var virtualGood = createGood(item);
-                if (virtualGood != null)
-                {
-                    _customAssets.goods.Add(virtualGood);
-                }
+                createGood(item);
             }
         }
 

@@ -1,4 +1,3 @@
-using Facebook;
 using Project.Views;
 using Soomla.Profile;
 using Soomla.Store;

@@ -1,4 +1,3 @@
-using Facebook;
 using Soomla.Profile;
 using UnityEngine;
 
