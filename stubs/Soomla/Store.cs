@@ -9,6 +9,8 @@ namespace Soomla.Store
 	public static class SoomlaStore
 	{
 		internal static int paidPurchases;
+		/// <summary>The lifetime goods the player's market account paid for: a new install does not forget them.</summary>
+		internal static readonly HashSet<string> paidLifetimeGoods = new HashSet<string>();
 
 		/// <summary>Reads the store's content; every call reads it anew and raises OnSoomlaStoreInitialized.</summary>
 		public static bool Initialize(IStoreAssets storeAssets)
@@ -18,10 +20,14 @@ namespace Soomla.Store
 			return true;
 		}
 
-		/// <summary>Restores the transactions: the market here knows of none, so it only reports start and success.</summary>
+		/// <summary>Restores the transactions: every lifetime good the account paid for is owned again.</summary>
 		public static void RefreshInventory()
 		{
 			StoreEvents.RaiseRestoreTransactionsStarted();
+			foreach (VirtualItem item in StoreInfo.Items.Where(i => paidLifetimeGoods.Contains(i.ItemId)).ToList())
+			{
+				item.Give(1);
+			}
 			StoreEvents.RaiseRestoreTransactionsFinished(true);
 		}
 

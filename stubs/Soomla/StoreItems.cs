@@ -183,6 +183,7 @@ namespace Soomla.Store
 			SoomlaStore.paidPurchases--;
 			string orderId = "order." + Guid.NewGuid().ToString("N");
 			var extra = new Dictionary<string, string> { { "orderId", orderId }, { "purchaseToken", orderId } };
+			if (AssociatedItem is LifetimeVG) SoomlaStore.paidLifetimeGoods.Add(AssociatedItem.ItemId);
 			StoreEvents.RaiseMarketPurchase(AssociatedItem, payload, extra);
 			AssociatedItem.Give(1);
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Project.Views;
 
 namespace Project.HUD
 {
