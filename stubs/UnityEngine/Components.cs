@@ -714,14 +714,14 @@ namespace UnityEngine
 					if (!(a.isTrigger || b.isTrigger) || a.attachedRigidbody == null && b.attachedRigidbody == null || !Overlap(a, b)) continue;
 					now.Add((a, b));
 					string msg = touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-					a.gameObject.SendMessage(msg, b, SendMessageOptions.DontRequireReceiver);
-					b.gameObject.SendMessage(msg, a, SendMessageOptions.DontRequireReceiver);
+					Send2D(a, msg, b);
+					Send2D(b, msg, a);
 				}
 			foreach (var pair in touching)
 				if (!now.Contains(pair) && pair.Item1 && pair.Item2)
 				{
-					pair.Item1.gameObject.SendMessage("OnTriggerExit2D", pair.Item2, SendMessageOptions.DontRequireReceiver);
-					pair.Item2.gameObject.SendMessage("OnTriggerExit2D", pair.Item1, SendMessageOptions.DontRequireReceiver);
+					Send2D(pair.Item1, "OnTriggerExit2D", pair.Item2);
+					Send2D(pair.Item2, "OnTriggerExit2D", pair.Item1);
 				}
 			touching.Clear();
 			touching.UnionWith(now);

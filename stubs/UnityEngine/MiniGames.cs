@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's members the mm_* mini-games call: SmoothDamp with speed cap and delta, GetKeyDown by name,
-// animator state tags, 2D bodies moved by their velocity (no gravity, no collisions).
+// animator state tags, 2D bodies moved by their velocity (no gravity, no collisions), trigger messages also to the body of a child collider.
 using System;
 using System.Collections.Generic;
 
@@ -64,6 +64,17 @@ namespace UnityEngine
 		{
 			if (simulated && !isKinematic && bodyType == RigidbodyType2D.Dynamic && velocity != Vector2.zero)
 				transform.position += (Vector3)(velocity * dt);
+		}
+	}
+
+	public static partial class Physics2D
+	{
+		/// <summary>A trigger message goes to the collider's object and, for a child collider of a body, to the body's object too.</summary>
+		static void Send2D(Collider2D self, string message, Collider2D other)
+		{
+			self.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+			Rigidbody2D body = self.attachedRigidbody;
+			if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }
