@@ -21,8 +21,17 @@ namespace Game.Tests
 		{
 			StartApp();
 			App.ChangeDifficulty(mode);
+			RunGame(gameId);
+		}
+
+		static void RunGame(string gameId)
+		{
+			bool loaded = false;
+			Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> onLoaded = (scene, mode) => loaded |= scene.name == gameId;
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += onLoaded;
 			App.RunGame(Project.Game.LoadByGameId(gameId), true, false);
-			for (int i = 0; i < 50 && EngineLoop.ActiveSceneName != gameId; i++) Run(0.1f);
+			for (int i = 0; i < 50 && !loaded; i++) Run(0.1f);
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded -= onLoaded;
 			Assert.Equal(gameId, EngineLoop.ActiveSceneName);
 			new GameObject("TouchScript", typeof(TouchScript.TouchManager));
 			var cam = new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" };
@@ -133,6 +142,143 @@ namespace Game.Tests
 			clock.collectReward();
 			Assert.Equal(55, Score);
 			Assert.True(TimeLeft > left + 4.9f);
+		}
+
+		static GameObject Trigger(string name, float size, params Type[] components)
+		{
+			var go = new GameObject(name, components);
+			var box = go.AddComponent<BoxCollider2D>();
+			box.isTrigger = true;
+			box.size = new Vector2(size, size);
+			return go;
+		}
+
+		/// <summary>The next Random.Range(0, max) of the engine gives wanted.</summary>
+		static void NextRandom(int max, int wanted)
+		{
+			for (int seed = 0; ; seed++)
+			{
+				UnityEngine.Random.InitState(seed);
+				if (UnityEngine.Random.Range(0, max) == wanted) { UnityEngine.Random.InitState(seed); return; }
+			}
+		}
+
+		/// <summary>The plane scene: rules with the apple, apple-set and obstacle prefabs, the plane low on the left.</summary>
+		static mm_AirplaneGameRules PlaneScene(out mm_Penguin plane, out GameObject apple, out GameObject obstacle)
+		{
+			Masha();
+			new GameObject("Sounds").AddComponent<AirPlaneSounds>();
+			apple = Trigger("Apple", 20, typeof(SpriteRenderer), typeof(mm_Apple));
+			apple.tag = "collectable";
+			Resources.Register("Test/Apple", apple);
+			obstacle = new GameObject("Obstacle", typeof(Rigidbody2D)) { tag = "obstacle" };
+			obstacle.GetComponent<Rigidbody2D>().isKinematic = true;
+			GameObject root = obstacle;
+			obstacle.AddComponent<mm_AirplaneObstacle>().obstacles = new[] { "web", "rock", "bees" }.Select(n =>
+			{
+				GameObject child = Trigger(n, 40);
+				child.transform.SetParent(root.transform);
+				child.SetActive(false);
+				return child;
+			}).ToArray();
+			Resources.Register("Test/Obstacle", obstacle);
+			var set = new GameObject("AppleSet", typeof(mm_AppleSkip));
+			Resources.Register("Test/AppleSet", set);
+			GameObject a = apple, o = obstacle;
+			var rules = Rules<mm_AirplaneGameRules>(r =>
+			{
+				Set(r, "appleObject", a);
+				Set(r, "appleSets", new[] { set });
+				Set(r, "obstacleObject", o);
+				Set(r, "minSpeed", 0.1f);
+			});
+			GameObject go = Trigger("Plane", 50, typeof(Rigidbody2D));
+			go.GetComponent<Rigidbody2D>().isKinematic = true;
+			go.transform.position = new Vector3(-300, -400, 0);
+			plane = go.AddComponent<mm_Penguin>();
+			Set(plane, "buttonUp", new GameObject("Up").AddComponent<UIButton>());
+			Set(plane, "minAltitude", -400f);
+			Set(plane, "maxAltitude", 300f);
+			Set(plane, "maxThrottle", 5f);
+			Set(plane, "throttleAccel", 10f);
+			Run(0.1f);
+			return rules;
+		}
+
+		[Fact]
+		public void Plane_HoldClimbs_ApplesScoreTimeAndBoost_ObstaclesSlowOrStop_BombClears()
+		{
+			Play("Plane");
+			mm_AirplaneGameRules rules = PlaneScene(out mm_Penguin plane, out GameObject apple, out GameObject obstacle);
+			Input.PressMouse(ScreenOf(Vector3.zero));
+			Run(0.5f);
+			Assert.True(Gameplay.IsPlaying);
+			float top = plane.transform.position.y;
+			Assert.True(top > -380);
+			Input.ReleaseMouse();
+			Run(2f);
+			Assert.True(plane.transform.position.y < top);
+
+			GameObject Drop(GameObject prefab, Vector3 offset, mm_Apple.TApple type = mm_Apple.TApple.good)
+			{
+				GameObject o = Object.Instantiate(prefab, plane.transform.position + offset, Quaternion.identity);
+				if (o.GetComponent<mm_Apple>()) o.GetComponent<mm_Apple>().appleType = type;
+				Run(0.1f);
+				return o;
+			}
+			int score = Score;
+			Drop(apple, Vector3.zero);
+			Assert.Equal(score + 1, Score);
+			Drop(apple, Vector3.zero, mm_Apple.TApple.gold);
+			Assert.Equal(score + 51, Score);
+			float left = TimeLeft;
+			Drop(apple, Vector3.zero, mm_Apple.TApple.time);
+			Assert.True(TimeLeft > left + 4.8f);
+			Drop(apple, Vector3.zero, mm_Apple.TApple.boost);
+			Assert.InRange(rules.CurrentSpeed, 0.75f, 0.85f);
+
+			NextRandom(3, 0);
+			Drop(obstacle, Vector3.zero);
+			Assert.True(rules.CurrentSpeed < 0.25f);
+			Run(3f);
+			NextRandom(3, 1);
+			Drop(obstacle, Vector3.zero);
+			Run(0.3f);
+			Assert.Equal(0f, rules.CurrentSpeed);
+			Input.PressMouse(ScreenOf(Vector3.zero));
+			Run(1f);
+			Input.ReleaseMouse();
+			Assert.True(rules.CurrentSpeed > 0f);
+			Drop(obstacle, new Vector3(600, 500, 0));
+			GameObject near = Drop(apple, new Vector3(100, 100, 0)), far = Drop(apple, new Vector3(500, 100, 0));
+			score = Score;
+			float y = plane.transform.position.y;
+			Drop(apple, Vector3.zero, mm_Apple.TApple.bomb);
+			Assert.Empty(GameObject.FindGameObjectsWithTag("obstacle"));
+			Assert.True(Score > score);
+			Assert.True(near.GetComponent<SpriteRenderer>().color.a < 1f);
+			Assert.Equal(1f, far.GetComponent<SpriteRenderer>().color.a);
+			Assert.True(plane.transform.position.y > y);
+
+		}
+
+		[Fact]
+		public void Plane_ANewRoundDrawsItsFirstClockAppleFromZero()
+		{
+			Play("Plane");
+			PlaneScene(out mm_Penguin plane, out GameObject apple, out GameObject obstacle);
+			Tap(Vector3.zero);
+			Run(14f);
+			Assert.DoesNotContain(Object.FindObjectsOfType<mm_Apple>(), a => a.appleType == mm_Apple.TApple.time);
+
+			RunGame("Plane");
+			PlaneScene(out plane, out apple, out obstacle);
+			Tap(Vector3.zero);
+			for (int i = 0; i < 60; i++)
+			{
+				Run(0.1f);
+				Assert.DoesNotContain(Object.FindObjectsOfType<mm_Apple>(), a => a.appleType == mm_Apple.TApple.time);
+			}
 		}
 
 		[Fact]

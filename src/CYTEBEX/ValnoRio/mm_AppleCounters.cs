@@ -16,7 +16,7 @@ public class mm_AppleCounters  {
     public static float appleBoostCurrent = 0;
 
     /// <summary>
-    /// Timers advance only when this is called; Init and Reset leave them at their current values.
+    /// Timers advance only when this is called; Init and Reset set them back to zero.
     /// </summary>
     public static void Tick() {
         appleClockTimer += Time.deltaTime;
@@ -39,6 +39,9 @@ public class mm_AppleCounters  {
         apple = 0;
         appleCounterClock = 0;
         appleCounterGold = 0;
+        appleClockTimer = 0;
+        appleGoldTimer = 0;
+        appleBoostTimer = 0;
     }
 }
 }
