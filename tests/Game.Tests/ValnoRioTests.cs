@@ -60,7 +60,7 @@ namespace Game.Tests
 		{
 			var names = new[] { "funny", "sad", "idle" }.SelectMany(p => Resources.Load<AnimationInfoPack>("Animations/Masha/" + p).Animations).Select(a => a.AnimationName).Append("Masha_idle1");
 			var data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-			data.skeletonJSON = new TextAsset("{\"bones\":[{\"name\":\"root\"}],\"animations\":{" + string.Join(",", names.Select(n => "\"" + n + "\":{}")) + "}}");
+			data.skeletonJSON = new TextAsset("{\"bones\":[{\"name\":\"root\"}],\"animations\":{" + string.Join(",", names.Select(n => "\"" + n + "\":{\"bones\":{\"root\":{\"rotate\":[{\"time\":2}]}}}")) + "}}");
 			var skeleton = new GameObject("MashaSkeleton");
 			skeleton.AddComponent<SkeletonAnimation>().skeletonDataAsset = data;
 			Resources.Register("Test/MashaSkeleton", skeleton);
@@ -279,6 +279,127 @@ namespace Game.Tests
 				Run(0.1f);
 				Assert.DoesNotContain(Object.FindObjectsOfType<mm_Apple>(), a => a.appleType == mm_Apple.TApple.time);
 			}
+		}
+
+		static BezierSpline Spline(Transform parent, params Vector3[] points)
+		{
+			var go = new GameObject("Spline");
+			if (parent != null) go.transform.SetParent(parent);
+			var spline = go.AddComponent<BezierSpline>();
+			spline.points = points;
+			return spline;
+		}
+
+		static GameObject BeePrefab(string name, mm_beeTapper.beeEffects effect, int health, int reward)
+		{
+			var go = new GameObject(name, typeof(BoxCollider2D), typeof(TapGesture), typeof(SplineWalker));
+			go.GetComponent<BoxCollider2D>().size = new Vector2(60, 60);
+			go.GetComponent<SplineWalker>().duration = 10.5f;
+			new GameObject("sprite", typeof(SpriteRenderer), typeof(Animator)).transform.SetParent(go.transform);
+			var bee = go.AddComponent<mm_beeTapper>();
+			bee.beeEffect = effect;
+			bee.health = health;
+			bee.reward = reward;
+			Resources.Register("Test/" + name, go);
+			return go;
+		}
+
+		/// <summary>The bees scene: rules with the four bee prefabs, a flight path to the barrel, the barrel's honey.</summary>
+		static mm_BeesGameRules BeesScene(out BezierSpline path, out SpriteRenderer honey)
+		{
+			GameObject plain = BeePrefab("Bee", mm_beeTapper.beeEffects.score, 2, 10);
+			GameObject gold = BeePrefab("GoldBee", mm_beeTapper.beeEffects.gold, 1, 50);
+			GameObject time = BeePrefab("TimeBee", mm_beeTapper.beeEffects.time, 1, 5);
+			GameObject tnt = BeePrefab("TntBee", mm_beeTapper.beeEffects.tnt, 1, 0);
+			var rules = Rules<mm_BeesGameRules>(r =>
+			{
+				Set(r, "bees", new[] { plain });
+				Set(r, "goldBee", gold);
+				Set(r, "timeBee", time);
+				Set(r, "boomBee", tnt);
+				r.gameObject.AddComponent<mm_ran>().ranges = new[] { new mm_ran.TRange { name = "bee", value = 1 } };
+			});
+			var splines = new GameObject("Splines", typeof(mm_Splines));
+			path = Spline(splines.transform, new Vector3(500, 300, 0), new Vector3(300, 300, 0), new Vector3(100, 0, 0), new Vector3(0, -200, 0));
+			var barrel = new GameObject("Barrel").AddComponent<mm_barrel>();
+			barrel.honey = honey = new GameObject("Honey", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+			honey.transform.position = new Vector3(0, -250, 0);
+			Run(0.1f);
+			return rules;
+		}
+
+		[Fact]
+		public void Bees_FollowSplines_TapsKillForScoreAndTime_TntKillsNear_LandingSinksHoney_TenKillsMakeMashaHappy()
+		{
+			Play("Bees");
+			SkeletonAnimation masha = Masha();
+			BeesScene(out BezierSpline path, out SpriteRenderer honey);
+			Tap(new Vector3(-500, 300, 0));
+			Run(1f);
+			mm_beeTapper first = Object.FindObjectOfType<mm_beeTapper>();
+			SplineWalker walker = first.GetComponent<SplineWalker>();
+			Assert.InRange(walker.progress, 0.05f, 0.2f);
+			Assert.True(Vector3.Distance(path.GetPoint(walker.progress), first.transform.position) < 1f);
+			Tap(first.transform.position);
+			Assert.Equal(0, Score);
+			Tap(first.transform.position);
+			Run(0.1f);
+			Assert.Equal(10, Score);
+
+			BezierSpline aside = Spline(null, new Vector3(-600, 300, 0), new Vector3(-600, 100, 0), new Vector3(-600, -100, 0), new Vector3(-600, -300, 0));
+			mm_beeTapper Bee(string prefab, float progress)
+			{
+				var bee = Object.Instantiate(Resources.Load<GameObject>("Test/" + prefab)).GetComponent<mm_beeTapper>();
+				bee.GetComponent<SplineWalker>().spline = aside;
+				bee.GetComponent<SplineWalker>().progress = progress;
+				bee.health = 1;
+				return bee;
+			}
+			mm_beeTapper[] nine = Enumerable.Range(0, 9).Select(i => Bee("Bee", 0.1f * i)).ToArray();
+			Run(0.1f);
+			foreach (mm_beeTapper bee in nine.Take(8)) Tap(bee.transform.position);
+			Assert.Equal(90, Score);
+			Assert.DoesNotContain("funny", masha.AnimationName ?? "");
+			Tap(nine[8].transform.position);
+			Assert.Contains("funny", masha.AnimationName);
+
+			mm_beeTapper clock = Bee("TimeBee", 0.5f);
+			Run(0.1f);
+			float left = TimeLeft;
+			Tap(clock.transform.position);
+			Assert.True(TimeLeft > left + 4.8f);
+			mm_beeTapper[] near = { Bee("Bee", 0.3f), Bee("Bee", 0.5f) };
+			mm_beeTapper tnt = Bee("TntBee", 0.4f), far = Bee("Bee", 0f);
+			far.GetComponent<SplineWalker>().spline = path;
+			Run(0.1f);
+			Tap(tnt.transform.position);
+			Run(0.1f);
+			Assert.False(near[0] || near[1] || tnt);
+			Assert.True(far);
+
+			float honeyY = honey.transform.position.y;
+			mm_beeTapper lander = Object.Instantiate(Resources.Load<GameObject>("Test/Bee")).GetComponent<mm_beeTapper>();
+			lander.GetComponent<SplineWalker>().spline = path;
+			lander.GetComponent<SplineWalker>().progress = 0.98f;
+			Run(1f);
+			Assert.True(lander.beeLanded);
+			Assert.True(honey.transform.position.y < honeyY);
+		}
+
+		[Fact]
+		public void Bees_SpawnRateRampsOverTheWholeDifficultyTime()
+		{
+			Play("Bees");
+			Masha();
+			BeesScene(out BezierSpline path, out SpriteRenderer honey);
+			Tap(new Vector3(-500, 300, 0));
+			var seen = new System.Collections.Generic.HashSet<mm_beeTapper>();
+			for (int i = 0; i < 200; i++)
+			{
+				Run(0.1f);
+				seen.UnionWith(Object.FindObjectsOfType<mm_beeTapper>());
+			}
+			Assert.InRange(seen.Count, 13, 15);
 		}
 
 		[Fact]
