@@ -402,6 +402,72 @@ namespace Game.Tests
 			Assert.InRange(seen.Count, 13, 15);
 		}
 
+		static void Swipe(Vector3 from, float dx)
+		{
+			Vector2 at = ScreenOf(from);
+			Input.PressMouse(at);
+			Run(0.02f);
+			Input.SetMousePosition(at + new Vector2(dx, 0));
+			Run(0.02f);
+			Input.ReleaseMouse();
+			Run(0.02f);
+		}
+
+		[Fact]
+		public void Logs_SwipesSendLogsToTheFireOrTheBear_ScoreBonusesTime_FireGrowsAndDiesDown()
+		{
+			Play("Logs");
+			var settings = (CYTEBEX.ValnoRio.Logs.LogsGameParameters)Gameplay.Context.Game.GetSpecificParams();
+			settings.maxLogsInBox = 1;
+			settings.logsCountTo = 1;
+			Masha();
+			Animator fire = new GameObject("Fire", typeof(Animator)).GetComponent<Animator>();
+			fire.transform.position = new Vector3(-300, -500, 0);
+			var bear = new GameObject("Bear");
+			bear.transform.position = new Vector3(300, -500, 0);
+			new GameObject("FireLogsCounter", typeof(TextMesh));
+			new GameObject("BearLogsCounter", typeof(TextMesh));
+			var log = new GameObject("Log", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(MetaGesture));
+			log.GetComponent<BoxCollider2D>().size = new Vector2(100, 40);
+			log.AddComponent<mm_Log>().logObjects = new[] { "good", "bad", "time", "gold" }.Select(n =>
+			{
+				var look = new GameObject(n, typeof(SpriteRenderer));
+				look.transform.SetParent(log.transform);
+				return look;
+			}).ToArray();
+			Resources.Register("Test/Log", log);
+			Rules<mm_LogsGameRules>(r =>
+			{
+				Set(r, "fireObject", fire.gameObject);
+				Set(r, "bearObject", bear);
+				Set(r, "logs", new[] { log });
+				r.fireAnimator = fire;
+			});
+			Run(0.1f);
+			Tap(new Vector3(-500, 300, 0));
+
+			int expected = 0, good = 0;
+			for (int n = 1; n <= 30; n++)
+			{
+				mm_Log falling = null;
+				for (int i = 0; i < 60 && (falling = Object.FindObjectOfType<mm_Log>()) == null; i++) Run(0.05f);
+				Run(0.04f);
+				mm_Log.TLogType type = falling.logType;
+				Assert.Equal(n == 25 ? mm_Log.TLogType.time : n == 30 ? mm_Log.TLogType.gold : type, type);
+				float left = TimeLeft;
+				Swipe(falling.transform.position, type == mm_Log.TLogType.bad ? -40 : 40);
+				for (int i = 0; i < 60 && falling; i++) Run(0.05f);
+				Assert.False(falling);
+				if (type == mm_Log.TLogType.time) Assert.True(TimeLeft > left + 3f);
+				expected += type == mm_Log.TLogType.gold ? 50 : type == mm_Log.TLogType.time ? 0 : 10;
+				if (type == mm_Log.TLogType.good && ++good % 6 == 0) expected += 50;
+				Assert.Equal(expected, Score);
+			}
+			Assert.True(good >= 6);
+			Assert.Equal("state_02", fire.Triggers.First());
+			Assert.Contains(fire.Triggers.Zip(fire.Triggers.Skip(1)), step => string.CompareOrdinal(step.Second, step.First) < 0);
+		}
+
 		[Fact]
 		public void LoaderShell_StartAndLoadButtonsLoadTheirScenes()
 		{
