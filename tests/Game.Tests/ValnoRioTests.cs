@@ -469,6 +469,78 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void River_SwipesAndButtonsChangeLane_PickupsScoreTimeAndSpeed_EasyLaundryIsHares()
+		{
+			Play("River");
+			Masha();
+			Sprite[] art = { Resources.Load<Sprite>("Test/Art") };
+			GameObject item = Trigger("RiverObject", 60, typeof(mm_riverObject));
+			new GameObject("look", typeof(SpriteRenderer)).transform.SetParent(item.transform);
+			var river = item.GetComponent<mm_riverObject>();
+			river.time = river.honey = river.obstacle = river.speedBonus = art;
+			river.animals = new[] { LaundryType.Hare, LaundryType.Squirrel, LaundryType.Hedgehog }.Select(t => new Laundry { type = t, Sprites = art }).ToArray();
+			Resources.Register("Test/RiverObject", item);
+			GameObject bear = Trigger("Bear", 80, typeof(Rigidbody2D), typeof(mm_Bear));
+			bear.GetComponent<Rigidbody2D>().isKinematic = true;
+			bear.transform.position = new Vector3(-400, 0, 0);
+			var rules = Rules<mm_riverGameRules>(r =>
+			{
+				r.lanes = new[] { -200f, 0f, 200f };
+				r.riverObject = item;
+			});
+			mm_riverButton Button(bool up, float y)
+			{
+				var b = new GameObject("Button", typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(TapGesture));
+				b.GetComponent<BoxCollider2D>().size = new Vector2(80, 80);
+				b.transform.position = new Vector3(500, y, 0);
+				mm_riverButton button = b.AddComponent<mm_riverButton>();
+				button.up = up;
+				return button;
+			}
+			mm_riverButton down = Button(false, -250);
+			Run(0.1f);
+			Tap(new Vector3(0, 300, 0));
+			Run(1f);
+			Assert.Equal(0f, bear.transform.position.y, 1);
+
+			Vector2 at = ScreenOf(new Vector3(0, 100, 0));
+			Input.PressMouse(at);
+			Run(0.04f);
+			Input.SetMousePosition(at + new Vector2(0, 60));
+			Run(0.04f);
+			Input.ReleaseMouse();
+			Run(1f);
+			Assert.Equal(2, rules.lane);
+			Assert.Equal(200f, bear.transform.position.y, 0);
+			Tap(down.transform.position);
+			Run(1f);
+			Assert.Equal(1, rules.lane);
+			Assert.Equal(0f, bear.transform.position.y, 0);
+
+			mm_riverObject Drop(mm_riverObject.TRiverObjectType type)
+			{
+				var o = Object.Instantiate(item, bear.transform.position, Quaternion.identity).GetComponent<mm_riverObject>();
+				o.Init(type);
+				Run(0.1f);
+				return o;
+			}
+			for (int i = 1; i <= 4; i++)
+			{
+				Assert.Equal(1, Drop(mm_riverObject.TRiverObjectType.laundry).CurrentLaundryIndex);
+				Assert.Equal(5 * i, Score);
+			}
+			Drop(mm_riverObject.TRiverObjectType.honey);
+			Assert.Equal(70, Score);
+			float left = TimeLeft;
+			Drop(mm_riverObject.TRiverObjectType.time);
+			Assert.True(TimeLeft > left + 4.8f);
+			Drop(mm_riverObject.TRiverObjectType.speedBonus);
+			Assert.True(rules.CurrentSpeed > 0.4f);
+			Drop(mm_riverObject.TRiverObjectType.obstacle);
+			Assert.True(rules.CurrentSpeed < 0.2f);
+		}
+
+		[Fact]
 		public void LoaderShell_StartAndLoadButtonsLoadTheirScenes()
 		{
 			Application.LoadLevel("menu");
