@@ -540,6 +540,133 @@ namespace Game.Tests
 			Assert.True(rules.CurrentSpeed < 0.2f);
 		}
 
+		static GameObject Tappable(string name, float size, params Type[] components)
+		{
+			var go = new GameObject(name, typeof(BoxCollider2D), typeof(TapGesture));
+			go.GetComponent<BoxCollider2D>().size = new Vector2(size, size);
+			new GameObject("look", typeof(SpriteRenderer)).transform.SetParent(go.transform);
+			foreach (Type t in components) go.AddComponent(t);
+			return go;
+		}
+
+		/// <summary>The photo hunt scene: five hiding spots in a row, the given animals, squirrel spots, viewfinder, flash and Masha's picture.</summary>
+		static mm_PhotohuntGameRules PhotoScene(out h_photoHuntMasha picture, out SpriteRenderer frame, params mm_photoAnimal.eAnimal[] kinds)
+		{
+			mm_photoAnimal[] animals = kinds.Select(k =>
+			{
+				GameObject go = Tappable(k.ToString(), 80, typeof(mm_photoAnimal));
+				go.GetComponent<mm_photoAnimal>().animalType = k;
+				Set(go.GetComponent<mm_photoAnimal>(), "timeReward", 3f);
+				Resources.Register("Test/Animal/" + k, go);
+				return go.GetComponent<mm_photoAnimal>();
+			}).ToArray();
+			mm_hidingSpot[] spots = Enumerable.Range(0, 5).Select(i =>
+			{
+				var spot = new GameObject("Spot" + i).AddComponent<mm_hidingSpot>();
+				spot.transform.position = new Vector3(-400 + 200 * i, -200, 0);
+				var target = new GameObject("Out").transform;
+				target.position = spot.transform.position + Vector3.up * 100;
+				Set(spot, "target", target);
+				return spot;
+			}).ToArray();
+			GameObject squirrel = Tappable("Squirrel", 80, typeof(mm_photoHuntSquirrel));
+			Resources.Register("Test/Squirrel", squirrel);
+			var squirrelSpot = new GameObject("SquirrelSpot").AddComponent<mm_squirrelSpot>();
+			squirrelSpot.transform.position = new Vector3(0, 250, 0);
+			var finder = new GameObject("Viewfinder", typeof(SpriteRenderer)).AddComponent<mm_viewFinder>();
+			foreach (string f in new[] { "frame_norm", "frame_good", "frame_bad" }) Set(finder, f, Resources.Load<Sprite>("Test/" + f));
+			var flash = new GameObject("Flash", typeof(SpriteRenderer)).AddComponent<mm_photoFlash>();
+			var rules = Rules<mm_PhotohuntGameRules>(r =>
+			{
+				Set(r, "flash", flash);
+				Set(r, "animals", animals);
+				Set(r, "animalsSpots", spots);
+				Set(r, "squirrel", squirrel.GetComponent<mm_photoHuntSquirrel>());
+				Set(r, "squirrelSpots", new[] { squirrelSpot });
+			});
+			var show = new GameObject("Picture", typeof(Animator));
+			show.GetComponent<Animator>().SetStateTag("Ready", "ready");
+			picture = show.AddComponent<h_photoHuntMasha>();
+			picture.image = new GameObject("Image", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+			picture.imageBlur = new GameObject("Blur", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+			foreach (var field in typeof(h_photoHuntMasha).GetFields().Where(f => f.FieldType == typeof(Sprite))) field.SetValue(picture, Resources.Load<Sprite>("Test/" + field.Name));
+			frame = finder.GetComponent<SpriteRenderer>();
+			Run(0.1f);
+			Tap(new Vector3(0, -330, 0));
+			Run(0.5f);
+			return rules;
+		}
+
+		/// <summary>Masha's picture comes up (its animator reaches the ready state) and shows the animal to find.</summary>
+		static mm_photoAnimal.eAnimal AskForPicture(h_photoHuntMasha picture)
+		{
+			Animator anim = picture.GetComponent<Animator>();
+			anim.Play("Ready");
+			Run(0.02f);
+			anim.Play("Shown");
+			Assert.Contains("show", anim.Triggers);
+			return picture.animalType;
+		}
+
+		[Fact]
+		public void Photohunt_AnimalsComeOut_TheWantedOneIsPhotographed_AWrongOneShowsTheBadFrame_SquirrelsGiveTimeOrCandy()
+		{
+			Play("Photohunt");
+			SkeletonAnimation masha = Masha();
+			mm_PhotohuntGameRules rules = PhotoScene(out h_photoHuntMasha picture, out SpriteRenderer frame,
+				mm_photoAnimal.eAnimal.bear, mm_photoAnimal.eAnimal.hare, mm_photoAnimal.eAnimal.wolf, mm_photoAnimal.eAnimal.penguin, mm_photoAnimal.eAnimal.clockBear);
+			mm_photoAnimal[] shown = Object.FindObjectsOfType<mm_photoAnimal>();
+			Assert.Equal(2, shown.Length);
+			Assert.All(shown, a => Assert.Equal(a.transform.parent.position.y + 100, a.transform.position.y, 1));
+
+			mm_photoAnimal.eAnimal wanted = AskForPicture(picture);
+			mm_photoAnimal right = shown.First(a => a.animalType == wanted), wrong = shown.First(a => a != right);
+			Tap(wrong.transform.position);
+			Run(0.5f);
+			Assert.Equal("frame_bad", frame.sprite.name);
+			Assert.Contains("sad", masha.AnimationName);
+			Assert.Equal(0, Score);
+			Run(0.5f);
+			float left = TimeLeft;
+			Tap(right.transform.position);
+			Run(0.5f);
+			Assert.Equal("frame_good", frame.sprite.name);
+			Assert.Equal(10, Score);
+			Assert.True(TimeLeft > left + 2f);
+			Run(0.5f);
+			Assert.False(right);
+
+			var squirrel = Resources.Load<GameObject>("Test/Squirrel");
+			foreach (bool clock in new[] { true, false })
+			{
+				var one = Object.Instantiate(squirrel).GetComponent<mm_photoHuntSquirrel>();
+				one.clock = clock;
+				one.ShowAnimal(Object.FindObjectOfType<mm_squirrelSpot>());
+				Run(0.5f);
+				left = TimeLeft;
+				Tap(one.transform.position);
+				Assert.False(one);
+				if (clock) Assert.True(TimeLeft > left + 4.8f);
+				else Assert.Equal(60, Score);
+			}
+		}
+
+		[Fact]
+		public void Photohunt_ThePigAndTigerPicturesShowTheirBlurredSprites()
+		{
+			Play("Photohunt");
+			Masha();
+			PhotoScene(out h_photoHuntMasha picture, out SpriteRenderer frame, mm_photoAnimal.eAnimal.pig, mm_photoAnimal.eAnimal.tiger);
+			foreach (mm_photoAnimal.eAnimal kind in new[] { mm_photoAnimal.eAnimal.pig, mm_photoAnimal.eAnimal.tiger })
+			{
+				Object.Destroy(Object.FindObjectsOfType<mm_photoAnimal>().First(a => a.animalType != kind).gameObject);
+				Run(0.02f);
+				Assert.Equal(kind, AskForPicture(picture));
+				Assert.Equal(kind + "Blur", picture.imageBlur.sprite.name);
+				Run(6f);
+			}
+		}
+
 		[Fact]
 		public void LoaderShell_StartAndLoadButtonsLoadTheirScenes()
 		{
