@@ -1,5 +1,8 @@
 using UnityEngine;
 using Project;
+using Project.Services;
+using Project.Social;
+using Project.Sync;
 
 /// <summary>
 /// Starts the app once the splash enables it: makes the app object that lives across scenes, with
@@ -17,6 +20,10 @@ public class AppLoader : MonoBehaviour
 			app.tag = Tags.app;
 			DontDestroyOnLoad(app);
 			app.AddComponent<AppController>().Init(firstNavigation);
+			app.AddComponent<SoomlaStoreService>();
+			app.AddComponent<SocialConnector>();
+			app.AddComponent<LeaderboardSync>();
+			app.AddComponent<PlayerProgressSync>();
 			SoundManager sounds = SoundManager.Instance;
 		}
 		App.Navigate(firstNavigation);

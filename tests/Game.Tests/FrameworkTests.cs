@@ -52,6 +52,7 @@ namespace Game.Tests
 			Assert.True(Gameplay.Paused);
 			Assert.Equal(pausedTicks, ticks);
 			Gameplay.Resume();
+			Run(0.1f);
 			Gameplay.Finish();
 			Run(0.1f);
 			Gameplay.Restart();
@@ -67,6 +68,7 @@ namespace Game.Tests
 			Gameplay.Init(new GameplayContext(MakeGame(100, 1f), App.CurrentDifficulty));
 			Gameplay.Run();
 			Run(0.1f);
+			Gameplay.Context.Time.Start();
 			Gameplay.Context.AddScore(60);
 			Run(0.1f);
 			Assert.Equal(3, Gameplay.Context.GetReachedStars());

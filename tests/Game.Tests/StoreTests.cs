@@ -9,12 +9,10 @@ namespace Game.Tests
 	/// <summary>The store service as the program holds it: goods from Resources/Goods, Soomla stand-in underneath.</summary>
 	public class StoreTests : TestBase
 	{
-		/// <summary>The app object of the first scene with its store service, run until the store is initialised.</summary>
+		/// <summary>The program started: its app object holds the store service.</summary>
 		static void StartStore()
 		{
-			GameObject app = new GameObject("App");
-			app.AddComponent<SoomlaStoreService>();
-			Run(0.1f);
+			StartApp();
 			Assert.True(StoreService.IsAvailable() && GameShop.IsAvailable());
 		}
 
@@ -23,7 +21,7 @@ namespace Game.Tests
 		{
 			StartStore();
 			StoreService.GiveItem("candy", 2);
-			GameShop.BuyItem("candyPack");
+			GameShop.BuyItem("candy_x60");
 			Run(0.1f);
 			Assert.Equal(2, StoreService.GetBalance("candy"));
 		}
@@ -34,27 +32,25 @@ namespace Game.Tests
 			StartStore();
 			StoreService.GiveItem("candy", 2);
 			SoomlaStore.PayNextMarketPurchase();
-			GameShop.BuyItem("candyPack");
-			Assert.Equal(12, StoreService.GetBalance("candy"));
+			GameShop.BuyItem("candy_x60");
+			Assert.Equal(62, StoreService.GetBalance("candy"));
 			EngineLoop.Reset(true);
 			StartStore();
-			Assert.Equal(12, StoreService.GetBalance("candy"));
+			Assert.Equal(62, StoreService.GetBalance("candy"));
 		}
 
 		[Fact]
-		public void Store_RestoreAfterANewInstall_OwnsThePaidFullVersionAgain()
+		public void Store_RestoreAfterANewInstall_OwnsThePaidLifetimeGoodAgain()
 		{
 			StartStore();
 			SoomlaStore.PayNextMarketPurchase();
-			GameShop.BuyItem("fullVersion");
-			Assert.True(StoreService.HasItem("fullVersion"));
+			GameShop.BuyItem("no_ads");
+			Assert.True(StoreService.HasItem("no_ads"));
 			EngineLoop.Reset();
 			StartStore();
-			Assert.False(StoreService.HasItem("fullVersion"));
+			Assert.False(StoreService.HasItem("no_ads"));
 			GameShop.RestorePurchases();
-			Assert.True(StoreService.HasItem("fullVersion"));
-			// The full version makes the candies unlimited.
-			Assert.Equal(999, StoreService.GetBalance("candy"));
+			Assert.True(StoreService.HasItem("no_ads"));
 		}
 	}
 }

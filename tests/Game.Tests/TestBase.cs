@@ -44,6 +44,7 @@ namespace Game.Tests
 			AppLoader loader = boot.AddComponent<AppLoader>();
 			loader.firstNavigation = Resources.Load<NavigationInfo>("Navigation/Start");
 			boot.SetActive(true);
+			for (int i = 0; i < 500 && Application.loadedLevelName != loader.firstNavigation.sceneName; i++) EngineLoop.Step(0.02f);
 			Run(0.1f);
 		}
 
