@@ -1,0 +1,61 @@
+// Stand-in for the Mobile Native Popups plug-in's rate dialog (MobileNativeRateUs, MNDialogResult): Start shows the dialog; the user's answer (Answer) calls OnComplete, and "rate" opens the store page.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public enum MNDialogResult
+{
+	RATED,
+	REMIND,
+	DECLINED
+}
+
+public class MobileNativeRateUs
+{
+	static GameObject run;
+	static readonly List<MobileNativeRateUs> started = new List<MobileNativeRateUs>();
+
+	public string title, message, yes, later, no;
+	public string url, appleId;
+	public event Action<MNDialogResult> OnComplete = delegate { };
+
+	/// <summary>The rate dialogs shown in this run of the app; the last one is on screen until it is answered.</summary>
+	public static List<MobileNativeRateUs> Started { get { Fresh(); return started; } }
+	public bool Answered { get; private set; }
+
+	static void Fresh()
+	{
+		if (run != null) return;
+		run = new GameObject("Native popups");
+		UnityEngine.Object.DontDestroyOnLoad(run);
+		started.Clear();
+	}
+
+	public MobileNativeRateUs(string title, string message, string yes, string later, string no)
+	{
+		this.title = title;
+		this.message = message;
+		this.yes = yes;
+		this.later = later;
+		this.no = no;
+	}
+
+	public void SetAndroidAppUrl(string url) { this.url = url; }
+	public void SetAppleId(string appleId) { this.appleId = appleId; }
+
+	public void Start()
+	{
+		Fresh();
+		started.Add(this);
+		Debug.Log("Rate dialog: " + title + " / " + message);
+	}
+
+	/// <summary>The user taps one of the dialog's buttons: "rate" opens the store page, then the result goes to OnComplete.</summary>
+	public void Answer(MNDialogResult result)
+	{
+		if (Answered || !started.Contains(this)) return;
+		Answered = true;
+		if (result == MNDialogResult.RATED) Application.OpenURL(url);
+		OnComplete(result);
+	}
+}

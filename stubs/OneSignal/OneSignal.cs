@@ -1,0 +1,39 @@
+// Stand-in for the OneSignal push SDK for Unity: Init records the app and the handler, and a push that arrives (ReceivePush, as the service would deliver it) is handed to that handler.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class OneSignal
+{
+	public delegate void NotificationReceived(string message, Dictionary<string, object> additionalData, bool isActive);
+
+	static GameObject run;
+	static NotificationReceived handler;
+
+	public static string AppId { get; private set; }
+
+	/// <summary>The SDK lives for one run of the app: after the engine is reset (a new start) it is not initialized.</summary>
+	static void Fresh()
+	{
+		if (run != null) return;
+		run = new GameObject("OneSignal SDK");
+		Object.DontDestroyOnLoad(run);
+		AppId = null;
+		handler = null;
+	}
+
+	public static void Init(string appId, string googleProjectNumber, NotificationReceived inNotificationDelegate)
+	{
+		Fresh();
+		AppId = appId;
+		handler = inNotificationDelegate;
+		Debug.Log("OneSignal: init " + appId);
+	}
+
+	/// <summary>A push reaches the device: an initialized SDK hands it to the app's handler (isActive: the app was in front).</summary>
+	public static void ReceivePush(string message, Dictionary<string, object> additionalData, bool isActive)
+	{
+		Fresh();
+		Debug.Log("OneSignal: push " + message);
+		if (AppId != null && handler != null) handler(message, additionalData ?? new Dictionary<string, object>(), isActive);
+	}
+}
