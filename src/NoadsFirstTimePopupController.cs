@@ -1,3 +1,4 @@
+using Project;
 using Project.Dialogs;
 using Project.Services;
 using UnityEngine;

@@ -4,7 +4,6 @@ using Project.Analytics;
 using Project.Buttons;
 using Project.Controllers;
 using Project.Events;
-using Project.Historical;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace Project.Analytics
@@ -90,6 +91,22 @@ namespace Project.Analytics
 		public void LogEvent(string eventId, Dictionary<string, string> parameters, bool timed = false)
 		{
 			_flurry.LogEvent(eventId, parameters, timed);
+		}
+
+		public void LogEvent(string eventId, Dictionary<string, object> parameters, bool timed = false)
+		{
+			var values = new Dictionary<string, string>();
+			foreach (var parameter in parameters)
+				values.Add(parameter.Key, System.Convert.ToString(parameter.Value));
+			_flurry.LogEvent(eventId, values, timed);
+		}
+
+		public void LogEvent(string eventId, Hashtable parameters)
+		{
+			var values = new Dictionary<string, string>();
+			foreach (DictionaryEntry parameter in parameters)
+				values.Add(parameter.Key.ToString(), System.Convert.ToString(parameter.Value));
+			_flurry.LogEvent(eventId, values, false);
 		}
 
 		public void EndTimedEvent(string eventId)
