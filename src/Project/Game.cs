@@ -84,6 +84,11 @@ namespace Project
 		{
 			return specificSettings.GetCurrentSettings();
 		}
+
+		public T GetSpecificParams<T>() where T : GameParametersBase
+		{
+			return (T)GetSpecificParams();
+		}
         /// <summary>
         /// Возвращает лимит времени для текущей сложности
         /// </summary>

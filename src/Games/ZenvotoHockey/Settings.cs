@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-namespace Games.ZenvotoHockey
+namespace Games.MashaHockey
 {
     /// <summary>
     /// Group of UI objects.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Games.ZenvotoHockey
+namespace Games.MashaHockey
 {
     /// <summary>
     /// Groug event and audiosourse
@@ -52,5 +52,20 @@ namespace Games.ZenvotoHockey
             soundController = ObjectRiferences.soundController; //get general sound controller
         }
 
+    }
+
+    /// <summary>
+    /// General sound controller of the scene: holds the clips bound to event names and registers
+    /// itself in Awake, so the other sound sources find it in their Start.
+    /// </summary>
+    public class SoundController : MonoBehaviour
+    {
+        [SerializeField] private EventsWithSounds[] eventsWithSounds; //clips by event
+        [SerializeField] private RandomEventsWithSounds[] randomEventsWithSounds; //random clips by event
+
+        void Awake()
+        {
+            ObjectRiferences.soundController = this; //set object reference
+        }
     }
 }
