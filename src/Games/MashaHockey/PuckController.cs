@@ -125,7 +125,7 @@ namespace Games.MashaHockey
                         MoveTo(targetPosition, speedMove, GetIfActivate());
                         // Once tapped, the idle timer and further taps are off for this object.
                         ifTap = true;
-                    }
+                    // The shot sound plays only for a tap that shoots.
                     switch (typeObject)
                     {
                         case TypeObject.PUCK:
@@ -139,6 +139,7 @@ namespace Games.MashaHockey
                         case TypeObject.GOLD_PUCK:
                             SoundManager.Instance.PlaySound("goldenPuckHit", false, false, false, 1f);
                         break;
+                    }
                     }
 
                 }

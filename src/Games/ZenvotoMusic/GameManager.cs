@@ -897,7 +897,13 @@ namespace Games.ZenvotoMusic
 
                         var line = (linesList[inst] - 1);
 
-                        if (goldNoteActive)
+                        // Every 20th note sets alarmActivae, so the next one is the alarm.
+                        if (alarmActivae)
+                        {
+                            alarmActivae = false;
+                            instObject = alarm;
+                        }
+                        else if (goldNoteActive)
                         {
                             goldNoteActive = false;
                             instObject = goldNote[line];
