@@ -1,0 +1,261 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Games.ZenvotoMusic;
+using Project;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using MusicManager = Games.ZenvotoMusic.GameManager;
+
+namespace Game.Tests
+{
+	/// <summary>The music scene built as its objects stand, entered as the program enters a game.</summary>
+	public class MusicTests : TestBase
+	{
+		MusicManager manager;
+		CollidersController[] zones = new CollidersController[4];
+		BtnHandler[] buttons = new BtnHandler[4];
+		Transform[] spawns = new Transform[4];
+		AudioSource plus;
+
+		static string TimingFile { get { return FileHandler.GetPath() + "timing.txt"; } }
+
+		static void Set(object o, string field, object value)
+		{
+			o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
+		}
+
+		static GameObject Make(string name, Transform parent, Vector3 localPosition, params System.Type[] components)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent(parent, false);
+			go.transform.localPosition = localPosition;
+			foreach (System.Type t in components) go.AddComponent(t);
+			return go;
+		}
+
+		static GameObject Prefab(string path, ObjType type)
+		{
+			GameObject go = Make(path, null, Vector3.zero, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(NoteController));
+			go.tag = "QUANEVEX_Note";
+			go.GetComponent<BoxCollider2D>().size = new Vector2(50, 50);
+			go.GetComponent<NoteController>().type = type;
+			Resources.Register(path, go);
+			return go;
+		}
+
+		/// <summary>Four lanes in a panel of pixels (1/100 of a world unit): notes fall from y 500 through the hit zones at -300.</summary>
+		void Build(string chart)
+		{
+			if (File.Exists(TimingFile)) File.Delete(TimingFile);
+			new GameObject("App").AddComponent<AppController>().Init(Resources.Load<NavigationInfo>("Navigation/Start"));
+			Project.Game game = Project.Game.LoadByGameId("Music");
+			Gameplay.Init(new GameplayContext(game, App.CurrentDifficulty));
+
+			var scene = new GameObject("Scene");
+			scene.SetActive(false);
+			SoundsController sounds = Make("Sounds", scene.transform, Vector3.zero, typeof(AudioSource), typeof(SoundsController)).GetComponent<SoundsController>();
+			plus = Make("Plus", scene.transform, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
+			Set(sounds, "plusAudioSource", plus);
+			Set(sounds, "eventsWithSounds", new SoundsController.EventsWithSounds[0]);
+			Make("BonusSounds", scene.transform, Vector3.zero, typeof(AudioSource), typeof(BonusSoundsSource));
+
+			manager = Make("GameManager", scene.transform, Vector3.zero, typeof(MusicManager)).GetComponent<MusicManager>();
+			manager.game = game;
+			manager.timingDataEasy = manager.timingDataNormal = manager.timingDataHard = chart;
+			manager.timePath = new float[] { 1, 1, 1, 1 };
+			manager.parrent = Make("Lanes", scene.transform, Vector3.zero).transform;
+			manager.parrent.localScale = Vector3.one / 100f;
+			manager.note = new GameObject[4];
+			manager.goldNote = new GameObject[4];
+			manager.spawns = spawns;
+			manager.targets = new Transform[4];
+			manager.colliders = zones;
+			manager.btn = new Button[4];
+			for (int i = 0; i < 4; i++)
+			{
+				float x = -300 + 200 * i;
+				manager.note[i] = Prefab("Music/Note" + i, ObjType.NOTE);
+				manager.goldNote[i] = Prefab("Music/GoldNote" + i, ObjType.GOLD_NOTE);
+				spawns[i] = Make("Spawn" + i, manager.parrent, new Vector3(x, 500, 0)).transform;
+				manager.targets[i] = Make("Target" + i, manager.parrent, new Vector3(x, -600, 0)).transform;
+				zones[i] = Make("Zone" + i, manager.parrent, new Vector3(x, -300, 0), typeof(BoxCollider2D), typeof(CollidersController)).GetComponent<CollidersController>();
+				zones[i].GetComponent<BoxCollider2D>().size = new Vector2(100, 100);
+				zones[i].GetComponent<BoxCollider2D>().isTrigger = true;
+				manager.btn[i] = Make("Button" + i, scene.transform, Vector3.zero, typeof(Animator), typeof(Button), typeof(BtnHandler)).GetComponent<Button>();
+				buttons[i] = manager.btn[i].GetComponent<BtnHandler>();
+				Set(buttons[i], "btnType", (BtnHandler.BtnType)i);
+			}
+			manager.alarm = Prefab("Music/Alarm", ObjType.ALARM);
+			manager.roads = Make("Roads", scene.transform, Vector3.zero, typeof(Animator));
+			manager.tutorial = Make("Tutorial", scene.transform, Vector3.zero);
+			manager.skeletonAnimation = Make("Masha", scene.transform, Vector3.zero, typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
+			manager.canvasInterface = Make("Canvas", scene.transform, Vector3.zero);
+			Transform canvas = manager.canvasInterface.transform;
+			manager.timerText = Make("Timer", canvas, Vector3.zero, typeof(Text)).GetComponent<Text>();
+			manager.screenTimerText = Make("Countdown", canvas, Vector3.zero, typeof(Text)).GetComponent<Text>();
+			manager.scoreText = Make("Score", canvas, Vector3.zero, typeof(Text)).GetComponent<Text>();
+			manager.comboText = Make("Combo", canvas, Vector3.zero, typeof(Animator), typeof(Text)).GetComponent<Text>();
+			manager.pausePanel = Make("PausePanel", canvas, Vector3.zero);
+			manager.pauseBtn = Make("PauseButton", canvas, Vector3.zero, typeof(Button)).GetComponent<Button>();
+			scene.SetActive(true);
+			EngineLoop.Step(0.02f);
+		}
+
+		/// <summary>Dismisses the tutorial and lets the 3-s countdown run out.</summary>
+		void Countdown()
+		{
+			manager.HideTutotial();
+			Run(1.6f);
+			Run(3.1f);
+		}
+
+		/// <summary>Waits for a note in the lane's zone and presses the lane button.</summary>
+		void Hit(int lane)
+		{
+			for (int i = 0; i < 200 && !zones[lane].GetInZone(); i++) EngineLoop.Step(0.02f);
+			Assert.True(zones[lane].GetInZone());
+			Tap(lane);
+		}
+
+		void Tap(int lane)
+		{
+			buttons[lane].OnPointerDown(new PointerEventData(null));
+		}
+
+		static GameObject[] Notes()
+		{
+			return GameObject.FindGameObjectsWithTag("QUANEVEX_Note");
+		}
+
+		[Fact]
+		public void CountdownThenNotesComeFromTheChart()
+		{
+			Build("l 2 t 2\nl 4 t 3");
+			Assert.True(manager.tutorial.activeSelf);
+			manager.HideTutotial();
+			Run(1.6f);
+			Assert.False(manager.tutorial.activeSelf);
+			Assert.Equal("3", manager.screenTimerText.text);
+			Run(3.1f);
+			Assert.Equal(StateGame.GAME, manager.GetStateGame());
+			Assert.False(manager.screenTimerText.gameObject.activeSelf);
+
+			// Each note comes its lane's path time (1 s) before its hit time.
+			Run(0.7f);
+			Assert.Empty(Notes());
+			Run(0.5f);
+			Assert.Equal(spawns[1].position.x, Assert.Single(Notes()).transform.position.x);
+			Run(1f);
+			Assert.Equal(2, Notes().Length);
+		}
+
+		[Fact]
+		public void HitsInTheZoneScoreGoldComboAndAlarm()
+		{
+			Build(string.Join("\n", Enumerable.Range(1, 21).Select(t => "l 1 t " + t)));
+			Countdown();
+			for (int i = 1; i <= 20; i++) Hit(0);
+			// 20 notes: 17 plain (1 each), gold notes 6, 11, 16 (3 each), two combos (25 each).
+			Assert.Equal(76, Gameplay.Context.Score);
+			Assert.Equal("76", manager.scoreText.text);
+
+			// The note after the 20th is the alarm: +5 s.
+			for (int i = 0; i < 200 && !zones[0].GetInZone(); i++) EngineLoop.Step(0.02f);
+			Assert.Equal(ObjType.ALARM, zones[0].GetObjType());
+			float left = Gameplay.Context.Time.TimerValue;
+			Tap(0);
+			Assert.True(Gameplay.Context.Time.TimerValue > left + 4.9f);
+			Assert.Equal(76, Gameplay.Context.Score);
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		[Fact]
+		public void TapOutOfZoneAndMissedNoteResetTheCombo()
+		{
+			Build("l 1 t 1\nl 1 t 2\nl 1 t 3");
+			Countdown();
+			Hit(0);
+			Assert.Equal(1, manager.GetComboCount());
+			Tap(1);
+			Assert.Equal(0, manager.GetComboCount());
+			Assert.Equal(1, Gameplay.Context.Score);
+
+			Hit(0);
+			Assert.Equal(1, manager.GetComboCount());
+			Assert.Equal(1f, plus.volume);
+			// The third note falls through its zone unplayed.
+			for (int i = 0; i < 200 && !zones[0].GetInZone(); i++) EngineLoop.Step(0.02f);
+			Run(0.5f);
+			Assert.Equal(0, manager.GetComboCount());
+			Assert.Equal(0f, plus.volume);
+			Assert.Equal(2, Gameplay.Context.Score);
+		}
+
+		[Fact]
+		public void PauseFreezesNotesAndResumeCountsDownAgain()
+		{
+			Build("l 1 t 1");
+			Countdown();
+			Run(0.2f);
+			Transform note = Assert.Single(Notes()).transform;
+			manager.GamePause();
+			Run(0.1f);
+			Assert.Equal(StateGame.PAUSE, manager.GetStateGame());
+			Assert.True(manager.pausePanel.activeSelf);
+			Vector3 at = note.position;
+			float left = Gameplay.Context.Time.TimerValue;
+			Run(1f);
+			Assert.Equal(at, note.position);
+			Assert.Equal(left, Gameplay.Context.Time.TimerValue);
+
+			manager.Resume();
+			Run(0.1f);
+			Assert.False(manager.pausePanel.activeSelf);
+			Assert.Equal(StateGame.READINESS, manager.GetStateGame());
+			Run(3.1f);
+			Assert.Equal(StateGame.GAME, manager.GetStateGame());
+			Assert.NotEqual(at, note.position);
+		}
+
+		[Fact]
+		public void RecordModeWritesTheTimingFileAndPlayModeReadsItBack()
+		{
+			Build("l 1 t 1");
+			manager.StartRecording();
+			Run(0.1f);
+			Countdown();
+			Assert.Empty(Notes());
+			Run(1f);
+			Tap(2);
+			Run(1f);
+			Tap(0);
+			Run(60f);
+			Assert.True(Gameplay.Finished);
+			string[] lines = File.ReadAllLines(TimingFile);
+			Assert.Equal(2, lines.Length);
+			Assert.StartsWith("l 3 t 1", lines[0]);
+			Assert.StartsWith("l 1 t 2", lines[1]);
+
+			manager.PlayRecording();
+			Run(0.1f);
+			Countdown();
+			Run(0.2f);
+			Assert.Equal(spawns[2].position.x, Assert.Single(Notes()).transform.position.x);
+		}
+
+		[Fact]
+		public void TimeOutFinishesTheRound()
+		{
+			Build("l 1 t 1");
+			Countdown();
+			Run(59.5f);
+			Assert.False(Gameplay.Finished);
+			Run(1f);
+			Assert.True(Gameplay.Finished);
+			Assert.True(Gameplay.Context.Time.Stopped);
+		}
+	}
+}
