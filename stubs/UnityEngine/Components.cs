@@ -704,18 +704,25 @@ namespace UnityEngine
 
 		public static void Simulate()
 		{
-			Collider2D[] all = Colliders().ToArray();
+			// Sweep and prune along x: colliders sorted by their left edge, each checked only against those that start before it ends.
+			var all = Colliders().Select(c => new { c, b = c.bounds, trigger = c.isTrigger, body = c.attachedRigidbody != null }).OrderBy(x => x.b.min.x).ToArray();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < all.Length; i++)
-				for (int j = i + 1; j < all.Length; j++)
+				for (int j = i + 1; j < all.Length && all[j].b.min.x <= all[i].b.max.x; j++)
 				{
-					Collider2D a = all[i], b = all[j];
-					if (!(a.isTrigger || b.isTrigger) || a.attachedRigidbody == null && b.attachedRigidbody == null || !Overlap(a, b)) continue;
-					now.Add((a, b));
-					string msg = touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-					a.gameObject.SendMessage(msg, b, SendMessageOptions.DontRequireReceiver);
-					b.gameObject.SendMessage(msg, a, SendMessageOptions.DontRequireReceiver);
+					var x = all[i]; var y = all[j];
+					if (!(x.trigger || y.trigger) || !(x.body || y.body) || x.b.min.y > y.b.max.y || x.b.max.y < y.b.min.y) continue;
+					var pair = x.c.GetInstanceID() < y.c.GetInstanceID() ? (x.c, y.c) : (y.c, x.c);
+					now.Add(pair);
 				}
+			foreach (var pair in now)
+			{
+				Collider2D a = pair.Item1, b = pair.Item2;
+				if (!a || !b || !a.isActiveAndEnabled || !b.isActiveAndEnabled) continue;
+				string msg = touching.Contains(pair) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
+				a.gameObject.SendMessage(msg, b, SendMessageOptions.DontRequireReceiver);
+				b.gameObject.SendMessage(msg, a, SendMessageOptions.DontRequireReceiver);
+			}
 			foreach (var pair in touching)
 				if (!now.Contains(pair) && pair.Item1 && pair.Item2)
 				{

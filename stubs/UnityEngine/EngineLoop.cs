@@ -15,7 +15,7 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
 		static readonly List<PendingLoad> loads = new List<PendingLoad>();
-		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
 		static readonly List<string> sceneNames = new List<string>();
 
 		/// <summary>Exceptions thrown by the game's code inside Unity messages, coroutines and Invoke (Unity logs them and goes on).</summary>
@@ -52,7 +52,7 @@ namespace UnityEngine
 
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
-			string key = type.FullName + "::" + name;
+			var key = (type, name);
 			if (methodCache.TryGetValue(key, out MethodInfo m)) return m;
 			for (Type t = type; t != null && m == null; t = t.BaseType)
 				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
