@@ -31,6 +31,16 @@ namespace Game.Tests
 			return go;
 		}
 
+		/// <summary>A Spine skeleton whose data holds the named animations.</summary>
+		internal static SkeletonAnimation Skeleton(GameObject go, params string[] animations)
+		{
+			var data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+			data.skeletonJSON = new TextAsset("{\"bones\":[{\"name\":\"root\"}],\"animations\":{" + string.Join(",", System.Array.ConvertAll(animations, a => "\"" + a + "\":{}")) + "}}");
+			SkeletonAnimation skeleton = go.AddComponent<SkeletonAnimation>();
+			skeleton.skeletonDataAsset = data;
+			return skeleton;
+		}
+
 		Transform Template(Transform rink, PuckController.TypeObject type)
 		{
 			GameObject go = Make(type.ToString(), rink, Vector3.zero, typeof(BoxCollider), typeof(AudioSource), typeof(PuckController));
@@ -59,7 +69,11 @@ namespace Game.Tests
 			gate.GetComponent<BoxCollider>().isTrigger = true;
 			Transform target = Make("ConveyorTarget", rink.transform, new Vector3(-200, -395, -71)).transform;
 			conveyor = Make("Conveyor", scene.transform, Vector3.zero, typeof(ConveyorController)).GetComponent<ConveyorController>();
-			Make("Masha", scene.transform, Vector3.zero, typeof(SkeletonAnimation), typeof(AudioSource), typeof(MashaSoundController), typeof(MashaAnimationController));
+			GameObject masha = Make("Masha", scene.transform, Vector3.zero);
+			Skeleton(masha, "masha_lol", "masha_stryke", "masha_sad", "masha_idle");
+			masha.AddComponent<AudioSource>();
+			masha.AddComponent<MashaSoundController>();
+			masha.AddComponent<MashaAnimationController>();
 			Make("Sounds", scene.transform, Vector3.zero, typeof(SoundController));
 			Transform star = Make("StarBonus", rink.transform, new Vector3(400, 600, -71), typeof(BoxCollider)).transform;
 			Transform clock = Make("ClockBonus", rink.transform, new Vector3(-400, 600, -71), typeof(BoxCollider)).transform;

@@ -91,7 +91,7 @@ namespace Game.Tests
 			manager.alarm = Prefab("Music/Alarm", ObjType.ALARM);
 			manager.roads = Make("Roads", scene.transform, Vector3.zero, typeof(Animator));
 			manager.tutorial = Make("Tutorial", scene.transform, Vector3.zero);
-			manager.skeletonAnimation = Make("Masha", scene.transform, Vector3.zero, typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
+			manager.skeletonAnimation = HockeyTests.Skeleton(Make("Masha", scene.transform, Vector3.zero), "animation");
 			manager.canvasInterface = Make("Canvas", scene.transform, Vector3.zero);
 			Transform canvas = manager.canvasInterface.transform;
 			manager.timerText = Make("Timer", canvas, Vector3.zero, typeof(Text)).GetComponent<Text>();
@@ -155,7 +155,7 @@ namespace Game.Tests
 		[Fact]
 		public void HitsInTheZoneScoreGoldComboAndAlarm()
 		{
-			Build(string.Join("\n", Enumerable.Range(1, 21).Select(t => "l 1 t " + t)));
+			Build(string.Join("\n", Enumerable.Range(2, 21).Select(t => "l 1 t " + t)));
 			Countdown();
 			for (int i = 1; i <= 20; i++) Hit(0);
 			// 20 notes: 17 plain (1 each), gold notes 6, 11, 16 (3 each), two combos (25 each).
@@ -175,7 +175,7 @@ namespace Game.Tests
 		[Fact]
 		public void TapOutOfZoneAndMissedNoteResetTheCombo()
 		{
-			Build("l 1 t 1\nl 1 t 2\nl 1 t 3");
+			Build("l 1 t 2\nl 1 t 3\nl 1 t 4");
 			Countdown();
 			Hit(0);
 			Assert.Equal(1, manager.GetComboCount());
@@ -197,9 +197,9 @@ namespace Game.Tests
 		[Fact]
 		public void PauseFreezesNotesAndResumeCountsDownAgain()
 		{
-			Build("l 1 t 1");
+			Build("l 1 t 2");
 			Countdown();
-			Run(0.2f);
+			Run(1.1f);
 			Transform note = Assert.Single(Notes()).transform;
 			manager.GamePause();
 			Run(0.1f);
@@ -223,7 +223,7 @@ namespace Game.Tests
 		[Fact]
 		public void RecordModeWritesTheTimingFileAndPlayModeReadsItBack()
 		{
-			Build("l 1 t 1");
+			Build("l 1 t 2");
 			manager.StartRecording();
 			Run(0.1f);
 			Countdown();
@@ -249,7 +249,7 @@ namespace Game.Tests
 		[Fact]
 		public void TimeOutFinishesTheRound()
 		{
-			Build("l 1 t 1");
+			Build("l 1 t 2");
 			Countdown();
 			Run(59.5f);
 			Assert.False(Gameplay.Finished);

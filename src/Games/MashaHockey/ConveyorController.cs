@@ -51,11 +51,11 @@ namespace Games.MashaHockey
 		}
 
 		/// <summary>
-		/// The object waiting to be shot, or null once it has been shot.
+		/// The object handed over for shooting: from its arrival at the target until it is shot.
 		/// </summary>
 		public PuckController GetPuckClone()
 		{
-			return handedOver ? null : puck;
+			return puck != null && puck.GetIfActivate() && !handedOver ? puck : null;
 		}
 		public void ResetPuckClone()
 		{
