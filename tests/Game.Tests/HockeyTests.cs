@@ -204,6 +204,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TapThatHitsNothingShootsNothingAndSoundsNothing()
+		{
+			Build();
+			SoundManager sounds = new GameObject("SoundManager").AddComponent<SoundManager>();
+			Set(sounds, "actionSounds", System.Array.ConvertAll(new[] { "puckHit", "snowballHit", "goldenPuckHit" }, a => new SceneActionSounds { ActionName = a, VoiceIds = new int[0], SfxVoice = new int[0], Sfx = new[] { 0 } }));
+			Set(sounds, "clips", new[] { new AudioClip() });
+			Countdown();
+			PuckController puck = Ready();
+			Tap(new Vector2(1275, 360));	// beyond the rink's edge
+			Assert.Same(puck, conveyor.GetPuckClone());
+			Assert.All(sounds.GetComponents<AudioSource>(), s => Assert.Empty(s.PlayedOneShots));
+
+			Tap(new Vector2(1000, 360));
+			Assert.Null(conveyor.GetPuckClone());
+			Assert.Single(sounds.GetComponents<AudioSource>(), s => s.PlayedOneShots.Count == 1);
+		}
+
+		[Fact]
 		public void SnowballsOnThePenguinScoreAndTheThirdStunsIt()
 		{
 			Build();
