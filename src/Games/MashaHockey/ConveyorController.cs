@@ -80,8 +80,6 @@ namespace Games.MashaHockey
 			clone.localPosition = conveyorSettings.puckPossition;
 			clone.gameObject.SetActive(true);
 			puck = clone.GetComponent<PuckController>();
-			puck.SetPuckIsCreat();
-			puck.SetIfActivate(false);
 			targetPosition = conveyorSettings.parent.InverseTransformPoint(conveyorSettings.target.position);
 			targetPosition.z = conveyorSettings.puckPossition.z;
 			puck.MoveTo(targetPosition, settings.GetPuckSettings().speed);
@@ -132,8 +130,13 @@ namespace Games.MashaHockey
 					LostThePuck();
 				return;
 			}
-			if (puck != null && !puck.GetIfActivate() && puck.transform.localPosition == targetPosition)
-				puck.SetIfActivate(true);
+			if (puck != null && !puck.GetIfActivate())
+			{
+				// Marked while it rides, as its Start clears the mark: a restart removes it.
+				puck.SetPuckIsCreat();
+				if (puck.transform.localPosition == targetPosition)
+					puck.SetIfActivate(true);
+			}
 
 			if (bonus != null && Input.GetMouseButtonDown(0))
 			{
