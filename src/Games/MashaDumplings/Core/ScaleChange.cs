@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
 namespace Games.MashaDumplings.Core
 {

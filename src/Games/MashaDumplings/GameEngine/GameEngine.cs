@@ -9,7 +9,6 @@ using Games.MashaDumplings.UI;
 using Project.Events;
 using UnityEngine;
 using System.Collections.Generic;
-using Spine.Unity;
 using CYTEBEX.QuaneVex.Dumplings;
 using Games.MashaDumplings.GameEngine.Managers.TutorialManager;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Games.MashaDumplings.Configs;
 using Games.MashaDumplings.UI;
 using Games.MashaDumplings.Core;
 using Games.MashaDumplings.GameEngine;

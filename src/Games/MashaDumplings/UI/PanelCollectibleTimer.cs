@@ -1,16 +1,12 @@
 namespace Games.MashaDumplings.UI
 {
 	using GameEngine;
-	using GameEngine.Managers.CurrencyManager;
 	using GameEngine.Managers.TimerManager;
 	using GameEngine.Managers.TimerManager.Controllers;
 	using Core;
-	using Serialization;
-	using TouchScript.Gestures;
 	using UnityEngine;
 	using Project.UI;
 	using Managers;
-	using Configs;
 	using Managers.TimerManager.Settings;
 
 	/// <summary>

@@ -1,14 +1,10 @@
 namespace Games.MashaDumplings.UI
 {
 	using GameEngine;
-	using GameEngine.Managers.CurrencyManager;
 	using Core;
-	using Serialization;
-	using TouchScript.Gestures;
 	using UnityEngine;
 	using Project.UI;
 	using Managers;
-	using Configs;
 	using Managers.CollectableObjectsManager.Settings;
 
 	/// <summary>

@@ -1,12 +1,11 @@
 using Games.MashaDumplings;
-using Games.MashaDumplings.Audio;
-using Games.MashaDumplings.Audio.Settings;
 using Games.MashaDumplings.Core;
 using Games.MashaDumplings.GameEngine;
 using Games.MashaDumplings.GameEngine.Managers.GameManager;
 using Project;
 using UnityEngine;
 using UnityEngine.UI;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
 namespace Games.MashaDumplings.UI
 {

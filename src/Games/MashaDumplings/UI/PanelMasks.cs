@@ -1,10 +1,5 @@
-using Games.MashaDumplings.Audio.Settings;
 using Games.MashaDumplings.Core;
 using Games.MashaDumplings.GameEngine;
-using Games.MashaDumplings.GameEngine.Managers.ColliderManager;
-using Games.MashaDumplings.Movements;
-using Games.MashaDumplings.Movements.Settings;
-using Games.MashaDumplings.Project.UI;
 using Games.MashaDumplings.UI;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,4 @@
 using Games.MashaDumplings;
-using Games.MashaDumplings.Audio;
-using Games.MashaDumplings.Audio.Settings;
 using Games.MashaDumplings.Core;
 using Games.MashaDumplings.GameEngine;
 using Games.MashaDumplings.GameEngine.Managers.GameManager;

@@ -1,7 +1,6 @@
 using Games.MashaDumplings.Core;
 using Games.MashaDumplings.GameEngine;
 using Games.MashaDumplings.GameEngine.Managers.GameManager;
-using Games.MashaDumplings.Configs;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,8 @@
-using Games.ZenvotoDumplings.GameEngine;
+using Games.MashaDumplings.GameEngine;
 using System;
 using UnityEngine;
 
-namespace Games.ZenvotoDumplings.UI
+namespace Games.MashaDumplings.UI
 {
 	/**
 	 * Class <c>CanvasBase</c> is base class to work with Global Panels.

@@ -1,13 +1,14 @@
-using Games.ZenvotoDumplings.GameEngine;
-using Games.ZenvotoDumplings.GameEngine.Managers.GameManager;
-using Games.ZenvotoDumplings.Core;
+using Games.MashaDumplings.GameEngine;
+using Games.MashaDumplings.GameEngine.Managers.GameManager;
+using Games.MashaDumplings.Core;
 using Project;
 using Project.Events;
 using System;
 using UnityEngine;
-using Games.ZenvotoDumplings.Managers;
+using Games.MashaDumplings.Managers;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
-namespace Games.ZenvotoDumplings.UI
+namespace Games.MashaDumplings.UI
 {
 	/**
 	 * Class <c>CanvasInterface</c> is used to activate and manage the game interface panels.

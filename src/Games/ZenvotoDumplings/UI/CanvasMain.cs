@@ -1,6 +1,6 @@
-using Games.ZenvotoDumplings.GameEngine;
+using Games.MashaDumplings.GameEngine;
 
-namespace Games.ZenvotoDumplings.UI
+namespace Games.MashaDumplings.UI
 {
     /**
 	 * Class <c>CanvasMain</c> is a class extending global canvas to interact with the main game canvas.

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
-using Games.ZenvotoDumplings.GameEngine;
-using Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers;
-using Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Settings;
+using Games.MashaDumplings.GameEngine;
+using Games.MashaDumplings.Managers.CollectableObjectsManager.Controllers;
+using Games.MashaDumplings.Managers.CollectableObjectsManager.Settings;
 using System.Linq;
-using Games.ZenvotoDumplings.Core;
+using Games.MashaDumplings.Core;
 using UnityEngine;
 
-namespace Games.ZenvotoDumplings.UI
+namespace Games.MashaDumplings.UI
 {
 	/**
 	 * Class <c>PanelCollectableObjects</c> is a class extending global panel to create collectable objects.

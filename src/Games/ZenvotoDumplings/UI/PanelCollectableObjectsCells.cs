@@ -1,9 +1,9 @@
-using Games.ZenvotoDumplings.Core;
-using Games.ZenvotoDumplings.GameEngine;
-using Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Settings;
+using Games.MashaDumplings.Core;
+using Games.MashaDumplings.GameEngine;
+using Games.MashaDumplings.Managers.CollectableObjectsManager.Settings;
 using UnityEngine;
 
-namespace Games.ZenvotoDumplings.UI
+namespace Games.MashaDumplings.UI
 {
 	/**
 	 * Class <c>PanelCollectableObjectsCells</c> is a class extending global panel to control cells to collect objects.

@@ -1,8 +1,8 @@
-using Games.ZenvotoDumplings.GameEngine;
+using Games.MashaDumplings.GameEngine;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Games.ZenvotoDumplings.UI
+namespace Games.MashaDumplings.UI
 {
     /**
 	 * Class <c>PanelPause</c> is a class extending global panel to interact with the game pause.

@@ -6,6 +6,7 @@ using Games.MashaDumplings.GameEngine.Managers.GameManager;
 using Games.MashaDumplings.Managers.CollectableObjectsManager.Controllers;
 using Games.MashaDumplings.UI;
 using UnityEngine;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
 namespace Games.MashaDumplings.Managers.CollectableObjectsManager {
     /// <summary>

@@ -1,7 +1,7 @@
-using Games.ZenvotoDumplings.GameEngine;
+using Games.MashaDumplings.GameEngine;
 using UnityEngine;
 
-namespace Games.ZenvotoDumplings.Managers.Settings
+namespace Games.MashaDumplings.Managers.Settings
 {
     /**
 	 * Class <c>SettingsBase</c> is base class to work with Global Settings.

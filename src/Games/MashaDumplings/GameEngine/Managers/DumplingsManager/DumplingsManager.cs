@@ -3,10 +3,10 @@ using System.Linq;
 using Games.MashaDumplings.Core;
 using Games.MashaDumplings.GameEngine.Managers.DumplingsManager.Controllers;
 using Games.MashaDumplings.Managers;
-using Games.MashaDumplings.Managers.SoundManager;
 using Games.MashaDumplings.UI;
 using UnityEngine;
 using CYTEBEX.QuaneVex.Dumplings;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
 namespace Games.MashaDumplings.GameEngine.Managers.DumplingsManager
 {

@@ -7,6 +7,7 @@ using Games.MashaDumplings.GameEngine.Managers.MashaAnimationManager;
 using Games.MashaDumplings.Managers.CollectableObjectsManager;
 using Games.MashaDumplings.Managers.GameManager.Settings;
 using UnityEngine.UI;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
 namespace Games.MashaDumplings.GameEngine.Managers.GameManager
 {

@@ -1,8 +1,8 @@
 using Games.MashaDumplings.Core;
 using Games.MashaDumplings.Managers.MashaAnimationManager.Settings;
-using Games.MashaDumplings.Types;
-using Spine.Unity;
+using Games.MashaBerries.Types;
 using UnityEngine;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
 namespace Games.MashaDumplings.GameEngine.Managers.MashaAnimationManager
 {

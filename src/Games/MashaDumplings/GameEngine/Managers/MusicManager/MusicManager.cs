@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Games.MashaDumplings.Managers.MusicManager.Settings;
-using Games.MashaDumplings.Types;
+using Games.MashaBerries.Types;
 using UnityEngine;
 
 namespace Games.MashaDumplings.GameEngine.Managers.MusicManager {

@@ -7,6 +7,7 @@ using Games.MashaDumplings.UI;
 using Games.MashaDumplings.UI.PanelMasks;
 using UnityEngine;
 using UnityEngine.UI;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
 namespace Games.MashaDumplings.Managers.CollectableObjectsManager.Controllers
 {

@@ -5,6 +5,7 @@ using Games.MashaDumplings.GameEngine.Managers.GameManager;
 using CYTEBEX;
 using UnityEngine;
 using UnityEngine.UI;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
 namespace Games.MashaDumplings.Managers.CollectableObjectsManager.Controllers
 {

@@ -1,6 +1,6 @@
 using Games.MashaDumplings.GameEngine;
 using Games.MashaDumplings.Managers.Settings;
-using Games.MashaDumplings.Types;
+using Games.MashaBerries.Types;
 using UnityEngine;
 using System.Linq;
 using System;

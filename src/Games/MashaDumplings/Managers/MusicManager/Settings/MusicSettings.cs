@@ -1,7 +1,7 @@
 using System.Linq;
 using Games.MashaDumplings.GameEngine;
 using Games.MashaDumplings.Managers.Settings;
-using Games.MashaDumplings.Types;
+using Games.MashaBerries.Types;
 using UnityEngine;
 
 namespace Games.MashaDumplings.Managers.MusicManager.Settings {

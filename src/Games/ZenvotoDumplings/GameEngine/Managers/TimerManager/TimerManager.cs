@@ -1,9 +1,10 @@
-using Games.ZenvotoDumplings.Core;
-using Games.ZenvotoDumplings.GameEngine.Managers.TimerManager.Controllers;
+using Games.MashaDumplings.Core;
+using Games.MashaDumplings.GameEngine.Managers.TimerManager.Controllers;
 using System.Collections.Generic;
 using UnityEngine;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
-namespace Games.ZenvotoDumplings.GameEngine.Managers.TimerManager
+namespace Games.MashaDumplings.GameEngine.Managers.TimerManager
 {
     /**
 	 * Class <c>TimerManager</c> is a class extending global manager to control the timer controllers.

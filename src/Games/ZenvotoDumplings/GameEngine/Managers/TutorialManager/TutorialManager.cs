@@ -1,9 +1,10 @@
-using Games.ZenvotoDumplings.Core;
-using Games.ZenvotoDumplings.GameEngine.Managers.GameManager;
-using Games.ZenvotoDumplings.UI;
+using Games.MashaDumplings.Core;
+using Games.MashaDumplings.GameEngine.Managers.GameManager;
+using Games.MashaDumplings.UI;
 using UnityEngine;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
-namespace Games.ZenvotoDumplings.GameEngine.Managers.TutorialManager
+namespace Games.MashaDumplings.GameEngine.Managers.TutorialManager
 {
 	/**
 	 * Class <c>TutorialManager</c> is a class extending global manager to control the tutorial panel.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Games.ZenvotoDumplings.Managers.TimerManager.Settings
+namespace Games.MashaDumplings.Managers.TimerManager.Settings
 {
     /**
 	 * Class <c>TimerManagerSettings</c> is a class extending global settings to interact with the inspector.

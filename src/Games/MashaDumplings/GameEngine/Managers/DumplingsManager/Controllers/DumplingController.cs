@@ -6,6 +6,7 @@ using Games.MashaDumplings.UI;
 using CYTEBEX;
 using UnityEngine;
 using UnityEngine.UI;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
 namespace Games.MashaDumplings.GameEngine.Managers.DumplingsManager.Controllers
 {

@@ -1,8 +1,9 @@
-using Games.ZenvotoDumplings.GameEngine.Managers.GameManager;
+using Games.MashaDumplings.GameEngine.Managers.GameManager;
 using UnityEngine;
 using UnityEngine.UI;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
-namespace Games.ZenvotoDumplings.GameEngine.Managers.TimerManager.Controllers
+namespace Games.MashaDumplings.GameEngine.Managers.TimerManager.Controllers
 {
     /**
 	 * Class <c>TimerController</c> is a component specifying the logic of player timer.
@@ -27,7 +28,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.TimerManager.Controllers
 		private Image hashImage;
 		private RectTransform hashRectTransform;
 		private Button hashButton;
-		private Core.BRITETIX_Timer lifeTimer;
+		private BRITETIX_Timer lifeTimer;
 
 		// [MonoBehaviour] Function specific to Unity Engine. Called when the script instance is being loaded.
 		private void Awake() {
@@ -95,7 +96,7 @@ namespace Games.ZenvotoDumplings.GameEngine.Managers.TimerManager.Controllers
 		public TimerController SetLifeTimer(float value) {
 			// Replaces any earlier life timer, so calling this again restarts the countdown from
 			// the new value.
-			lifeTimer = new Core.BRITETIX_Timer().Wait(value);
+			lifeTimer = new BRITETIX_Timer().Wait(value);
 			return this;
 		}
 
