@@ -55,6 +55,16 @@ namespace Games.MashaDumplings.Core
         /// </summary>
         /// <param name="target">Объект который нужно скопировать</param>
         /// <param name="parent">Новый родитель</param>
+        public static Transform Instantiate(Transform target, Transform parent)
+        {
+            // Placed at the parent's origin.
+            return Instantiate(target, parent, Vector3.zero, true);
+        }
+        /// <summary>
+        ///     Создает копию объекта.
+        /// </summary>
+        /// <param name="target">Объект который нужно скопировать</param>
+        /// <param name="parent">Новый родитель</param>
         /// <param name="position">Позиция</param>
         public static Transform Instantiate(Transform target, Transform parent, Vector3 position)
         {

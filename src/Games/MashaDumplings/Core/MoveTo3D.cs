@@ -102,6 +102,16 @@ namespace Games.MashaDumplings.Core
             this.MoveToStart (moveTo, moveSpeed, false, true);
         }
         /// <summary>
+        /// Перемещение объекта (по переданным координатам) в режиме Lerp.
+        /// </summary>
+        /// <param name="moveTo">Координаты перемещения объекта</param>
+        /// <param name="moveSpeed">Скорость перемещения</param>
+        /// <param name="isLocalPosition">Использовать мировые координаты или локальные координаты объекта?</param>
+        public void MoveToStart (Vector3 moveTo, float moveSpeed, bool isLocalPosition)
+        {
+            this.MoveToStart (moveTo, moveSpeed, isLocalPosition, true);
+        }
+        /// <summary>
         /// Перемещение объекта (по переданным координатам) с расширенными настройками.
         /// </summary>
         /// <param name="moveTo">Координаты перемещения объекта</param>

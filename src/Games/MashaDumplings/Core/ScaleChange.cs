@@ -101,7 +101,7 @@ namespace Games.MashaDumplings.Core
         /// <param name="speed">Время / скорость изминения скейла</param>
         /// <param name="stricktFitnessToFinalScaleOnlyForConstantSpeed">Строго вернуть указанный скейл</param>
         /// <param name="isLerp">Использовать Lerp алгоритм или обычный</param>
-        public ScaleChange Activate (RectTransform rectTransform, Vector2 fromScale, Vector2 toScale, bool useTimeForCalculationSpeed, float speed, bool stricktFitnessToFinalScaleOnlyForConstantSpeed, bool isLerp)
+        public ScaleChange Activate (RectTransform rectTransform, Vector2 fromScale, Vector2 toScale, bool useTimeForCalculationSpeed, float speed, bool stricktFitnessToFinalScaleOnlyForConstantSpeed = true, bool isLerp = false)
         {
             this.objectType = ObjectType.RectTransform;
             this.hashRectTransform = rectTransform;

@@ -67,6 +67,15 @@ namespace Games.MashaDumplings.GameEngine
 		public int gameMode;
 
 		/// <summary>
+		/// Значения режима игры (gameMode).
+		/// </summary>
+		public enum GameMode
+		{
+			Tutorial = 1,
+			Gameplay = 2
+		}
+
+		/// <summary>
 		/// Хешированная ссылка на объект игрового движка.
 		/// </summary>
 		private GameObject hashGameObject;

@@ -21,7 +21,7 @@ namespace Games.MashaDumplings.UI
 
 		protected override void InitializeInherit (GameEngineToken token)
 		{
-			timerManagerSettings = GameEngine.GameEngine.GetInstance ().GetSettings<TimerManagerSettings> ();
+			timerManagerSettings = GameEngine.GetInstance ().GetSettings<TimerManagerSettings> ();
 		}
 
 		protected override void DestroyInherit (GameEngineToken token)

@@ -17,7 +17,7 @@ namespace Games.MashaDumplings.UI
 
 		protected override void InitializeInherit (GameEngineToken token)
 		{
-			collectableObjectsSettings = GameEngine.GameEngine.GetInstance ().GetSettings<CollectableObjectsSettings> ();
+			collectableObjectsSettings = GameEngine.GetInstance ().GetSettings<CollectableObjectsSettings> ();
 		}
 
 		protected override void DestroyInherit (GameEngineToken token)

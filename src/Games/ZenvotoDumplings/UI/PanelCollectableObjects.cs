@@ -113,5 +113,10 @@ namespace Games.MashaDumplings.UI
 			createdCollectableObjectsControllers.Remove(collectableObjectsController);
 			return collectableObjectsController;
 		}
+
+		// Function <c>ReturnCollectableObjectsController</c> puts a picked controller back, so it can be picked again.
+		public void ReturnCollectableObjectsController(CollectableObjectsController collectableObjectsController) {
+			createdCollectableObjectsControllers.Add(collectableObjectsController);
+		}
 	}
 }

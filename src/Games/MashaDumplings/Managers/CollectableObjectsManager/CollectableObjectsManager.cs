@@ -103,9 +103,13 @@ namespace Games.MashaDumplings.Managers.CollectableObjectsManager {
             foreach (CellConatainer cell in this.cellConatainers) {
                 if (cell.selectNewObjectTimer != null && cell.selectNewObjectTimer.IfReady()) {
                     CollectableObjectsController collectableObjectsController = this.panelCollectableObjects.GetRandomCollectableObjectsController();
-                    // An object under the previous mask is not picked again; the timer stays
-                    // ready, so another random pick is tried on the next step.
-                    if (collectableObjectsController.GetMask() != this.panelMasks.GetPrevMaskContainer()) {
+                    // An object under the previous mask is not picked again: it is put back, and
+                    // as the timer stays ready, another random pick is tried on the next step.
+                    // With no object to pick, the next step tries again as well.
+                    if (collectableObjectsController != null && collectableObjectsController.GetMask() == this.panelMasks.GetPrevMaskContainer()) {
+                        this.panelCollectableObjects.ReturnCollectableObjectsController(collectableObjectsController);
+                    }
+                    else if (collectableObjectsController != null) {
                         cell.collectableObjectGlow = this.panelCollectableObjectsCells.CreateCollectableObjectGlow (collectableObjectsController.GetSid(), cell.cell);
                         cell.collectableObjectsController = collectableObjectsController;
                         // A null timer marks the cell as filled until the destroy listener sets a

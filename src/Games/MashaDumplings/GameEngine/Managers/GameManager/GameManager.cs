@@ -119,8 +119,8 @@ namespace Games.MashaDumplings.GameEngine.Managers.GameManager
 			}
 
 			// Restores the remaining level time saved at pause, so time spent paused or counting
-			// down does not count toward the level.
-			this.changeLevelTimer.Wait(this.changeLevelLeftTimeInMs);
+			// down does not count toward the level. Wait takes seconds.
+			this.changeLevelTimer.Wait(this.changeLevelLeftTimeInMs / 1000);
 
 			this.isGameStarted = true;
 

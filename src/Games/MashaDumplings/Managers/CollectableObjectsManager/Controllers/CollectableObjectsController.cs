@@ -4,7 +4,7 @@ using Games.MashaDumplings.GameEngine.Managers.DumplingsManager;
 using Games.MashaDumplings.GameEngine.Managers.GameManager;
 using Games.MashaDumplings.GameEngine.Managers.MashaAnimationManager;
 using Games.MashaDumplings.UI;
-using Games.MashaDumplings.UI.PanelMasks;
+using MaskContainer = Games.MashaDumplings.UI.PanelMasks.MaskContainer;
 using UnityEngine;
 using UnityEngine.UI;
 using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
@@ -32,11 +32,11 @@ namespace Games.MashaDumplings.Managers.CollectableObjectsManager.Controllers
 
 		private Animator hashAnimator;
 
-		private GameManager gameManager;
+		private GameEngine.Managers.GameManager.GameManager gameManager;
 
-		private MashaAnimationManager mashaAnimationManager;
+		private GameEngine.Managers.MashaAnimationManager.MashaAnimationManager mashaAnimationManager;
 
-		private DumplingsManager dumplingsManager;
+		private GameEngine.Managers.DumplingsManager.DumplingsManager dumplingsManager;
 
 		private TaskType taskType;
 
@@ -59,9 +59,9 @@ namespace Games.MashaDumplings.Managers.CollectableObjectsManager.Controllers
 			panelCollectableObjectsCells = GameEngine.GameEngine.GetInstance().GetPanel<PanelCollectableObjectsCells>();
 			panelDumplingsFull = GameEngine.GameEngine.GetInstance().GetPanel<PanelDumplingsFull>();
 			panelFine = GameEngine.GameEngine.GetInstance().GetPanel<PanelFine>();
-			gameManager = GameEngine.GameEngine.GetInstance().GetManager<GameManager>();
-			mashaAnimationManager = GameEngine.GameEngine.GetInstance().GetManager<MashaAnimationManager>();
-			dumplingsManager = GameEngine.GameEngine.GetInstance().GetManager<DumplingsManager>();
+			gameManager = GameEngine.GameEngine.GetInstance().GetManager<GameEngine.Managers.GameManager.GameManager>();
+			mashaAnimationManager = GameEngine.GameEngine.GetInstance().GetManager<GameEngine.Managers.MashaAnimationManager.MashaAnimationManager>();
+			dumplingsManager = GameEngine.GameEngine.GetInstance().GetManager<GameEngine.Managers.DumplingsManager.DumplingsManager>();
 
 			GetComponent<Button>().onClick.AddListener(ListenerClickEvent);
 			GetMoveTo3D().OnMovingInterruption += ListenerMovingInterruption;

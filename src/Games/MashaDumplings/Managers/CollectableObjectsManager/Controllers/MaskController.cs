@@ -32,8 +32,8 @@ namespace Games.MashaDumplings.Managers.CollectableObjectsManager.Controllers
 
         private float hideGlowDelay;
 
-        private GameManager gameManager;
-        private DumplingsManager dumplingsManager;
+        private GameEngine.Managers.GameManager.GameManager gameManager;
+        private GameEngine.Managers.DumplingsManager.DumplingsManager dumplingsManager;
         private BRITETIX_Timer hideGlowHelperTimer;
         private EffectController effectController;
 
@@ -68,8 +68,8 @@ namespace Games.MashaDumplings.Managers.CollectableObjectsManager.Controllers
             // Destroy clears gameManager so they are bound again after a reset.
             if (gameManager == null)
             {
-                gameManager = GameEngine.GameEngine.GetInstance().GetManager<GameManager>();
-                dumplingsManager = GameEngine.GameEngine.GetInstance().GetManager<DumplingsManager>();
+                gameManager = GameEngine.GameEngine.GetInstance().GetManager<GameEngine.Managers.GameManager.GameManager>();
+                dumplingsManager = GameEngine.GameEngine.GetInstance().GetManager<GameEngine.Managers.DumplingsManager.DumplingsManager>();
                 GetButton().onClick.AddListener(ListenerPointerClick);
             }
 
