@@ -81,6 +81,7 @@ namespace Game.Tests
 		static Transform Jar(string path)
 		{
 			Transform t = Prefab(path, "Jam", "Glow");
+			t.Find("Glow").gameObject.SetActive(false);
 			t.gameObject.AddComponent<Animator>();
 			t.gameObject.AddComponent<CanvasGroup>();
 			return t;
@@ -159,8 +160,8 @@ namespace Game.Tests
 			var types = new[] { BerryTypes.Carrot, BerryTypes.Cherry, BerryTypes.Cones, BerryTypes.Raspberry, BerryTypes.Strawberry };
 			areas.spawnAreas = types.Select((t, i) =>
 			{
-				GameObject area = Node("Area" + t, areas.transform, 100 + i * 250, 400);
-				Node("ZoneEnd", Node("Zone", area.transform).transform, 60, 60);
+				GameObject area = Node("Area" + t, areas.transform);
+				Node("ZoneEnd", Node("Zone", area.transform, 100 + i * 250, 400).transform, 60, 60);
 				return new PanelSpawnAreas.SpawnArea { id = t.ToString(), berryType = t, panel = area.transform };
 			}).ToArray();
 			spawnCarrot = Panel<PanelSpawnCarrot>("PanelSpawnCarrot", main.transform).transform;
@@ -231,8 +232,8 @@ namespace Game.Tests
 		}
 
 		static BerriesController[] Berries() { return UnityEngine.Object.FindObjectsOfType<BerriesController>(); }
-		static JarController[] Jars() { return UnityEngine.Object.FindObjectsOfType<JarController>(); }
-		static JarController JarOf(BerryTypes t) { return Jars().First(j => j.GetBerryTypes() == t); }
+		JarController[] Jars() { return panelJars.GetComponentsInChildren<JarController>(true); }
+		JarController JarOf(BerryTypes t) { return Jars().First(j => j.GetBerryTypes() == t); }
 
 		/// <summary>Runs until a spawned item meets the condition.</summary>
 		static BerriesController WaitFor(Func<BerriesController, bool> condition, float seconds = 20f)
@@ -303,8 +304,8 @@ namespace Game.Tests
 			Assert.Equal(BerryTypes.Timer, seen[9].GetBerryTypes());
 			Assert.Equal(BerryTypes.Candy, seen[14].GetBerryTypes());
 			Assert.All(seen.Where(IsBerry), b => Assert.Contains(b.GetBerryTypes(), jarTypes));
-			Assert.InRange(born[seen[1]] - born[seen[0]], 1.45f, 1.6f);
-			Assert.InRange(gone[seen[0]] - born[seen[0]], 5.95f, 6.1f);
+			Assert.InRange(born[seen[2]] - born[seen[1]], 1.45f, 1.55f);
+			Assert.InRange(gone[seen[1]] - born[seen[1]], 5.95f, 6.05f);
 			Assert.Empty(EngineLoop.Errors);
 		}
 
@@ -415,6 +416,7 @@ namespace Game.Tests
 			Assert.Equal(frozen, Gameplay.Context.Time.TimerValue);
 
 			Tap(resumeButton);
+			EngineLoop.Step(0.02f);
 			EngineLoop.Step(0.02f);
 			Assert.True(Gameplay.IsPlaying);
 			Assert.False(panelPause.activeSelf);

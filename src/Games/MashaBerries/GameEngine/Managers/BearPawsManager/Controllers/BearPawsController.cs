@@ -45,12 +45,6 @@ namespace Games.MashaBerries.GameEngine.Managers.BearPawsManager.Controllers
 
         private PanelBearPaws panelBearPaws;
 
-        // Use this for initialization
-        void Start()
-        {
-            panelBearPaws = GameEngine.GetInstance().GetPanel<PanelBearPaws>();
-        }
-
         public void Hide()
         {
             // The parked position below the visible area. Take-away also starts from local y =
@@ -107,6 +101,9 @@ namespace Games.MashaBerries.GameEngine.Managers.BearPawsManager.Controllers
 
         public void PutThejar(JarController jar)
         {
+            // Looked up on first use: the panels are found only when the round starts.
+            if (panelBearPaws == null)
+                panelBearPaws = GameEngine.GetInstance().GetPanel<PanelBearPaws>();
             Vector3 jarPosition = jar.GetTransform().position;
             // The paws start 5 units under the jar and rise together with it at the same speed, so
             // they arrive together.
