@@ -18,6 +18,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.MashaScene;
 
 namespace Game.Tests
 {
@@ -32,43 +33,6 @@ namespace Game.Tests
 		RectTransform smoke, smokeEnd;
 		Image smokeImage;
 		GameEngine engine;
-
-		static void Set(object o, string field, object value)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(o, value); return; }
-			}
-			throw new ArgumentException(field);
-		}
-
-		static GameObject Node(string name, Transform parent, float x = 0, float y = 0)
-		{
-			var g = new GameObject(name);
-			g.AddComponent<RectTransform>();
-			if (parent != null) g.transform.SetParent(parent, false);
-			g.transform.localPosition = new Vector3(x, y, 0);
-			return g;
-		}
-
-		static T Panel<T>(string name, Transform parent) where T : Component
-		{
-			return Node(name, parent).AddComponent<T>();
-		}
-
-		static Button NewButton(string name, Transform parent) { return Node(name, parent).AddComponent<Button>(); }
-		static Text NewText(string name, Transform parent) { return Node(name, parent).AddComponent<Text>(); }
-		static void Tap(Button b) { b.OnPointerClick(new PointerEventData(null)); }
-
-		/// <summary>A prefab of an item: the children the controllers look up by name.</summary>
-		static Transform Prefab(string path, params string[] children)
-		{
-			GameObject g = Node(path, null);
-			foreach (string c in children) ((RectTransform)Node(c, g.transform).transform).sizeDelta = new Vector2(60, 100);
-			Resources.Register(path, g);
-			return g.transform;
-		}
 
 		static Transform Berry(string path)
 		{
@@ -87,28 +51,9 @@ namespace Game.Tests
 			return t;
 		}
 
-		/// <summary>The avatar prefab: a skeleton whose animations last one second.</summary>
-		static GameObject Masha()
-		{
-			var anims = new[] { "idle1", "idle2", "idle3", "idle4", "funny1", "funny2", "funny3", "funny4", "sad1", "sad2", "sad3", "sad4" };
-			string json = "{\"bones\":[{\"name\":\"root\"}],\"animations\":{" + string.Join(",", anims.Select(a => "\"" + a + "\":{\"bones\":{\"root\":{\"rotate\":[{\"time\":0},{\"time\":1}]}}}")) + "}}";
-			var data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-			data.skeletonJSON = new TextAsset(json);
-			var g = new GameObject("Masha");
-			g.AddComponent<SkeletonAnimation>().skeletonDataAsset = data;
-			Resources.Register("Test/Masha", g);
-			return g;
-		}
-
 		void Enter(DifficultyMode mode)
 		{
-			var app = new GameObject("App");
-			UnityEngine.Object.DontDestroyOnLoad(app);
-			app.AddComponent<AppController>().Init(Resources.Load<NavigationInfo>("Navigation/Start"));
-			App.ChangeDifficulty(mode);
-			App.RunGame(Project.Game.LoadByGameId("MashaBerries"), true, false);
-			for (int i = 0; i < 200 && Application.loadedLevelName != "MashaBerries"; i++) EngineLoop.Step(0.02f);
-			Assert.Equal("MashaBerries", Application.loadedLevelName);
+			EnterRound("MashaBerries", mode);
 			BuildScene();
 			EngineLoop.Step(0.02f);
 			EngineLoop.Step(0.02f);
@@ -119,9 +64,7 @@ namespace Game.Tests
 		{
 			root = new GameObject("Scene");
 			root.SetActive(false);
-			var cam = Node("Main Camera", root.transform, 640, 360).AddComponent<Camera>();
-			cam.gameObject.tag = "MainCamera";
-			cam.orthographicSize = 360;
+			var cam = MainCamera(root.transform);
 
 			var items = new Dictionary<string, Transform>();
 			foreach (string n in new[] { "carrot", "cherry", "cones", "raspberry", "strawberry" })
@@ -144,7 +87,7 @@ namespace Game.Tests
 			berries.candyPrefab = Berry("Test/candy");
 			var animations = settingsObject.AddComponent<MashaAnimationSettings>();
 			Set(animations, "mashaAnimationSettings", Enum.GetValues(typeof(MashaAnimationType)).Cast<MashaAnimationType>().Skip(1)
-				.Select(t => new MashaAnimationSettings.MashaAnimationSettingsHolder { mashaAnimationType = t, animationName = t.ToString().Substring(5).ToLower() }).ToArray());
+				.Select(t => new MashaAnimationSettings.MashaAnimationSettingsHolder { mashaAnimationType = t, animationName = AnimationName(t) }).ToArray());
 			var music = settingsObject.AddComponent<MusicSettings>();
 			Type soundType = typeof(MusicSettings).GetNestedType("SoundSettings", BindingFlags.NonPublic);
 			Array sounds = Array.CreateInstance(soundType, 1);
@@ -215,19 +158,13 @@ namespace Game.Tests
 			masha = engine.avatarPlace.GetComponentInChildren<SkeletonAnimation>();
 		}
 
-		public override void Dispose()
-		{
-			// As a scene unload does: OnDisable takes the game's objects off Gameplay and the event bus.
-			foreach (GameObject g in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()) UnityEngine.Object.DestroyImmediate(g);
-		}
+		public override void Dispose() { Unload(); }
 
 		/// <summary>A touch closes the tutorial; the 3-2-1 countdown then starts play.</summary>
 		void StartPlay()
 		{
 			Run(1.6f);
-			Input.SetTouches(new Touch());
-			EngineLoop.Step(0.02f);
-			Input.SetTouches();
+			Touch();
 			Run(3.1f);
 		}
 
@@ -266,9 +203,7 @@ namespace Game.Tests
 			Run(3f);
 			Assert.Equal(60f, Gameplay.Context.Time.TimerValue);
 
-			Input.SetTouches(new Touch());
-			EngineLoop.Step(0.02f);
-			Input.SetTouches();
+			Touch();
 			EngineLoop.Step(0.02f);
 			Assert.False(panelTutorial.activeSelf);
 			Assert.True(panelJars.activeSelf);
@@ -436,9 +371,7 @@ namespace Game.Tests
 			Assert.Equal(frozen, Gameplay.Context.Time.TimerValue);
 
 			// Restart: score 0, the round rebuilt behind the tutorial, with new jars.
-			Input.SetTouches(new Touch());
-			EngineLoop.Step(0.02f);
-			Input.SetTouches();
+			Touch();
 			Run(3.2f);
 			BerriesController berry = WaitFor(IsBerry);
 			JarController oldJar = JarOf(berry.GetBerryTypes());
