@@ -262,7 +262,7 @@ namespace Game.Tests
 			Assert.Equal(0, Gameplay.Context.Score);
 
 			// The selected berry grew by a fifth and its jar glows (Easy); tapping the jar sends it there.
-			Assert.InRange(((RectTransform)second.transform.Find("MainModel")).sizeDelta.y, 119.9f, 120.1f);
+			Assert.InRange(second.GetRectTransform().sizeDelta.y, 119.9f, 120.1f);
 			JarController jar = JarOf(second.GetBerryTypes());
 			Assert.True(jar.transform.Find("Glow").gameObject.activeSelf);
 			jar.OnPointerClick(new PointerEventData(null));

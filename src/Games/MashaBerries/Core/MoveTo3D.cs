@@ -62,9 +62,12 @@ namespace Games.MashaBerries.Core
 			return MoveToStart (moveTo, moveSpeed, false, true);
 		}
 		
+		/// <summary>
+		/// At constant speed: 1 gives 500 units per second.
+		/// </summary>
 		public MoveTo3D MoveToStart (Vector3 moveTo, float moveSpeed, bool isLocalPosition)
 		{
-			return MoveToStart (moveTo, moveSpeed, isLocalPosition, true);
+			return MoveToStart (moveTo, moveSpeed, isLocalPosition, false);
 		}
 		
 		public MoveTo3D MoveToStart (Vector3 moveTo, float moveSpeed, bool isLocalPosition, bool isLerpMovement)

@@ -102,14 +102,14 @@ namespace Games.MashaDumplings.Core
             this.MoveToStart (moveTo, moveSpeed, false, true);
         }
         /// <summary>
-        /// Перемещение объекта (по переданным координатам) в режиме Lerp.
+        /// Перемещение объекта (по переданным координатам) с постоянной скоростью (1 = 500 единиц в секунду).
         /// </summary>
         /// <param name="moveTo">Координаты перемещения объекта</param>
         /// <param name="moveSpeed">Скорость перемещения</param>
         /// <param name="isLocalPosition">Использовать мировые координаты или локальные координаты объекта?</param>
         public void MoveToStart (Vector3 moveTo, float moveSpeed, bool isLocalPosition)
         {
-            this.MoveToStart (moveTo, moveSpeed, isLocalPosition, true);
+            this.MoveToStart (moveTo, moveSpeed, isLocalPosition, false);
         }
         /// <summary>
         /// Перемещение объекта (по переданным координатам) с расширенными настройками.
