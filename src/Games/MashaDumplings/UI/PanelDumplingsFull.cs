@@ -1,14 +1,10 @@
 namespace Games.MashaDumplings.UI
 {
 	using GameEngine;
-	using GameEngine.Managers.CurrencyManager;
 	using Core;
-	using Serialization;
-	using TouchScript.Gestures;
 	using UnityEngine;
 	using Project.UI;
 	using Managers;
-	using Configs;
 	using Managers.CollectableObjectsManager.Settings;
 
 	/// <summary>
@@ -21,7 +17,7 @@ namespace Games.MashaDumplings.UI
 
 		protected override void InitializeInherit (GameEngineToken token)
 		{
-			collectableObjectsSettings = GameEngine.GameEngine.GetInstance ().GetSettings<CollectableObjectsSettings> ();
+			collectableObjectsSettings = GameEngine.GetInstance ().GetSettings<CollectableObjectsSettings> ();
 		}
 
 		protected override void DestroyInherit (GameEngineToken token)

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
-using Games.ZenvotoDumplings.GameEngine;
-using Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Controllers;
-using Games.ZenvotoDumplings.Managers.CollectableObjectsManager.Settings;
+using Games.MashaDumplings.GameEngine;
+using Games.MashaDumplings.Managers.CollectableObjectsManager.Controllers;
+using Games.MashaDumplings.Managers.CollectableObjectsManager.Settings;
 using System.Linq;
-using Games.ZenvotoDumplings.Core;
+using Games.MashaDumplings.Core;
 using UnityEngine;
 
-namespace Games.ZenvotoDumplings.UI
+namespace Games.MashaDumplings.UI
 {
 	/**
 	 * Class <c>PanelCollectableObjects</c> is a class extending global panel to create collectable objects.
@@ -112,6 +112,11 @@ namespace Games.ZenvotoDumplings.UI
 			CollectableObjectsController collectableObjectsController = createdCollectableObjectsControllers[Random.Range(0, createdCollectableObjectsControllers.Count)];
 			createdCollectableObjectsControllers.Remove(collectableObjectsController);
 			return collectableObjectsController;
+		}
+
+		// Function <c>ReturnCollectableObjectsController</c> puts a picked controller back, so it can be picked again.
+		public void ReturnCollectableObjectsController(CollectableObjectsController collectableObjectsController) {
+			createdCollectableObjectsControllers.Add(collectableObjectsController);
 		}
 	}
 }

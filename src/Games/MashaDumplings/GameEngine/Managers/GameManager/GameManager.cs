@@ -7,6 +7,7 @@ using Games.MashaDumplings.GameEngine.Managers.MashaAnimationManager;
 using Games.MashaDumplings.Managers.CollectableObjectsManager;
 using Games.MashaDumplings.Managers.GameManager.Settings;
 using UnityEngine.UI;
+using BRITETIX_Timer = Games.MashaBerries.Core.BRITETIX_Timer;
 
 namespace Games.MashaDumplings.GameEngine.Managers.GameManager
 {
@@ -118,8 +119,8 @@ namespace Games.MashaDumplings.GameEngine.Managers.GameManager
 			}
 
 			// Restores the remaining level time saved at pause, so time spent paused or counting
-			// down does not count toward the level.
-			this.changeLevelTimer.Wait(this.changeLevelLeftTimeInMs);
+			// down does not count toward the level. Wait takes seconds.
+			this.changeLevelTimer.Wait(this.changeLevelLeftTimeInMs / 1000);
 
 			this.isGameStarted = true;
 
