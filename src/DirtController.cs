@@ -15,6 +15,6 @@ public class DirtController : MonoBehaviour
 		Color c = _spriteRenderer.material.color;
 		// Negative values are clamped to fully transparent.
 		c.a = Mathf.Max (0f, value);
-		_spriteRenderer.material.SetColor ("Main Color", c);
+		_spriteRenderer.material.SetColor ("_Color", c);
 	}
 }

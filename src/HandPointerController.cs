@@ -3,6 +3,12 @@ using SmartLocalization;
 
 public class HandPointerController : MonoBehaviour {
 
+	// Hand animation triggers, also the names its animation events report back.
+	public const string Click = "Click";
+	public const string Hold = "Hold";
+	public const string Release = "Release";
+	public const string Tiling = "Tiling";
+
 	public delegate void EndAnimationHandler(string animationName);
 	public event EndAnimationHandler OnAnimationFinished;
 

@@ -75,7 +75,7 @@ public static class HandScenarioFactory
             return new ZoomOutStateHandScenario(stateController);
         }
         
-        if (stateController is SpoonBodyController)
+        if (stateController is CreatureSpoonController)
         {
             return new SpoonBodyStateHandScenario(stateController);
         }
