@@ -281,6 +281,8 @@ public class CleanableController : BaseStateController
 					{
 						waterController.Washer.StartState ();
 						waterController.Prepare ();
+						// The second pass is the rag's, so its hint shows the rag.
+						washerController = ragWasherController;
 					}
 				}
 				else

@@ -28,7 +28,7 @@ public class CleanableControllerHandScenario : HandScenario
         // starts the Hold once IsReadyToWash holds.
         if (_stateController.IsReadyToWash)
         {
-            _stateController.soapController.FixProgress();
+            _stateController.washerController.Dust.FixProgress();
             _currentState = HandStates.Waiting;
         }
         else
@@ -78,7 +78,7 @@ public class CleanableControllerHandScenario : HandScenario
                 UnityEngine.Object.Destroy(ghostClone.GetComponent<WasherController>());
                 _ghostWasher = ghostClone.gameObject.AddComponent<GhostWasherController>();
                 _ghostWasher.Init(_stateController.washerController.deltaX, _stateController.washerController.deltaY);
-                _ghostWasher.Dust = _stateController.soapController;
+                _ghostWasher.Dust = _stateController.washerController.Dust;
                 _ghostWasher.name = "Ghost Washer";
                 
                 var spriteRenderer = _ghostWasher.GetComponent<SpriteRenderer>();

@@ -45,10 +45,10 @@ public class FxManager : MonoBehaviour
 
     public void Emit(string systemId, Vector3 position, int count)
     {
-        // The indexer throws for an unknown id, so the null check below covers only an unassigned
-        // system.
-        ParticleSystem system = _particleDictionary[systemId];
-        if (system != null)
+        // An unknown id, or an unassigned system, plays no particles (the sound still plays), so
+        // a scene without the effect still finishes its steps.
+        ParticleSystem system;
+        if (_particleDictionary.TryGetValue(systemId, out system) && system != null)
         {
             system.transform.position = position;
             system.Emit(count);
