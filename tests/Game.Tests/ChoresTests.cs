@@ -24,7 +24,7 @@ namespace Game.Tests
 
 		public ChoresTests()
 		{
-			// Gameplay keeps its elements and the scenario its idle time between tests.
+			// Gameplay keeps the elements of earlier tests registered.
 			((IList)typeof(Gameplay).GetField("_elements", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 			Gameplay.Init(new Project.Examples.TestContext());
 			// Built inactive; Play wakes it as loading the scene would.
