@@ -163,6 +163,27 @@ namespace UnityEngine
 					if (IsSerialized(f)) yield return f;
 		}
 
+		/// <summary>As Unity's serializer leaves them: serialized arrays, lists and strings never null, serializable classes made.</summary>
+		internal static void InitSerialized(object target, int depth = 0)
+		{
+			if (depth > 7) return;
+			foreach (FieldInfo f in SerializedFields(target.GetType()))
+			{
+				if (f.GetValue(target) != null || f.DeclaringType == typeof(Object)) continue;
+				Type t = f.FieldType;
+				if (t == typeof(string)) f.SetValue(target, "");
+				else if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
+				else if (!t.IsValueType && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly
+					&& t.GetCustomAttribute<SerializableAttribute>() != null && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				{
+					object value = Activator.CreateInstance(t, true);
+					f.SetValue(target, value);
+					InitSerialized(value, depth + 1);
+				}
+			}
+		}
+
 		static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
 		{
 			foreach (FieldInfo f in SerializedFields(src.GetType()))
@@ -292,6 +313,7 @@ namespace UnityEngine
 				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1 })
 					if (req != null && GetComponent(req) == null) AddComponent(req);
 			var c = (Component)Activator.CreateInstance(type, true);
+			Cloner.InitSerialized(c);
 			c.gameObject = this;
 			components.Add(c);
 			if (activeInHierarchy)
@@ -506,6 +528,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Cloner.InitSerialized(so);
 			EngineLoop.SendUnity(so, "Awake");
 			EngineLoop.SendUnity(so, "OnEnable");
 			return so;

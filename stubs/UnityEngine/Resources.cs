@@ -97,6 +97,7 @@ namespace UnityEngine
 			if (concrete == null || concrete.IsAbstract || !type.IsAssignableFrom(concrete) || artTypes.Contains(concrete) || concrete == typeof(Object)) return null;
 			var o = (Object)Activator.CreateInstance(concrete, true);
 			JsonSerializer.Create(Settings).Populate(jo.CreateReader(), o);
+			Cloner.InitSerialized(o);
 			EngineLoop.SendUnity(o, "Awake");
 			EngineLoop.SendUnity(o, "OnEnable");
 			return o;
