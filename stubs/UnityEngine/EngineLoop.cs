@@ -380,6 +380,7 @@ namespace UnityEngine
 			ActiveSceneIndex = -1;
 			QuitRequested = false;
 			Time.ResetClock();
+			Random.InitState(0);
 			Input.ResetState();
 			Resources.ResetAssets();
 			SceneManagement.SceneManager.ResetEvents();
