@@ -59,10 +59,7 @@ namespace Project.Buttons
 			}
 			else
 			{
-				// Only this branch restarts the game. The branches above show the popup or an ad
-				// without restarting.
 				ShowAdv();
-				App.RunGame(Gameplay.Context.Game, false, true);
 			}
 		}
 
@@ -72,8 +69,8 @@ namespace Project.Buttons
 		}
 
 		/// <summary>
-		/// Unlike the navigation buttons, this never navigates, and ads show only for results under
-		/// 5 stars.
+		/// Shows the ad (only for results under 5 stars) and then always runs the game again, so
+		/// every path that calls this restarts it.
 		/// </summary>
 		void ShowAdv()
 		{
@@ -102,6 +99,7 @@ namespace Project.Buttons
 					}
 				}
 			}
+			App.RunGame(Gameplay.Context.Game, false, true);
 		}
 
 		/// <summary>
