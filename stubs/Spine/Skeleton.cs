@@ -99,8 +99,17 @@ namespace Spine
 		public Animation FindAnimation(string animationName)
 		{
 			if (animationName == null) throw new ArgumentNullException("animationName", "animationName cannot be null.");
-			return animations.FirstOrDefault(a => a.name == animationName);
+			Animation found = animations.FirstOrDefault(a => a.name == animationName);
+			if (found == null && placeholder) animations.Add(found = new Animation(animationName, PlaceholderDuration));
+			return found;
 		}
+
+		/// <summary>The length of every animation of a placeholder skeleton.</summary>
+		public const float PlaceholderDuration = 1f;
+		bool placeholder;
+
+		/// <summary>A blank skeleton standing for art that is not here: no bones, and any animation asked for lasts PlaceholderDuration.</summary>
+		public static SkeletonData Placeholder(string name) { return new SkeletonData { name = name, placeholder = true }; }
 
 		/// <summary>Reads the bones and the animations of a Spine JSON export; an animation lasts until its last keyed "time".</summary>
 		public static SkeletonData ReadJson(string json, string name)

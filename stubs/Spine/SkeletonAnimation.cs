@@ -3,7 +3,7 @@ using System;
 using Spine;
 using UnityEngine;
 
-/// <summary>The skeleton asset: its Spine JSON (bones and animations) read once into SkeletonData.</summary>
+/// <summary>The skeleton asset: its Spine JSON (bones and animations) read once into SkeletonData; without its JSON (art not here) a blank placeholder skeleton.</summary>
 public class SkeletonDataAsset : ScriptableObject
 {
 	public TextAsset skeletonJSON;
@@ -13,11 +13,7 @@ public class SkeletonDataAsset : ScriptableObject
 
 	public SkeletonData GetSkeletonData(bool quiet)
 	{
-		if (skeletonJSON == null)
-		{
-			if (!quiet) Debug.LogError("Skeleton JSON file not set for SkeletonData asset: " + name);
-			return null;
-		}
+		if (skeletonData == null && skeletonJSON == null) skeletonData = SkeletonData.Placeholder(name);
 		if (skeletonData == null)
 		{
 			try { skeletonData = SkeletonData.ReadJson(skeletonJSON.text, name); }
@@ -37,7 +33,7 @@ public class SkeletonDataAsset : ScriptableObject
 	}
 }
 
-/// <summary>Holds a Skeleton built from its data asset; valid once the asset gives data.</summary>
+/// <summary>Holds a Skeleton built from its data asset (a blank placeholder asset when none is set, as for art not here); valid once the asset gives data.</summary>
 public class SkeletonRenderer : MonoBehaviour
 {
 	public SkeletonDataAsset skeletonDataAsset;
@@ -51,7 +47,7 @@ public class SkeletonRenderer : MonoBehaviour
 	{
 		valid = false;
 		skeleton = null;
-		if (skeletonDataAsset == null) return;
+		if (skeletonDataAsset == null) skeletonDataAsset = ScriptableObject.CreateInstance<SkeletonDataAsset>();
 		SkeletonData data = skeletonDataAsset.GetSkeletonData(false);
 		if (data == null) return;
 		valid = true;
