@@ -9,7 +9,6 @@ using Games.MashaDumplings.UI;
 using Project.Events;
 using UnityEngine;
 using System.Collections.Generic;
-using Spine.Unity;
 using CYTEBEX.QuaneVex.Dumplings;
 using Games.MashaDumplings.GameEngine.Managers.TutorialManager;
 
@@ -66,6 +65,15 @@ namespace Games.MashaDumplings.GameEngine
 		/// </summary>
 		[Header("Режим игры:")]
 		public int gameMode;
+
+		/// <summary>
+		/// Значения режима игры (gameMode).
+		/// </summary>
+		public enum GameMode
+		{
+			Tutorial = 1,
+			Gameplay = 2
+		}
 
 		/// <summary>
 		/// Хешированная ссылка на объект игрового движка.

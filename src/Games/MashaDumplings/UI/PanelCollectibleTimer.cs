@@ -1,16 +1,12 @@
 namespace Games.MashaDumplings.UI
 {
 	using GameEngine;
-	using GameEngine.Managers.CurrencyManager;
 	using GameEngine.Managers.TimerManager;
 	using GameEngine.Managers.TimerManager.Controllers;
 	using Core;
-	using Serialization;
-	using TouchScript.Gestures;
 	using UnityEngine;
 	using Project.UI;
 	using Managers;
-	using Configs;
 	using Managers.TimerManager.Settings;
 
 	/// <summary>
@@ -25,7 +21,7 @@ namespace Games.MashaDumplings.UI
 
 		protected override void InitializeInherit (GameEngineToken token)
 		{
-			timerManagerSettings = GameEngine.GameEngine.GetInstance ().GetSettings<TimerManagerSettings> ();
+			timerManagerSettings = GameEngine.GetInstance ().GetSettings<TimerManagerSettings> ();
 		}
 
 		protected override void DestroyInherit (GameEngineToken token)
