@@ -253,8 +253,10 @@ namespace Game.Tests
 			GameObject near = Drop(apple, new Vector3(100, 100, 0)), far = Drop(apple, new Vector3(500, 100, 0));
 			score = Score;
 			float y = plane.transform.position.y;
+			GameObject[] obstacles = GameObject.FindGameObjectsWithTag("obstacle");
+			Assert.NotEmpty(obstacles);
 			Drop(apple, Vector3.zero, mm_Apple.TApple.bomb);
-			Assert.Empty(GameObject.FindGameObjectsWithTag("obstacle"));
+			Assert.All(obstacles, o => Assert.True(o == null));
 			Assert.True(Score > score);
 			Assert.True(near.GetComponent<SpriteRenderer>().color.a < 1f);
 			Assert.Equal(1f, far.GetComponent<SpriteRenderer>().color.a);
