@@ -367,8 +367,10 @@ namespace UnityEngine
 		public static void Reset(bool keepSavedData = false)
 		{
 			// Objects go as at quit: OnDisable and OnDestroy run, so the game's static registries let go of them.
-			foreach (GameObject g in objects.ToArray())
-				if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
+			// Objects that OnDestroy makes (a lazily made singleton) go too, or they would outlive the reset.
+			for (int pass = 0; pass < 10 && objects.Any(g => !g.destroyed); pass++)
+				foreach (GameObject g in objects.ToArray())
+					if (!g.destroyed) DestroyNow(g.transform.root.gameObject);
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
