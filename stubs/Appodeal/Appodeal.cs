@@ -55,6 +55,8 @@ namespace AppodealAds.Unity.Api
 		static AdScreen screen;
 		static GameObject sdk;
 
+		internal static void ResetSettings() { interstitialSeconds = 3f; videoSeconds = 5f; }
+
 		/// <summary>The SDK lives for one run of the app: after the engine is reset (a new start) it begins again from nothing.</summary>
 		static void Fresh()
 		{

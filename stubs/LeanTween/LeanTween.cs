@@ -65,6 +65,8 @@ public class LeanTween : MonoBehaviour
 	static GameObject tweenEmpty;
 	static readonly List<LTDescr> tweens = new List<LTDescr>();
 
+	internal static void ResetTweens() { tweens.Clear(); tweenEmpty = null; }
+
 	static void Init()
 	{
 		if (tweenEmpty != null) return;

@@ -16,6 +16,8 @@ public class UICamera : MonoBehaviour
 	/// <summary>The object the last touch went down on.</summary>
 	public static GameObject hoveredObject;
 
+	internal static void ResetTouch() { mPressed = hoveredObject = null; }
+
 	/// <summary>A touch goes down on go and lifts again: OnPress(true), OnPress(false), OnClick. False when go cannot be hit.</summary>
 	public static bool Click(GameObject go)
 	{

@@ -39,6 +39,8 @@ namespace SmartLocalization
 
 		public static bool HasInstance { get { return instance != null; } }
 
+		internal static void ResetManager() { instance = null; dontDestroyOnLoad = false; }
+
 		public static void SetDontDestroyOnLoad()
 		{
 			dontDestroyOnLoad = true;

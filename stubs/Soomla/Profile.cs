@@ -44,6 +44,11 @@ namespace Soomla.Profile
 		public static event Action<Provider> OnLogoutFinished;
 		public static event Action<Provider, List<UserProfile>, string> OnGetContactsFinished;
 
+		internal static void ResetEvents()
+		{
+			OnLoginStarted = null; OnLoginFinished = null; OnLoginCancelled = null; OnLoginFailed = null; OnLogoutFinished = null; OnGetContactsFinished = null;
+		}
+
 		internal static void RaiseLoginStarted(Provider p, string payload) { foreach (var h in Listeners.Live(OnLoginStarted)) h(p, payload); }
 		internal static void RaiseLoginFinished(UserProfile u, string payload) { foreach (var h in Listeners.Live(OnLoginFinished)) h(u, payload); }
 		internal static void RaiseLoginFailed(Provider p, string message, string payload) { foreach (var h in Listeners.Live(OnLoginFailed)) h(p, message, payload); }

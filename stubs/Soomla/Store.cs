@@ -56,6 +56,20 @@ namespace Soomla.Store
 		{
 			paidPurchases++;
 		}
+
+		/// <summary>A new run of the app: the SDK holds no items, listeners or unanswered purchase; the account keeps what it paid for.</summary>
+		internal static void ResetSdk()
+		{
+			paidPurchases = 0;
+			StoreInfo.items.Clear();
+			StoreEvents.ResetEvents();
+		}
+
+		/// <summary>For tests only: a new market account, which paid for nothing.</summary>
+		public static void ResetForTest()
+		{
+			paidLifetimeGoods.Clear();
+		}
 	}
 
 	public static class StoreInventory
@@ -90,7 +104,7 @@ namespace Soomla.Store
 
 	public static class StoreInfo
 	{
-		static readonly Dictionary<string, VirtualItem> items = new Dictionary<string, VirtualItem>();
+		internal static readonly Dictionary<string, VirtualItem> items = new Dictionary<string, VirtualItem>();
 
 		internal static IEnumerable<VirtualItem> Items { get { return items.Values; } }
 
@@ -124,6 +138,13 @@ namespace Soomla.Store
 		public static event Action<PurchasableVirtualItem> OnMarketPurchaseStarted;
 		public static event Action<PurchasableVirtualItem, string, Dictionary<string, string>> OnMarketPurchase;
 		public static event Action<PurchasableVirtualItem> OnMarketPurchaseCancelled;
+
+		internal static void ResetEvents()
+		{
+			OnSoomlaStoreInitialized = null; OnUnexpectedStoreError = null; OnGoodBalanceChanged = null; OnMarketItemsRefreshStarted = null;
+			OnMarketItemsRefreshFailed = null; OnMarketItemsRefreshFinished = null; OnRestoreTransactionsStarted = null;
+			OnRestoreTransactionsFinished = null; OnMarketPurchaseStarted = null; OnMarketPurchase = null; OnMarketPurchaseCancelled = null;
+		}
 
 		internal static void RaiseSoomlaStoreInitialized() { foreach (var h in Listeners.Live(OnSoomlaStoreInitialized)) h(); }
 		internal static void RaiseGoodBalanceChanged(VirtualGood good, int balance, int added) { foreach (var h in Listeners.Live(OnGoodBalanceChanged)) h(good, balance, added); }

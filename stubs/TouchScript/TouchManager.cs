@@ -54,6 +54,8 @@ namespace TouchScript
 
 		public int NumberOfTouches { get { return touches.Count; } }
 
+		internal static void ResetManager() { instance = null; }
+
 		void Awake()
 		{
 			if (instance != null && instance != this && ReferenceEquals(FindObjectOfType<TouchManager>(), instance)) { Destroy(this); return; }

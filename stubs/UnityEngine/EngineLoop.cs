@@ -382,6 +382,7 @@ namespace UnityEngine
 			ActiveSceneIndex = -1;
 			QuitRequested = false;
 			Time.ResetClock();
+			FreshStart(keepSavedData);
 			Random.InitState(0);
 			Input.ResetState();
 			Resources.ResetAssets();

@@ -1,7 +1,13 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using Parse;
 using Project;
+using Soomla.Profile;
+using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
@@ -12,16 +18,51 @@ namespace Game.Tests
 	/// <summary>Each test starts from a reset engine: every object destroyed, prefs cleared, the game's statics emptied.</summary>
 	public abstract class TestBase : IDisposable
 	{
+		/// <summary>Puts the game's static fields back as the program starts with them (taken before the first test).</summary>
+		static readonly Action resetGameStatics;
+
 		static TestBase()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
 			Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA", dir);
 			UnityEngine.Debug.Quiet = Environment.GetEnvironmentVariable("GAME_TEST_LOG") == null;
+			foreach (Type t in typeof(App).Assembly.GetTypes())
+				if (!t.ContainsGenericParameters && !t.IsDefined(typeof(CompilerGeneratedAttribute)))
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral) resetGameStatics += Keep(null, f, true);
+		}
+
+		/// <summary>What puts a field back as it is now: its value, a collection's items, a plain object's own fields (singletons, registries, counters, DailyBonus.Current).</summary>
+		static Action Keep(object owner, FieldInfo f, bool deep)
+		{
+			object v = f.GetValue(owner);
+			Action put = f.IsStatic && f.IsInitOnly ? null : () => f.SetValue(owner, v);
+			if (v is IList list && !list.IsFixedSize)
+			{
+				object[] items = list.Cast<object>().ToArray();
+				put += () => { list.Clear(); foreach (object i in items) list.Add(i); };
+			}
+			else if (v is IDictionary dict)
+			{
+				DictionaryEntry[] entries = dict.Cast<DictionaryEntry>().ToArray();
+				put += () => { dict.Clear(); foreach (DictionaryEntry e in entries) dict[e.Key] = e.Value; };
+			}
+			else if (deep && v != null && v.GetType().Assembly == typeof(App).Assembly && !(v is UnityEngine.Object) && !v.GetType().IsValueType)
+				for (Type t = v.GetType(); t != null; t = t.BaseType)
+					foreach (FieldInfo g in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						put += Keep(v, g, false);
+			return put;
 		}
 
 		protected TestBase()
 		{
 			EngineLoop.Reset();
+			// A new start of the program: its statics as at start; what lives outside the device (the market account, the
+			// social sign-in, the cloud) is new too.
+			resetGameStatics?.Invoke();
+			SoomlaStore.ResetForTest();
+			SoomlaProfile.ResetForTest();
+			ParseServer.Clear();
 			UnityEngine.Debug.Lines.Clear();
 		}
 
