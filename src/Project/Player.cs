@@ -15,7 +15,10 @@ namespace Project
         public IPlayerProgress Progress { get { return _progress; } }
         public PlayerStat GlobalStat { get { return _globalStat; } }
 
-        public string ProfileId { get { return string.Empty; } }
+        /// <summary>
+        /// The signed-in social user's id: the leaderboard and the cloud save are keyed by it.
+        /// </summary>
+        public string ProfileId { get { return Social.SocialData.IsAvailable() ? Social.SocialData.Current.Profile.ProfileId : string.Empty; } }
 
         public string PlayerName { get { return string.Empty; } }
 

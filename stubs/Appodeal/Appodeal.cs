@@ -69,7 +69,11 @@ namespace AppodealAds.Unity.Api
 			AppKey = null;
 			Shown.Clear();
 			BannerShowing = false;
+			NoFill = false;
 		}
+
+		/// <summary>Set by a test: the ad network has no ad to give, so nothing loads.</summary>
+		public static bool NoFill;
 
 		/// <summary>What the SDK was asked: the app key, every full-screen ad shown (by type), the ad on screen now (0 for none), the banner.</summary>
 		public static string AppKey { get; private set; }
@@ -105,6 +109,7 @@ namespace AppodealAds.Unity.Api
 
 		static void Load(int adTypes)
 		{
+			if (NoFill) return;
 			loaded |= adTypes;
 			if ((adTypes & INTERSTITIAL) != 0 && interstitialListener != null) interstitialListener.onInterstitialLoaded();
 			if ((adTypes & SKIPPABLE_VIDEO) != 0 && skippableListener != null) skippableListener.onSkippableVideoLoaded();

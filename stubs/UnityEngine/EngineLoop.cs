@@ -331,7 +331,7 @@ namespace UnityEngine
 				if (!l.additive)
 				{
 					foreach (GameObject g in objects.ToArray())
-						if (!g.destroyed && g.transform.parent == null && !g.dontDestroyOnLoad) DestroyNow(g);
+						if (!g.destroyed && !g.isAsset && g.transform.parent == null && !g.dontDestroyOnLoad) DestroyNow(g);
 					ActiveSceneName = l.name;
 					ActiveSceneIndex = SceneIndexOf(l.name);
 					Time.levelLoadTime = Time.time;

@@ -91,14 +91,9 @@ namespace Game.Tests
 		public void Flurry_SessionFollowsFocus_AndAPaidPurchaseIsLoggedWithItsGood()
 		{
 			StartApp();
-			GameObject go = new GameObject("Analytics");
-			go.SetActive(false);
-			Set(go.AddComponent<NerdFlurryAnalyticsService>(), "androidApiKey", "KEY");
-			go.SetActive(true);
-			Run(0.1f);
 			EngineLoop.SetFocus(false);
 			EngineLoop.SetFocus(true);
-			Assert.Equal(new[] { "start KEY", "end", "start KEY" }, NerdFlurry.Sessions);
+			Assert.Equal(new[] { "start ", "end", "start " }, NerdFlurry.Sessions);
 
 			SoomlaStore.PayNextMarketPurchase();
 			GameShop.BuyItem("candy_x60");

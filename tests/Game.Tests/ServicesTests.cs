@@ -1,0 +1,124 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using AppodealAds.Unity.Api;
+using Project;
+using Project.Adv;
+using Project.Dialogs;
+using Project.Services;
+using Project.Shop;
+using Soomla.Store;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The services the program starts: ads, analytics, social, friends' leaderboard, cloud save, connection check.</summary>
+	public class ServicesTests : TestBase
+	{
+		HttpListener internet;
+
+		public ServicesTests()
+		{
+			Application.internetReachability = NetworkReachability.NotReachable;
+			WWW.Hosts.Clear();
+		}
+
+		public override void Dispose()
+		{
+			WWW.Hosts.Clear();
+			Application.internetReachability = NetworkReachability.NotReachable;
+			if (internet != null) internet.Close();
+		}
+
+		/// <summary>The device is online: a server on this machine answers for the sites the code probes.</summary>
+		void Online()
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			string root = "http://localhost:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop();
+			HttpListener server = internet = new HttpListener();
+			server.Prefixes.Add(root);
+			server.Start();
+			new Thread(() => { try { while (true) server.GetContext().Response.Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
+			WWW.Hosts["www.google.com"] = WWW.Hosts["www.vk.com"] = root;
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		}
+
+		/// <summary>Frames until the answer from the network (real time) has let the game go on.</summary>
+		static void RunUntil(Func<bool> done)
+		{
+			for (int i = 0; i < 500 && !done(); i++) { EngineLoop.Step(0.02f); Thread.Sleep(2); }
+			Assert.True(done());
+		}
+
+		static void Go(string navigation)
+		{
+			App.Navigate(Resources.Load<NavigationInfo>("Navigation/" + navigation));
+			for (int i = 0; i < 200 && Application.loadedLevelName != navigation; i++) EngineLoop.Step(0.02f);
+			Run(0.5f);
+		}
+
+		static DialogController[] Dialogs() { return UnityEngine.Object.FindObjectsOfType<DialogController>(); }
+
+		static void CloseDialog(ModalResultEnum result)
+		{
+			Dialogs().Single().Close(result);
+			Run(0.5f);
+		}
+
+		static DialogInfo DialogAsset(string title)
+		{
+			DialogInfo info = ScriptableObject.CreateInstance<DialogInfo>();
+			info.title = title;
+			info.SoundOn = true;
+			info.prefab = new GameObject(title);
+			Resources.Register("Dialogs/" + title, info.prefab);
+			return info;
+		}
+
+		[Fact]
+		public void Ads_InterstitialOnAListedScene_MutedWhileUp_BannerOnItsScenes_NoAdsPopupOnce_NothingForTheNoAdsOwner()
+		{
+			StartApp();
+			GameObject popup = new GameObject("NoAdsPopup");
+			popup.SetActive(false);
+			var noAds = popup.AddComponent<NoadsFirstTimePopupController>();
+			Set(noAds, "info", DialogAsset("NoAdsPopup"));
+			Set(noAds, "noAdsGood", Resources.Load<Good>("Goods/no_ads"));
+			popup.SetActive(true);
+
+			Go("GameOver");
+			Assert.Contains("REQUEST ADS Interstitial", Debug.Lines);
+			Assert.False(Appodeal.BannerShowing);
+			AudioSource music = new GameObject("Music").AddComponent<AudioSource>();
+			AdvService.ShowAdv();
+			Assert.Equal(Appodeal.INTERSTITIAL, Appodeal.Showing);
+			Assert.True(music.mute);
+			Run(4f);
+			Assert.Equal(Appodeal.NONE, Appodeal.Showing);
+			Assert.False(music.mute);
+
+			Go("Main");
+			Assert.True(Appodeal.BannerShowing);
+			CloseDialog(ModalResultEnum.Cancel);
+			AdvService.ShowAdv();
+			Run(4f);
+			Go("GameOver");
+			Assert.Empty(Dialogs());
+			Assert.False(Appodeal.BannerShowing);
+
+			SoomlaStore.PayNextMarketPurchase();
+			GameShop.BuyItem("no_ads");
+			AdvService.ShowAdv();
+			Assert.Equal(Appodeal.NONE, Appodeal.Showing);
+			Go("Main");
+			Assert.False(Appodeal.BannerShowing);
+			Assert.Equal(2, Appodeal.Shown.Count);
+			Assert.Empty(EngineLoop.Errors);
+		}
+	}
+}
