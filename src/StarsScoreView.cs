@@ -1,4 +1,3 @@
-using Project.ProgressAndGame;
 using UnityEngine;
 
 /// <summary>
