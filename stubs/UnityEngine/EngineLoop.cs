@@ -367,8 +367,10 @@ namespace UnityEngine
 		public static void Reset(bool keepSavedData = false)
 		{
 			// Objects go as at quit: OnDisable and OnDestroy run, so the game's static registries let go of them.
-			foreach (GameObject g in objects.ToArray())
-				if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
+			// Objects their OnDestroy makes (a lazily made singleton) go too, in a further pass.
+			for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
+				foreach (GameObject g in objects.ToArray())
+					if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
