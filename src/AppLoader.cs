@@ -1,12 +1,13 @@
 using UnityEngine;
 using Project;
+using Project.Bonuses.Behaviours;
 using Project.Services;
 using Project.Social;
 using Project.Sync;
 
 /// <summary>
 /// Starts the app once the splash enables it: makes the app object that lives across scenes, with
-/// the controller and the services of the first scene, then goes to the first scene.
+/// the controller and the services of the first scene (those with data get it from Resources/App/<component>.json), then goes to the first scene.
 /// </summary>
 public class AppLoader : MonoBehaviour
 {
@@ -24,6 +25,14 @@ public class AppLoader : MonoBehaviour
 			app.AddComponent<SocialConnector>();
 			app.AddComponent<LeaderboardSync>();
 			app.AddComponent<PlayerProgressSync>();
+			app.AddComponent<CyteBexSoundEvents>();
+			GameObject services = new GameObject("Services");
+			services.SetActive(false);
+			services.transform.parent = app.transform;
+			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/BonusChecker").text, services.AddComponent<BonusChecker>());
+			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/OnesignalServiceListener").text, services.AddComponent<OnesignalServiceListener>());
+			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/OnesignalService").text, services.AddComponent<OnesignalService>());
+			services.SetActive(true);
 			SoundManager sounds = SoundManager.Instance;
 		}
 		App.Navigate(firstNavigation);

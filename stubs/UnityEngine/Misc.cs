@@ -179,9 +179,13 @@ namespace UnityEngine
 		public WWW(string url) : this(url, (byte[])null, null) { }
 		public WWW(string url, WWWForm form) : this(url, form?.data, form?.headers) { }
 		public WWW(string url, byte[] postData) : this(url, postData, null) { }
+		/// <summary>Host names that lead to a server on this machine, as entries of a hosts file would: name → loopback base address.</summary>
+		public static readonly Dictionary<string, string> Hosts = new Dictionary<string, string>();
+
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
+			if (Uri.TryCreate(url, UriKind.Absolute, out Uri named) && Hosts.TryGetValue(named.Host, out string local)) url = local.TrimEnd('/') + named.PathAndQuery;
 			if (!Uri.TryCreate(url, UriKind.Absolute, out Uri uri) || string.IsNullOrEmpty(uri.Host) || !(uri.IsLoopback))
 			{
 				_error = "Couldn't connect to host";

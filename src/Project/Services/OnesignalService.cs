@@ -4,9 +4,15 @@ namespace Project.Services
 {
 	public class OnesignalService : MonoBehaviour
 	{
+		[SerializeField]
+		string appId;
+
+		[SerializeField]
+		string googleProjectNumber;
+
 		void Start ()
 		{
-
+			OneSignal.Init (appId, googleProjectNumber, OnesignalServiceListener.HandleNotification);
 		}
 	}
 }

@@ -32,11 +32,13 @@ namespace Project.Views
         void OnEnable ()
         {
             Notification<ProcessingEvent>.AddListener (this);
+            Notification<UnexpectedEvent>.AddListener (this);
         }
 
         void OnDisable ()
         {
             Notification<ProcessingEvent>.RemoveListener (this);
+            Notification<UnexpectedEvent>.RemoveListener (this);
         }
     }
 }

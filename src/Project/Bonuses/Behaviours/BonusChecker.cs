@@ -246,7 +246,7 @@ namespace Project.Bonuses.Behaviours
 
 			// _candysGate starts at 0, so the first check always passes. After a bonus is given,
 			// it waits NotificationBlockHours on the "24hDelay" timer.
-			if(TimerManager.Global.GetTime("24hDelay").Hours >= _candysGate)
+			if(TimerManager.Global.GetTime("24hDelay").TotalHours >= _candysGate)
 			{
 				BonusReady = true;
 				
