@@ -34,6 +34,8 @@ namespace Project.Controllers
 
         private void GoNext()
         {
+            // The voice for the bought good plays once the shop is left (CyteBexSoundEvents lives on the app object).
+            CyteBexSoundEvents.Instance.StartCoroutine(CyteBexSoundEvents.Instance.AfterShopSound());
             App.Navigate(afterPurchaseNavigation);
         }
     }
