@@ -349,6 +349,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void CandyBonus_QuittingAfterGoingAway_SchedulesNothingTwice()
+		{
+			AndroidLocalNotificationCenter.Pending.Clear();
+			StartApp();
+			StoreService.GiveItem("candy", 2);
+			EngineLoop.SetFocus(false);
+			Application.Quit();
+			Assert.Equal(6, AndroidLocalNotificationCenter.Pending.Count);
+		}
+
+		[Fact]
 		public void CandyBonus_TheDayLongBlockOpensAfterItsHoursInTotal()
 		{
 			PlayerPrefs.SetInt("candysGate", 24);

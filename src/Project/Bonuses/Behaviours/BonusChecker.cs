@@ -320,18 +320,18 @@ namespace Project.Bonuses.Behaviours
 		//------------------------------------------
 		public void StartNotifications()
 		{
-			// The candy reminder applies only to the non-full version when a bonus can be earned.
-			if( !FullVersion && BonusReady ){
-				updateNotification();
-			}
-
-			// Guards against scheduling daily reminders twice, since both focus loss and quit call
+			// Guards against scheduling the reminders twice, since both focus loss and quit call
 			// this.
 			if ( _dailyNotifActivated )
 				return;
 			
 			_dailyNotifActivated = true;
 			
+			// The candy reminder applies only to the non-full version when a bonus can be earned.
+			if( !FullVersion && BonusReady ){
+				updateNotification();
+			}
+
 			for ( int i = 0 ; i < daysNotifications.Length ; i++ )
 			{
 				daysNotifications[i].ScheduleFromDelay( ChechBlackZone(DailyNotificationsDelay.GetDayNotificationTime(i)) );
