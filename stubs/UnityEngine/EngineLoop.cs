@@ -367,8 +367,10 @@ namespace UnityEngine
 		public static void Reset(bool keepSavedData = false)
 		{
 			// Objects go as at quit: OnDisable and OnDestroy run, so the game's static registries let go of them.
-			foreach (GameObject g in objects.ToArray())
-				if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
+			// Those an OnDestroy makes meanwhile (a singleton asked for again) go too.
+			while (objects.Any(g => !g.destroyed && g.transform.parent == null))
+				foreach (GameObject g in objects.ToArray())
+					if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
 			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
