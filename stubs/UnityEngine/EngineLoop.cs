@@ -367,8 +367,8 @@ namespace UnityEngine
 		public static void Reset(bool keepSavedData = false)
 		{
 			// Objects go as at quit: OnDisable and OnDestroy run, so the game's static registries let go of them.
-			// Objects their OnDestroy makes (a lazily made singleton) go too, in a further pass.
-			for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
+			// Those an OnDestroy makes meanwhile (a singleton asked for again) go too.
+			while (objects.Any(g => !g.destroyed && g.transform.parent == null))
 				foreach (GameObject g in objects.ToArray())
 					if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
 			objects.Clear();
@@ -382,6 +382,7 @@ namespace UnityEngine
 			ActiveSceneIndex = -1;
 			QuitRequested = false;
 			Time.ResetClock();
+			Random.InitState(0);
 			Input.ResetState();
 			Resources.ResetAssets();
 			SceneManagement.SceneManager.ResetEvents();
