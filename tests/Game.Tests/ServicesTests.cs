@@ -120,5 +120,70 @@ namespace Game.Tests
 			Assert.Equal(2, Appodeal.Shown.Count);
 			Assert.Empty(EngineLoop.Errors);
 		}
+
+		/// <summary>The scene's connection check, with a bad-connection dialog for each kind of check.</summary>
+		static DialogInfo[] Popups()
+		{
+			var popups = new GameObject("Popups").AddComponent<PopupController>();
+			popups.DialogInfos = new[] { "Shop", "WatchVideo", "GameResult", "SocianNet" }.Select(n => DialogAsset("BadConnection" + n)).ToArray();
+			return popups.DialogInfos;
+		}
+
+		[Fact]
+		public void RewardedVideo_AFinishedVideoGivesTwoCandiesAfterTheDialog_WithNoVideoLeftItLogsAndTellsSo()
+		{
+			StartApp();
+			Online();
+			Go("Main");
+			Popups();
+			GameObject go = new GameObject("WatchVideo");
+			Set(go.AddComponent<WatchVideoButton>(), "rewardShopItem", Resources.Load<Good>("Goods/candy"));
+			int candies = StoreService.GetBalance("candy");
+
+			Assert.True(UICamera.Click(go));
+			RunUntil(() => Appodeal.Showing == Appodeal.REWARDED_VIDEO);
+			Appodeal.NoFill = true;
+			Run(6f);
+			Assert.Equal(candies, StoreService.GetBalance("candy"));
+			CloseDialog(ModalResultEnum.Ok);
+			Assert.Equal(candies + 2, StoreService.GetBalance("candy"));
+
+			UICamera.Click(go);
+			RunUntil(() => Dialogs().Length == 1);
+			Run(0.5f);
+			Assert.Contains(NerdFlurry.Events, e => e.Id == "no_ads_popup");
+			Assert.Equal(Appodeal.NONE, Appodeal.Showing);
+			CloseDialog(ModalResultEnum.Ok);
+			Assert.Equal(candies + 2, StoreService.GetBalance("candy"));
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		[Fact]
+		public void AdButtons_ShowAdsShowsAnInterstitial_OfferwallHasNone_DisableAdsOpensTheAdFreeDialogThatClosesItself()
+		{
+			StartApp();
+			Go("Main");
+			GameObject showAds = new GameObject("ShowAds", typeof(ShowAdsOnClickButton));
+			GameObject offerwall = new GameObject("Offerwall", typeof(OfferwallButton));
+			UICamera.Click(offerwall);
+			Assert.Equal(Appodeal.NONE, Appodeal.Showing);
+			UICamera.Click(showAds);
+			Assert.Equal(Appodeal.INTERSTITIAL, Appodeal.Showing);
+			Run(4f);
+
+			DialogInfo adFree = DialogAsset("AdFree");
+			GameObject header = new GameObject("Header", typeof(UILabel));
+			header.transform.SetParent(adFree.prefab.transform);
+			Set(adFree.prefab.AddComponent<BuyAdsfreeView>(), "HeaderLabel", header.GetComponent<UILabel>());
+			var disable = new GameObject("DisableAds").AddComponent<DisableAddsButton>();
+			disable.info = adFree;
+			disable.DoOnClick();
+			Run(0.5f);
+			BuyAdsfreeView view = Dialogs().Single().GetComponent<BuyAdsfreeView>();
+			view.Destroy();
+			Run(0.1f);
+			Assert.Empty(Dialogs());
+			Assert.Empty(EngineLoop.Errors);
+		}
 	}
 }
