@@ -7,8 +7,13 @@ using AppodealAds.Unity.Api;
 using Project;
 using Project.Adv;
 using Project.Dialogs;
+using Project.Parental;
 using Project.Services;
+using Project.Social;
+using Project.Social.Actions;
+using Project.Social.Buttons;
 using Project.Shop;
+using Soomla.Profile;
 using Soomla.Store;
 using UnityEngine;
 using Xunit;
@@ -24,6 +29,11 @@ namespace Game.Tests
 		{
 			Application.internetReachability = NetworkReachability.NotReachable;
 			WWW.Hosts.Clear();
+			Application.OpenedUrls.Clear();
+			SoomlaProfile.ResetForTest();
+			SocialData.Current = null;
+			GUI.Shown.Clear();
+			GUI.ClickedButtons.Clear();
 		}
 
 		public override void Dispose()
@@ -183,6 +193,81 @@ namespace Game.Tests
 			view.Destroy();
 			Run(0.1f);
 			Assert.Empty(Dialogs());
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		[Fact]
+		public void SocialLink_OfflineTheBadConnectionDialogShows_WithTheProbedSitesOnThisMachineTheLinkOpensAndIsLogged()
+		{
+			StartApp();
+			Go("Main");
+			Popups();
+			GameObject go = new GameObject("Link");
+			var link = go.AddComponent<global::SocialButton>();
+			Set(link, "linkKey", "http://social.example/group");
+			Set(link, "name", "group");
+			Set(link, "reportAnalytics", true);
+			Run(0.1f);
+
+			UICamera.Click(go);
+			RunUntil(() => Dialogs().Length == 1);
+			Assert.Equal("BadConnectionSocianNet(Clone)", Dialogs()[0].name);
+			Run(0.5f);
+			CloseDialog(ModalResultEnum.Ok);
+			Assert.Empty(Application.OpenedUrls);
+
+			Online();
+			UICamera.Click(go);
+			RunUntil(() => Application.OpenedUrls.Count == 1);
+			Assert.Equal("http://social.example/group", Application.OpenedUrls[0]);
+			Assert.Contains(NerdFlurry.Events, e => e.Id == App.CurrentDifficulty.ToString() && e.Parameters["tap_social"] == "group");
+			Assert.Empty(Dialogs());
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		/// <summary>The parent answers the gate's question rightly.</summary>
+		static void AnswerGate()
+		{
+			Assert.True(ParentalGate.Visible);
+			string[] question = GUI.Shown.FindLast(t => t != null && t.EndsWith("= ?")).Split(' ');
+			GUI.ClickedButtons.Add((int.Parse(question[0]) * int.Parse(question[2])).ToString());
+			Run(0.5f);
+		}
+
+		[Fact]
+		public void SocialAction_BehindTheGate_SignedOutTheLoginFailsAndEndsIt_SignedInTheStoryIsPublished()
+		{
+			StartApp();
+			new GameObject("Gate", typeof(MathGateGoal)).AddComponent<ParentalGate>();
+			GameObject share = new GameObject("ShareAchievement", typeof(PublishNewAchievement));
+			GameObject button = new GameObject("Facebook", typeof(FacebookButton));
+			button.transform.SetParent(share.transform);
+			GameObject connecting = new GameObject("Connecting"), connected = new GameObject("Connected"), disconnected = new GameObject("Disconnected");
+			SocialElement element = share.AddComponent<SocialElement>();
+			Set(element, "providerType", SocialProviderType.Facebook);
+			Set(element, "connectingUI", connecting);
+			Set(element, "connectedUI", connected);
+			Set(element, "disconnectedUI", disconnected);
+			GameObject friends = new GameObject("Friends", typeof(SocialRequired));
+			Run(0.1f);
+			Assert.False(friends.activeSelf || connected.activeSelf);
+
+			UICamera.Click(button);
+			Run(0.1f);
+			AnswerGate();
+			Assert.False(connecting.activeSelf);
+			Assert.True(disconnected.activeSelf);
+			Assert.Null(SocialData.Current);
+
+			SoomlaProfile.SignInForTest(new UserProfile(Provider.FACEBOOK, "me", "Ann", "Lee"), new UserProfile(Provider.FACEBOOK, "pal", "Bob", "Ray"));
+			Assert.Equal("me", SocialData.Current.Profile.ProfileId);
+			Assert.Equal("pal", SocialData.Current.Contacts.Single().ProfileId);
+			Assert.True(friends.activeSelf && connected.activeSelf && !disconnected.activeSelf);
+			Assert.Empty(SoomlaProfile.PublishedStories);
+			UICamera.Click(button);
+			Run(0.1f);
+			AnswerGate();
+			Assert.Equal(Provider.FACEBOOK, SoomlaProfile.PublishedStories.Single().Provider);
 			Assert.Empty(EngineLoop.Errors);
 		}
 	}
