@@ -6,12 +6,16 @@ using System.Threading;
 using AppodealAds.Unity.Api;
 using Project;
 using Project.Adv;
+using Parse;
+using Project.Controllers;
 using Project.Dialogs;
+using Project.HUD;
 using Project.Parental;
 using Project.Services;
 using Project.Social;
 using Project.Social.Actions;
 using Project.Social.Buttons;
+using Project.Views;
 using Project.Shop;
 using Soomla.Profile;
 using Soomla.Store;
@@ -34,6 +38,8 @@ namespace Game.Tests
 			SocialData.Current = null;
 			GUI.Shown.Clear();
 			GUI.ClickedButtons.Clear();
+			ParseServer.Clear();
+			Leaderboard.Current.Clear();
 		}
 
 		public override void Dispose()
@@ -268,6 +274,81 @@ namespace Game.Tests
 			Run(0.1f);
 			AnswerGate();
 			Assert.Equal(Provider.FACEBOOK, SoomlaProfile.PublishedStories.Single().Provider);
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		static UILabel Label(string name, GameObject parent)
+		{
+			GameObject go = new GameObject(name, typeof(UILabel));
+			go.transform.SetParent(parent.transform);
+			return go.GetComponent<UILabel>();
+		}
+
+		/// <summary>A medal view whose rank label shows the place.</summary>
+		static MedalView Medal(GameObject parent)
+		{
+			MedalView medal = Label("Medal", parent).gameObject.AddComponent<MedalView>();
+			Set(medal, "rankLabel", medal.gameObject);
+			return medal;
+		}
+
+		/// <summary>A round of the first game played to five stars, its results fixed as the results screen does.</summary>
+		static void PlayRound()
+		{
+			Project.Game game = App.GameManager.GetAllGames()[0];
+			var context = new GameplayContext(game, App.CurrentDifficulty);
+			context.Reset();
+			context.AddScore(game.difficulty.GetParameters(App.CurrentDifficulty).scoreToComplete);
+			context.Update(0f);
+			context.FixResults();
+		}
+
+		static UserProfile Me() { return new UserProfile(Provider.FACEBOOK, "me", "Ann", "Lee"); }
+
+		static int CloudScore(string userId)
+		{
+			return ParseObject.GetQuery("lb").WhereEqualTo("userId", userId).FirstAsync().Result.Get<int>("score");
+		}
+
+		[Fact]
+		public void FriendsLeaderboard_ScoresLoad_ThePlayersHigherScoreIsUploaded_TheRankShows()
+		{
+			foreach (var (user, stars) in new[] { ("me", 1), ("pal", 3) })
+			{
+				var row = new ParseObject("lb");
+				row["userId"] = user;
+				row["score"] = ScoreEncoder.Encode(stars, 0);
+				row["scoredAt"] = DateTime.UtcNow;
+				row.SaveAsync();
+			}
+			StartApp();
+			PlayRound();
+			GameObject screen = new GameObject("CupScene", typeof(CupSceneController));
+			GameObject item = new GameObject("Row");
+			LeaderboardScoreView itemView = item.AddComponent<LeaderboardScoreView>();
+			Set(itemView, "labelPlayerName", Label("Name", item));
+			Set(itemView, "labelScore", Label("Stars", item));
+			Set(itemView, "medalView", Medal(item));
+			Resources.Register("Row", item);
+			LeaderboardView list = screen.AddComponent<LeaderboardView>();
+			Set(list, "itemPrefab", item);
+			UIGrid grid = new GameObject("Grid").AddComponent<UIGrid>();
+			Set(list, "grid", grid);
+			MedalHUD hud = screen.AddComponent<MedalHUD>();
+			Set(hud, "view", Medal(screen));
+			Run(0.5f);
+			Assert.Equal(0, Leaderboard.Current.Count);
+
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			SoomlaProfile.SignInForTest(Me(), new UserProfile(Provider.FACEBOOK, "pal", "Bob", "Ray"));
+			Run(0.5f);
+			int score = ScoreEncoder.Encode(App.Player.Progress.Stars, App.Player.Progress.GetCompletedAchievements().Length);
+			Assert.Equal(score, CloudScore("me"));
+			Assert.Equal(new[] { "me", "pal" }, Leaderboard.Current.GetScores().Select(l => l.userId));
+			Assert.Equal("1", screen.GetComponentInChildren<MedalView>().GetComponent<UILabel>().text);
+			LeaderboardScoreView first = grid.GetComponentsInChildren<LeaderboardScoreView>()[0];
+			Assert.Equal("Ann Lee", first.GetComponentsInChildren<UILabel>()[0].text);
+			Assert.Equal(App.Player.Progress.Stars.ToString(), first.GetComponentsInChildren<UILabel>()[1].text);
 			Assert.Empty(EngineLoop.Errors);
 		}
 	}
