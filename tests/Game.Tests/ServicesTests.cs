@@ -351,5 +351,29 @@ namespace Game.Tests
 			Assert.Equal(App.Player.Progress.Stars.ToString(), first.GetComponentsInChildren<UILabel>()[1].text);
 			Assert.Empty(EngineLoop.Errors);
 		}
+
+		[Fact]
+		public void CloudSave_ProgressIsSavedWhenItChanges_AndLoadedBackForTheProfileOnANewDevice()
+		{
+			StartApp();
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			SoomlaProfile.SignInForTest(Me());
+			Run(0.5f);
+			PlayRound();
+			Run(0.5f);
+			int stars = App.Player.Progress.Stars;
+			Assert.True(stars > 0);
+			Assert.Single(ParseObject.GetQuery("userData").WhereEqualTo("userId", "me").FindAsync().Result);
+
+			EngineLoop.Reset();
+			SoomlaProfile.ResetForTest();
+			SocialData.Current = null;
+			StartApp();
+			Assert.Equal(0, App.Player.Progress.Stars);
+			SoomlaProfile.SignInForTest(Me());
+			Run(0.5f);
+			Assert.Equal(stars, App.Player.Progress.Stars);
+			Assert.Empty(EngineLoop.Errors);
+		}
 	}
 }
