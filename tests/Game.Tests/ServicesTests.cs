@@ -292,10 +292,10 @@ namespace Game.Tests
 			return medal;
 		}
 
-		/// <summary>A round of the first game played to five stars, its results fixed as the results screen does.</summary>
-		static void PlayRound()
+		/// <summary>A round of a game (the first by default) played to five stars, its results fixed as the results screen does.</summary>
+		static void PlayRound(int gameIndex = 0)
 		{
-			Project.Game game = App.GameManager.GetAllGames()[0];
+			Project.Game game = App.GameManager.GetAllGames()[gameIndex];
 			var context = new GameplayContext(game, App.CurrentDifficulty);
 			context.Reset();
 			context.AddScore(game.difficulty.GetParameters(App.CurrentDifficulty).scoreToComplete);
@@ -373,6 +373,94 @@ namespace Game.Tests
 			SoomlaProfile.SignInForTest(Me());
 			Run(0.5f);
 			Assert.Equal(stars, App.Player.Progress.Stars);
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		[Fact]
+		public void AndroidLeaderboards_TheBestScoreOfEachPlayedGameIsSubmittedOncePerRun()
+		{
+			StartApp();
+			PlayRound(0);
+			PlayRound(1);
+			EngineLoop.Reset(keepSavedData: true);
+			AndroidJavaObject.Calls.Clear();
+			StartApp();
+			Go("Main");
+			Go("Start");
+			Assert.Contains("com.elvarex.leaderboard.TILeaderboardsUtils.Init", AndroidJavaObject.Calls);
+			Assert.Equal(2, AndroidJavaObject.Calls.Count(c => c == "com.elvarex.leaderboard.TILeaderboardsUtils.SubmitScore"));
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		/// <summary>The game list scene: one card per game two units apart, and the candy that flies to the tapped card.</summary>
+		static GameObject MainScene()
+		{
+			GameObject screen = new GameObject("MainScene");
+			screen.SetActive(false);
+			screen.AddComponent<DialogCandy>().Bonus = Resources.Load<Good>("Goods/candy");
+			GameObject card = new GameObject("GameCard", typeof(GameView));
+			new GameObject("Tap", typeof(BoxCollider)).transform.SetParent(card.transform);
+			Resources.Register("GameCard", card);
+			GameObject list = new GameObject("Games", typeof(UIPanel), typeof(UIScrollView));
+			list.transform.SetParent(screen.transform);
+			GameObject grid = new GameObject("Grid", typeof(UIGrid), typeof(UICenterOnChild));
+			grid.transform.SetParent(list.transform);
+			grid.GetComponent<UIGrid>().cellWidth = 2f;
+			GameListView listView = list.AddComponent<GameListView>();
+			Set(listView, "viewPrefab", card);
+			Set(listView, "container", grid);
+			GameObject candy = new GameObject("CandyParticle", typeof(UISprite), typeof(ParticleSystem));
+			Set(Set(candy.AddComponent<CandyParticleController>(), "label", Label("Label", candy)), "particleSystem", candy.GetComponent<ParticleSystem>());
+			Resources.Register("CandyParticle", candy);
+			SelectGameController controller = screen.AddComponent<SelectGameController>();
+			Set(controller, "candyParticlePrefab", candy);
+			Set(controller, "candyParticleObject", new GameObject("Candies"));
+			Set(controller, "listView", listView);
+			screen.SetActive(true);
+			Run(2f);
+			return grid;
+		}
+
+		/// <summary>The results scene as far as its controller needs it.</summary>
+		static void ResultsScene()
+		{
+			GameObject screen = new GameObject("GameOverScene");
+			screen.SetActive(false);
+			GameResultsController controller = screen.AddComponent<GameResultsController>();
+			Set(controller, "runLastOpenedGameButton", new GameObject("RunNext"));
+			Set(controller, "restartGameButton", new GameObject("Restart"));
+			screen.SetActive(true);
+			Run(1f);
+		}
+
+		[Fact]
+		public void Analytics_FirstLaunch_AGameStartedWithACandy_AndItsLossOrWin_ReachFlurry()
+		{
+			StartApp();
+			Assert.Single(NerdFlurry.Events, e => e.Id == "first_launch");
+			StoreService.GiveItem("candy", 1);
+			Project.Game game = App.GameManager.GetAllGames().First(g => App.GameManager.GetRequiredStars(g, App.CurrentDifficulty) == 0);
+			App.Player.Progress.UpdateGameOpenedState(game.id, App.CurrentDifficulty, true);
+			App.Player.Progress.UpdateGameJustOpenedState(game.id, App.CurrentDifficulty, false);
+			Go("Main");
+			GameObject grid = MainScene();
+			GameView first = grid.GetComponentsInChildren<GameView>().Single(v => v.Game.id == game.id);
+			grid.GetComponent<UICenterOnChild>().CenterOn(first.transform);
+			Run(2f);
+			Assert.True(UICamera.Click(first.transform.Find("Tap").gameObject));
+			for (int i = 0; i < 500 && Application.loadedLevelName != first.Game.sceneName; i++) EngineLoop.Step(0.02f);
+			string mode = App.CurrentDifficulty.ToString();
+			Assert.Single(NerdFlurry.Events, e => e.Id == first.Game.name && e.Parameters.ContainsKey("start_game") && e.Parameters["start_game"] == mode);
+
+			Go("GameOver");
+			ResultsScene();
+			Gameplay.Init(new GameplayContext(game, App.CurrentDifficulty));
+			Gameplay.Context.AddScore(game.difficulty.GetParameters(App.CurrentDifficulty).scoreToComplete);
+			Gameplay.Context.Update(0f);
+			Go("GameOver");
+			ResultsScene();
+			Assert.Equal(new[] { "finish_game_lose", "finish_game_win" }, NerdFlurry.Events.Where(e => e.Id == first.Game.name)
+				.SelectMany(e => e.Parameters.Keys).Where(k => k.StartsWith("finish_game")));
 			Assert.Empty(EngineLoop.Errors);
 		}
 	}
