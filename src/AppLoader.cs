@@ -1,5 +1,8 @@
 using UnityEngine;
 using Project;
+using Project.Checkers;
+using Project.Controllers;
+using Project.Parental;
 using Project.Services;
 using Project.Social;
 using Project.Sync;
@@ -25,6 +28,12 @@ public class AppLoader : MonoBehaviour
 			app.AddComponent<LeaderboardSync>();
 			app.AddComponent<PlayerProgressSync>();
 			SoundManager sounds = SoundManager.Instance;
+			GameOpenChecker openChecker = app.AddComponent<GameOpenChecker>();
+			openChecker.starsGood = Resources.Load<Good>("Goods/star");
+			openChecker.unlimitedGood = Resources.Load<Good>("Goods/full_version");
+			app.AddComponent<MathGateGoal>();
+			app.AddComponent<ParentalGate>();
+			app.AddComponent<LocalizationController>();
 		}
 		App.Navigate(firstNavigation);
 	}

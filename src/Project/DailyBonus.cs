@@ -34,8 +34,9 @@ namespace Project
 		public bool CanTakeToday(int day, int maxDays)
 		{
 			// The streak day is capped at maxDays. Example: maxDays 5 and streak 7 means only day
-			// 5 or later can be taken.
-			return !IsTakenToday() && Mathf.Min(continualTakeTimes+1, maxDays) == Mathf.Min(day, maxDays);
+			// 5 or later can be taken. After a gap the streak starts again at day 1.
+			int streak = (DateTime.UtcNow.Date - lastTakenDate.Date).Days > 1 ? 0 : continualTakeTimes;
+			return !IsTakenToday() && Mathf.Min(streak+1, maxDays) == Mathf.Min(day, maxDays);
 		}
 
 		public void Taken()
@@ -44,11 +45,11 @@ namespace Project
 			int dayDiff = (DateTime.UtcNow.Date - lastTakenDate.Date).Days;
 			Debug.Log("dayDiff: " + dayDiff);
 			// Only a consecutive day adds to the streak; a repeat on the same day (0) leaves it as
-			// is, and a gap resets it to 0.
+			// is, and the first take or one after a gap counts as day 1.
 			if (dayDiff == 1)// вчера - просто +1
 				continualTakeTimes++;
 			else if (dayDiff > 1)
-				continualTakeTimes = 0;
+				continualTakeTimes = 1;
 
 			lastTakenDate = DateTime.UtcNow;
 		}
