@@ -1,5 +1,7 @@
 using System;
 using Project;
+using Project.Analytics;
+using Project.Avatars.Masha;
 using Project.Controllers;
 using Project.Dialogs;
 using Project.Services;
@@ -105,6 +107,121 @@ namespace Game.Tests
 			Assert.False(App.IsFirstRun);
 			Assert.Equal(game.id, LevelGame(0).id);
 			Assert.Equal(200, App.Player.Progress.GetGameLevelResult(game.id, DifficultyMode.Easy).score);
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		/// <summary>The analytics service as a scene would hold it (Flurry underneath).</summary>
+		static void Analytics()
+		{
+			GameObject go = Obj("Analytics");
+			go.SetActive(false);
+			Set(go.AddComponent<NerdFlurryAnalyticsService>(), "androidApiKey", "KEY");
+			UnityEngine.Object.DontDestroyOnLoad(go);
+			go.SetActive(true);
+			Run(0.1f);
+		}
+
+		/// <summary>A round of the game with the given stars, its results fixed as the results screen does.</summary>
+		static void PlayRound(Project.Game game, int stars)
+		{
+			Gameplay.Init(new GameplayContext(game, App.CurrentDifficulty));
+			Gameplay.Context.AddScore(game.difficulty.GetParameters(App.CurrentDifficulty).scoreToComplete * stars / 5);
+			Gameplay.Context.Update(0f);
+		}
+
+		static Project.Game[] FreeGames()
+		{
+			return Array.FindAll(App.GameManager.GetAllGames(), g => App.GameManager.GetRequiredStars(g, App.CurrentDifficulty) == 0);
+		}
+
+		/// <summary>Five stars shown or hidden, sending unlock particles from the shown ones.</summary>
+		static StarsView Stars(GameObject parent)
+		{
+			StarsView view = Obj("Stars", parent).AddComponent<StarsView>();
+			var stars = new GameObject[5];
+			for (int i = 0; i < 5; i++) stars[i] = Obj("Star" + i, view.gameObject);
+			Set(view, "stars", stars);
+			GameObject particle = Obj("UnlockParticle", null, typeof(ParticleSystem));
+			var controller = particle.AddComponent<UnlockParticleController>();
+			Set(controller, "_particleSystem", particle.GetComponent<ParticleSystem>());
+			Set(controller, "_speedMin", 5f);
+			Set(controller, "_speedMax", 5f);
+			Resources.Register("UnlockParticle", particle);
+			Set(view, "unlockParticlePrefab", controller);
+			return view;
+		}
+
+		/// <summary>The start scene: the difficulty carousel (cards two units apart, with stars, lock and avatar) and the Start button.</summary>
+		static DifficultyView[] StartScene(out GameObject startButton, out UICenterOnChild center)
+		{
+			GameObject screen = Obj("StartScene");
+			screen.SetActive(false);
+			var controller = screen.AddComponent<StartSceneController>();
+			GameObject list = Obj("List", screen, typeof(UIPanel), typeof(UIScrollView));
+			GameObject grid = Obj("Grid", list);
+			grid.AddComponent<UIGrid>().cellWidth = 2f;
+			center = grid.AddComponent<UICenterOnChild>();
+			Set(list.AddComponent<DifficultyListView>(), "container", grid);
+			var cards = new DifficultyView[3];
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject card = Obj(App.GetDifficultiesTypes()[i].ToString(), grid, typeof(MashaAvatarController));
+				cards[i] = card.AddComponent<DifficultyView>();
+				Set(cards[i], "mode", App.GetDifficultiesTypes()[i]);
+				Set(cards[i], "starsHolder", Stars(card));
+				Set(cards[i], "closedView", Obj("Lock", card));
+				Set(cards[i], "avatarController", card.GetComponent<MashaAvatarController>());
+			}
+			startButton = Obj("Start", screen, typeof(UISprite), typeof(BoxCollider), typeof(UIButton), typeof(FlashingController));
+			var buttonController = startButton.AddComponent<StartButtonController>();
+			Set(buttonController, "button", startButton.GetComponent<UIButton>());
+			Set(buttonController, "locker", Obj("Locker", startButton).AddComponent<UISprite>());
+			Set(controller, "listView", list.GetComponent<DifficultyListView>());
+			Set(controller, "startButton", startButton);
+			Set(controller, "diffViews", cards);
+			Set(controller, "dailyBonusNavigation", Resources.Load<NavigationInfo>("Navigation/DailyBonus"));
+			Set(controller, "nextNavigation", Resources.Load<NavigationInfo>("Navigation/Main"));
+			screen.SetActive(true);
+			Run(3f);
+			return cards;
+		}
+
+		[Fact]
+		public void ChooseDifficulty_ALockedCardKeepsStartDisabled_StartOnAnOpenCardSetsItThenGoesToTheDailyBonus()
+		{
+			StartApp();
+			Analytics();
+			foreach (Project.Game game in FreeGames())
+			{
+				PlayRound(game, 5);
+				Gameplay.Context.FixResults();
+			}
+			GameObject start;
+			UICenterOnChild center;
+			DifficultyView[] cards = StartScene(out start, out center);
+			Assert.True(cards[1].isOpened);
+			Assert.False(cards[2].isOpened);
+
+			center.CenterOn(cards[2].transform);
+			Run(2f);
+			Assert.False(UICamera.Click(start));
+			UICamera.Click(cards[2].gameObject);
+			Assert.Contains(NerdFlurry.Events, e => e.Id == "Hard" && e.Parameters.ContainsKey("tap_to_lock_diff"));
+			Assert.Equal("Start", Application.loadedLevelName);
+
+			center.CenterOn(cards[1].transform);
+			Run(2f);
+			Assert.True(UICamera.Click(start));
+			Run(1f);
+			Assert.Equal(DifficultyMode.Normal, App.CurrentDifficulty);
+			Assert.Equal("DailyBonus", Application.loadedLevelName);
+
+			DailyBonus.Current.Taken();
+			Go("Start");
+			StartScene(out start, out center);
+			Assert.True(UICamera.Click(start));
+			Run(1f);
+			Assert.Equal("Main", Application.loadedLevelName);
 			Assert.Empty(EngineLoop.Errors);
 		}
 
