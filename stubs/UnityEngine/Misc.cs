@@ -22,7 +22,7 @@ namespace UnityEngine
 	public partial class GUIStyle
 	{
 		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { if (other != null) { fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap; } }
+		public GUIStyle(GUIStyle other) { if (other != null) { fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap; name = other.name; normal.background = other.normal.background; normal.textColor = other.normal.textColor; } }
 		public int fontSize;
 		public FontStyle fontStyle;
 		public TextAnchor alignment;

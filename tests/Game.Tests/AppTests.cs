@@ -4,6 +4,7 @@ using Project.Analytics;
 using Project.Avatars.Masha;
 using Project.Controllers;
 using Project.Dialogs;
+using Project.Parental;
 using Project.Services;
 using Project.Views;
 using UnityEngine;
@@ -222,6 +223,94 @@ namespace Game.Tests
 			Assert.True(UICamera.Click(start));
 			Run(1f);
 			Assert.Equal("Main", Application.loadedLevelName);
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		/// <summary>The game list scene: HUD, candy particle, the list of game cards two units apart, the closed-game dialog.</summary>
+		static GameObject MainScene(out GameObject hudCandy)
+		{
+			GameObject screen = Obj("MainScene");
+			screen.SetActive(false);
+			screen.AddComponent<DialogCandy>().Bonus = Resources.Load<Good>("Goods/candy");
+			GameObject hud = Obj("HUD", screen);
+			hudCandy = Obj("Candies", hud, typeof(UISprite));
+			hud.AddComponent<HUDFlashingContainer>().onGameClick = hudCandy.AddComponent<FlashingController>();
+			hudCandy.transform.position = new Vector3(0f, 1f, 0f);
+
+			GameObject particle = Obj("CandyParticle", null, typeof(UISprite), typeof(ParticleSystem));
+			var particleController = particle.AddComponent<CandyParticleController>();
+			Set(particleController, "label", Label("Label", particle));
+			Set(particleController, "particleSystem", particle.GetComponent<ParticleSystem>());
+			Resources.Register("CandyParticle", particle);
+
+			GameObject card = Obj("GameCard");
+			var view = card.AddComponent<GameView>();
+			Set(view, "titleHolder", Label("Title", card).gameObject);
+			Set(view, "closedView", Obj("Lock", card));
+			Set(view, "openedView", Obj("Picture", card, typeof(UITexture)));
+			Obj("Tap", card, typeof(BoxCollider));
+			Resources.Register("GameCard", card);
+
+			GameObject list = Obj("Games", screen, typeof(UIPanel), typeof(UIScrollView));
+			GameObject grid = Obj("Grid", list);
+			grid.AddComponent<UIGrid>().cellWidth = 2f;
+			grid.AddComponent<UICenterOnChild>();
+			var listView = list.AddComponent<GameListView>();
+			Set(listView, "viewPrefab", card);
+			Set(listView, "container", grid);
+
+			var controller = screen.AddComponent<SelectGameController>();
+			Set(controller, "candyParticlePrefab", particle);
+			Set(controller, "candyParticleObject", hudCandy);
+			Set(controller, "listView", listView);
+			Set(controller, "closedGameDialog", MessageDialog("ClosedGameDialog", "CLOSED_GAME_TITLE", "CLOSED_GAME_TEXT"));
+			screen.SetActive(true);
+			Run(2f);
+			return grid;
+		}
+
+		/// <summary>The player swipes the list to the game's card and taps it.</summary>
+		static void TapGame(GameObject grid, Project.Game game)
+		{
+			GameView view = Array.Find(grid.GetComponentsInChildren<GameView>(), v => v.Game.id == game.id);
+			grid.GetComponent<UICenterOnChild>().CenterOn(view.transform);
+			Run(2f);
+			Assert.True(UICamera.Click(view.transform.Find("Tap").gameObject));
+		}
+
+		[Fact]
+		public void SelectGame_ALockedGameTellsTheStarsItNeeds_NoCandyFlashesTheHud_WithCandyTheGameRuns()
+		{
+			StartApp();
+			Go("Main");
+			GameObject hudCandy;
+			GameObject grid = MainScene(out hudCandy);
+			Project.Game locked = Array.Find(App.GameManager.GetAllGames(), g => App.GameManager.GetRequiredStars(g, DifficultyMode.Easy) == 5);
+			Project.Game free = FreeGames()[0];
+
+			TapGame(grid, locked);
+			Run(0.5f);
+			Assert.Equal("Collect 5 stars more to open it", AnswerDialog());
+			Assert.True(ParentalGate.Visible);
+			GUI.ClickedButtons.Add("");
+			Run(0.5f);
+
+			TapGame(grid, free);
+			Run(0.3f);
+			Assert.True(hudCandy.transform.localScale.x > 1.05f);
+			Assert.True(ParentalGate.Visible);
+			GUI.ClickedButtons.Add("");
+			Run(1f);
+			Assert.Equal("Main", Application.loadedLevelName);
+			Assert.Null(Gameplay.Context);
+
+			StoreService.GiveItem("candy", 1);
+			TapGame(grid, free);
+			Run(3f);
+			Assert.Equal(0, StoreService.GetBalance("candy"));
+			Assert.Equal(free.sceneName, Application.loadedLevelName);
+			Assert.Equal(free.id, Gameplay.Context.Game.id);
+			Assert.Equal(free.id + "Easy", PlayerPrefs.GetString("last_played_game"));
 			Assert.Empty(EngineLoop.Errors);
 		}
 
