@@ -103,6 +103,7 @@ namespace Game.Tests
 			context.Update(0f);
 			context.FixResults();
 
+			Assert.Empty(EngineLoop.Errors);
 			EngineLoop.Reset(keepSavedData: true);
 			StartApp();
 			Assert.False(App.IsFirstRun);
@@ -311,6 +312,105 @@ namespace Game.Tests
 			Assert.Equal(free.sceneName, Application.loadedLevelName);
 			Assert.Equal(free.id, Gameplay.Context.Game.id);
 			Assert.Equal(free.id + "Easy", PlayerPrefs.GetString("last_played_game"));
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		/// <summary>The results scene: the results panel with its record label and stars, the next-game and restart buttons, the new-rank dialog.</summary>
+		static GameObject ResultsScene(out GameObject nextButton, out GameObject newRecord)
+		{
+			GameObject screen = Obj("GameOverScene");
+			screen.SetActive(false);
+			var controller = screen.AddComponent<GameResultsController>();
+			GameObject panel = Obj("Results", screen);
+			var view = panel.AddComponent<GameResultsView>();
+			Set(view, "newRecordLabel", newRecord = Obj("NewRecord", panel));
+			Set(view, "starsView", Stars(panel));
+			nextButton = Obj("RunNext", screen, typeof(UISprite), typeof(FlashingController));
+			Set(controller, "gameoverLabel", Obj("GameOver", screen));
+			Set(controller, "newAwardsContainer", Obj("Awards", screen));
+			Set(controller, "resultsPanel", panel);
+			Set(controller, "runLastOpenedGameButton", nextButton);
+			Set(controller, "restartGameButton", Obj("Restart", screen, typeof(UISprite), typeof(FlashingController)));
+			Set(controller, "newRankDialog", MessageDialog("NewRankDialog", "NEW_RANK_TITLE", "NEW_RANK_TITLE"));
+			screen.SetActive(true);
+			Run(0.5f);
+			return panel;
+		}
+
+		[Fact]
+		public void Results_KeepTheBestScore_OpenTheNextGame_ShowTheNewRank_AndAreSaved()
+		{
+			StartApp();
+			Project.Game[] games = App.GameManager.GetAllGames();
+			Project.Game game = Array.Find(FreeGames(), g => g.id != games[games.Length - 1].id);
+			Project.Game locked = Array.Find(games, g => App.GameManager.GetRequiredStars(g, DifficultyMode.Easy) == 5);
+			GameObject next, record;
+
+			PlayRound(game, 5);
+			Go("GameOver");
+			GameObject panel = ResultsScene(out next, out record);
+			Assert.False(panel.activeSelf);
+			Assert.Equal("New rank!", AnswerDialog());
+			Assert.True(panel.activeSelf && record.activeSelf && next.activeSelf);
+			Run(1.3f);
+			Assert.True(next.transform.localScale.x > 1.05f);
+			Assert.True(App.Player.Progress.GameIsOpened(locked.id, DifficultyMode.Easy));
+			Assert.Equal("Helper", App.Player.GetRankName());
+
+			PlayRound(game, 2);
+			Go("Main");
+			Go("GameOver");
+			panel = ResultsScene(out next, out record);
+			Run(0.5f);
+			Assert.True(panel.activeSelf);
+			Assert.False(record.activeSelf);
+
+			Assert.Empty(EngineLoop.Errors);
+			EngineLoop.Reset(keepSavedData: true);
+			StartApp();
+			Assert.Equal(game.difficulty.GetParameters(DifficultyMode.Easy).scoreToComplete, App.Player.Progress.GetGameLevelResult(game.id, DifficultyMode.Easy).score);
+			Assert.Equal(5, App.Player.Progress.Stars);
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		/// <summary>The parent answers the gate's product, rightly or wrongly (the answers are the product and the numbers after it).</summary>
+		static void AnswerGate(bool right)
+		{
+			Assert.True(ParentalGate.Visible);
+			string[] question = GUI.Shown.FindLast(t => t != null && t.EndsWith("= ?")).Split(' ');
+			int product = int.Parse(question[0]) * int.Parse(question[2]);
+			GUI.ClickedButtons.Add((right ? product : product + 1).ToString());
+			Run(1f);
+		}
+
+		/// <summary>The Android back key, polled by the scene's hardware buttons controller.</summary>
+		static void Back()
+		{
+			Obj("HWButtons").AddComponent<HWButtonsController>();
+			Input.PressKey(KeyCode.Escape);
+			Run(1f);
+			Input.ReleaseKey(KeyCode.Escape);
+		}
+
+		[Fact]
+		public void Navigation_BackFollowsTheHistoryAndQuitsOnStart_AParentalScreenOpensOnlyForTheRightAnswer()
+		{
+			StartApp();
+			Go("Main");
+			Go("Settings");
+			AnswerGate(false);
+			Assert.Equal("Main", Application.loadedLevelName);
+			Go("Settings");
+			AnswerGate(true);
+			Assert.Equal("Settings", Application.loadedLevelName);
+
+			Back();
+			Assert.Equal("Main", Application.loadedLevelName);
+			Back();
+			Assert.Equal("Start", Application.loadedLevelName);
+			Assert.False(EngineLoop.QuitRequested);
+			Back();
+			Assert.True(EngineLoop.QuitRequested);
 			Assert.Empty(EngineLoop.Errors);
 		}
 
