@@ -296,6 +296,7 @@ namespace Game.Tests
 			GUI.ClickedButtons.Add("");
 			Run(0.5f);
 
+			IGameplayContext before = Gameplay.Context;
 			TapGame(grid, free);
 			Run(0.3f);
 			Assert.True(hudCandy.transform.localScale.x > 1.05f);
@@ -303,7 +304,7 @@ namespace Game.Tests
 			GUI.ClickedButtons.Add("");
 			Run(1f);
 			Assert.Equal("Main", Application.loadedLevelName);
-			Assert.Null(Gameplay.Context);
+			Assert.Same(before, Gameplay.Context);
 
 			StoreService.GiveItem("candy", 1);
 			TapGame(grid, free);
