@@ -2,6 +2,7 @@ using System;
 using Project;
 using Project.Analytics;
 using Project.Avatars.Masha;
+using Project.Buttons;
 using Project.Controllers;
 using Project.Dialogs;
 using Project.Parental;
@@ -55,6 +56,7 @@ namespace Game.Tests
 			Set(view, "titleLabel", Label("Title", content).gameObject);
 			Set(view, "textLabel", Label("Text", content).gameObject);
 			Obj("Ok", content, typeof(DialogButton));
+			Set(Obj("Cancel", content).AddComponent<DialogButton>(), "modalResult", ModalResultEnum.Cancel);
 			Resources.Register(path, root);
 			DialogInfo info = ScriptableObject.CreateInstance<DialogInfo>();
 			info.title = title;
@@ -63,13 +65,13 @@ namespace Game.Tests
 			return info;
 		}
 
-		/// <summary>The text of the dialog on screen, then its OK button is tapped.</summary>
-		static string AnswerDialog()
+		/// <summary>The text of the dialog on screen, then its OK (or Cancel) button is tapped.</summary>
+		static string AnswerDialog(string button = "Ok")
 		{
 			DialogController dialog = UnityEngine.Object.FindObjectOfType<DialogController>();
 			Assert.NotNull(dialog);
 			string text = dialog.content.GetComponent<MessageDialogView>().Text;
-			UICamera.Click(dialog.GetComponentInChildren<DialogButton>().gameObject);
+			UICamera.Click(dialog.content.transform.Find(button).gameObject);
 			Run(0.5f);
 			return text;
 		}
@@ -413,6 +415,95 @@ namespace Game.Tests
 			Back();
 			Assert.True(EngineLoop.QuitRequested);
 			Assert.Empty(EngineLoop.Errors);
+		}
+
+		static GameObject Switch<T>(string name, GameObject parent) where T : CustomButton
+		{
+			GameObject go = Obj(name, parent, typeof(UISprite), typeof(UIButton));
+			T button = go.AddComponent<T>();
+			Set(button, "_buttonSprite", go.GetComponent<UIButton>());
+			Set(button, "_buttonLabel", Label("State", go));
+			return go;
+		}
+
+		/// <summary>The settings scene (behind the parental gate): sound and music switches, the language button, a localized title.</summary>
+		static UILabel SettingsScene(out GameObject sound, out GameObject music, out GameObject language)
+		{
+			Go("Settings");
+			AnswerGate(true);
+			GameObject screen = Obj("SettingsScene");
+			screen.SetActive(false);
+			sound = Switch<SoundSwitchButton>("Sound", screen);
+			music = Switch<MusicSwitchButton>("Music", screen);
+			language = Obj("Language", screen);
+			Label("Name", language);
+			Set(language.AddComponent<LocalizationChangeButton>(), "_langImage", Obj("Flag", language).AddComponent<UISprite>());
+			UILabel title = Label("Title", screen, "SOUND");
+			Set(title.gameObject.AddComponent<TextNguiLocalization>(), "textField", title);
+			Obj("Tune", screen).AddComponent<AudioSource>().loop = true;
+			screen.SetActive(true);
+			Run(0.2f);
+			return title;
+		}
+
+		[Fact]
+		public void Settings_SoundAndMusicSwitchesMuteAndStaySoAfterARestart_TheLanguageButtonChangesTheTexts()
+		{
+			StartApp();
+			GameObject sound, music, language;
+			UILabel title = SettingsScene(out sound, out music, out language);
+			Assert.Equal("Sound", title.text);
+			Assert.Equal("On", sound.transform.Find("State").GetComponent<UILabel>().text);
+
+			UICamera.Click(sound);
+			UICamera.Click(music);
+			UICamera.Click(language);
+			Run(0.1f);
+			Assert.True(SoundManager.Instance.SoundMute && SoundManager.Instance.MusicMute);
+			Assert.True(GameObject.Find("Tune").GetComponent<AudioSource>().mute);
+			Assert.Equal("Звук", title.text);
+			Assert.Equal("Русский", language.transform.Find("Name").GetComponent<UILabel>().text);
+			Assert.Equal("flag_ru", language.transform.Find("Flag").GetComponent<UISprite>().spriteName);
+			Assert.Empty(EngineLoop.Errors);
+
+			Application.Quit();
+			EngineLoop.Reset(keepSavedData: true);
+			StartApp();
+			title = SettingsScene(out sound, out music, out language);
+			Assert.True(SoundManager.Instance.SoundMute && SoundManager.Instance.MusicMute);
+			Assert.True(GameObject.Find("Tune").GetComponent<AudioSource>().mute);
+			Assert.Equal("Выкл", sound.transform.Find("State").GetComponent<UILabel>().text);
+			Assert.Equal("Звук", title.text);
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		[Fact]
+		public void ResetProgress_OnlyAfterItsConfirmDialog_ClearsTheStarsForGood()
+		{
+			StartApp();
+			Project.Game game = FreeGames()[0];
+			PlayRound(game, 5);
+			Gameplay.Context.FixResults();
+			Go("Settings");
+			AnswerGate(true);
+			GameObject reset = Obj("Reset");
+			Set(reset.AddComponent<ResetProgressButton>(), "dialog", MessageDialog("ResetDialog", "RESET_PROGRESS", "RESET_PROGRESS_TEXT"));
+
+			UICamera.Click(reset);
+			Run(0.5f);
+			AnswerDialog("Cancel");
+			Assert.Equal(5, App.Player.Progress.Stars);
+			UICamera.Click(reset);
+			Run(0.5f);
+			Assert.Equal("All stars and opened games will be lost. Reset?", AnswerDialog());
+			Assert.Equal(0, App.Player.Progress.Stars);
+			Assert.True(App.Player.Progress.GameIsOpened(game.id, DifficultyMode.Easy));
+			Assert.Empty(EngineLoop.Errors);
+
+			EngineLoop.Reset(keepSavedData: true);
+			StartApp();
+			Assert.Equal(0, App.Player.Progress.Stars);
+			Assert.Equal(0, App.Player.Progress.GetGameLevelResult(game.id, DifficultyMode.Easy).score);
 		}
 
 		/// <summary>The daily bonus screen: five day cards and the take button.</summary>
