@@ -76,8 +76,6 @@ namespace Game.Tests
 			return text;
 		}
 
-		static Project.Game LevelGame(int index) { return App.GameManager.GetAllGames()[index]; }
-
 		[Fact]
 		public void Start_SplashThenLoaderThenFirstScene_ASecondStartReadsWhatTheFirstSaved()
 		{
@@ -98,19 +96,16 @@ namespace Game.Tests
 			Assert.Equal("Start", Application.loadedLevelName);
 			Assert.True(App.IsFirstRun);
 
-			Project.Game game = LevelGame(0);
-			var context = new GameplayContext(game, App.CurrentDifficulty);
-			context.Reset();
-			context.AddScore(200);
-			context.Update(0f);
-			context.FixResults();
+			Project.Game game = App.GameManager.GetAllGames()[0];
+			PlayRound(game, 2);
+			Gameplay.Context.FixResults();
 
 			Assert.Empty(EngineLoop.Errors);
 			EngineLoop.Reset(keepSavedData: true);
 			StartApp();
 			Assert.False(App.IsFirstRun);
-			Assert.Equal(game.id, LevelGame(0).id);
-			Assert.Equal(200, App.Player.Progress.GetGameLevelResult(game.id, DifficultyMode.Easy).score);
+			Assert.Equal(game.id, App.GameManager.GetAllGames()[0].id);
+			Assert.Equal(2, App.Player.Progress.GetGameLevelResult(game.id, DifficultyMode.Easy).stars);
 			Assert.Empty(EngineLoop.Errors);
 		}
 
@@ -125,7 +120,7 @@ namespace Game.Tests
 			Run(0.1f);
 		}
 
-		/// <summary>A round of the game with the given stars, its results fixed as the results screen does.</summary>
+		/// <summary>A round of the game played to the given stars (the results screen fixes them).</summary>
 		static void PlayRound(Project.Game game, int stars)
 		{
 			Gameplay.Init(new GameplayContext(game, App.CurrentDifficulty));
@@ -506,8 +501,8 @@ namespace Game.Tests
 			Assert.Equal(0, App.Player.Progress.GetGameLevelResult(game.id, DifficultyMode.Easy).score);
 		}
 
-		/// <summary>The daily bonus screen: five day cards and the take button.</summary>
-		static GameObject[] DailyBonusScene(out GameObject take)
+		/// <summary>The daily bonus screen (five day cards and the take button) opened on the day: the card captioned "Today" is taken.</summary>
+		static int TakeTodaysBonus()
 		{
 			Go("DailyBonus");
 			GameObject screen = Obj("DailyBonus");
@@ -517,65 +512,42 @@ namespace Game.Tests
 			Set(controller, "todayCaption", "Today");
 			Set(controller, "dayCaption", "Day");
 			Set(controller, "nextNavigation", Resources.Load<NavigationInfo>("Navigation/Main"));
-			var cards = new GameObject[5];
+			var days = new UILabel[5];
 			for (int i = 0; i < 5; i++)
 			{
-				cards[i] = Obj("Day" + (i + 1), screen, typeof(ShopItemView), typeof(SelectableElement), typeof(DailyBonusItemView));
-				Set(cards[i].GetComponent<ShopItemView>(), "itemBalanceLabel", Label("Balance", cards[i]).gameObject);
-				Set(cards[i].GetComponent<DailyBonusItemView>(), "dayNameLabel", Label("DayName", cards[i]));
-				Set(controller, "day" + (i + 1) + "Item", cards[i]);
+				GameObject card = Obj("Day" + (i + 1), screen, typeof(ShopItemView), typeof(SelectableElement), typeof(DailyBonusItemView));
+				Set(card.GetComponent<ShopItemView>(), "itemBalanceLabel", Label("Balance", card).gameObject);
+				Set(card.GetComponent<DailyBonusItemView>(), "dayNameLabel", days[i] = Label("DayName", card));
+				Set(controller, "day" + (i + 1) + "Item", card);
 			}
-			take = Obj("Take", screen);
+			GameObject take = Obj("Take", screen);
 			Set(controller, "takeBonusButton", take);
 			screen.SetActive(true);
 			Run(0.1f);
-			return cards;
-		}
-
-		static int TodayCard(GameObject[] cards)
-		{
-			int today = Array.FindIndex(cards, c => c.GetComponent<SelectableElement>().selected);
-			Assert.Equal("Today", DayName(cards[today]));
+			int today = Array.FindIndex(days, d => d.GetComponentInParent<SelectableElement>().selected);
+			Assert.Equal("Today", days[today].text);
+			Assert.Single(days, d => d.text == "Today");
+			UICamera.Click(take);
+			Run(1f);
+			Assert.Equal("Main", Application.loadedLevelName);
 			return today + 1;
-		}
-
-		static string DayName(GameObject card) { return card.transform.Find("DayName").GetComponent<UILabel>().text; }
-
-		static void PassDays(int days)
-		{
-			DailyBonus.Current.lastTakenDate = DailyBonus.Current.lastTakenDate.AddDays(-days);
 		}
 
 		[Fact]
 		public void DailyBonus_TodaysCardGivesItsItem_TheStreakGoesOnNextDayAndStartsAgainAfterAGap()
 		{
 			StartApp();
-			GameObject take;
-			GameObject[] cards = DailyBonusScene(out take);
-			Assert.Equal(1, TodayCard(cards));
-			Assert.Equal("Day 2", DayName(cards[1]));
-			UICamera.Click(take);
-			Run(1f);
+			Assert.Equal(1, TakeTodaysBonus());
 			Assert.Equal(1, StoreService.GetBalance("candy"));
-			Assert.Equal("Main", Application.loadedLevelName);
-
-			PassDays(1);
-			cards = DailyBonusScene(out take);
-			Assert.Equal(2, TodayCard(cards));
-			UICamera.Click(take);
-			Run(1f);
+			DailyBonus.Current.lastTakenDate = DailyBonus.Current.lastTakenDate.AddDays(-1);
+			Assert.Equal(2, TakeTodaysBonus());
 			Assert.Equal(2, StoreService.GetBalance("candy"));
-
-			PassDays(1);
-			cards = DailyBonusScene(out take);
-			Assert.Equal(3, TodayCard(cards));
-			UICamera.Click(take);
-			Run(1f);
+			DailyBonus.Current.lastTakenDate = DailyBonus.Current.lastTakenDate.AddDays(-1);
+			Assert.Equal(3, TakeTodaysBonus());
 			Assert.Equal(1, StoreService.GetBalance("time"));
-
-			PassDays(2);
-			cards = DailyBonusScene(out take);
-			Assert.Equal(1, TodayCard(cards));
+			DailyBonus.Current.lastTakenDate = DailyBonus.Current.lastTakenDate.AddDays(-2);
+			Assert.Equal(1, TakeTodaysBonus());
+			Assert.Equal(3, StoreService.GetBalance("candy"));
 			Assert.Empty(EngineLoop.Errors);
 		}
 	}
