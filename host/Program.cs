@@ -23,6 +23,7 @@ static class Program
 		boot.SetActive(false);
 		GameObject background = new GameObject("Background");
 		background.transform.SetParent(boot.transform);
+		boot.AddComponent<Project.Controllers.LocalizationController>();
 		AppLoader loader = boot.AddComponent<AppLoader>();
 		loader.enabled = false;
 		loader.firstNavigation = Resources.Load<NavigationInfo>("Navigation/Start");

@@ -1,15 +1,14 @@
 using UnityEngine;
 using Project;
+using Project.Bonuses.Behaviours;
 using Project.Checkers;
-using Project.Controllers;
-using Project.Parental;
 using Project.Services;
 using Project.Social;
 using Project.Sync;
 
 /// <summary>
 /// Starts the app once the splash enables it: makes the app object that lives across scenes, with
-/// the controller and the services of the first scene, then goes to the first scene.
+/// the controller and the services of the first scene (those with data get it from Resources/App/<component>.json), then goes to the first scene.
 /// </summary>
 public class AppLoader : MonoBehaviour
 {
@@ -27,13 +26,16 @@ public class AppLoader : MonoBehaviour
 			app.AddComponent<SocialConnector>();
 			app.AddComponent<LeaderboardSync>();
 			app.AddComponent<PlayerProgressSync>();
+			app.AddComponent<CyteBexSoundEvents>();
+			GameObject services = new GameObject("Services");
+			services.SetActive(false);
+			services.transform.parent = app.transform;
+			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/BonusChecker").text, services.AddComponent<BonusChecker>());
+			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/OnesignalServiceListener").text, services.AddComponent<OnesignalServiceListener>());
+			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/OnesignalService").text, services.AddComponent<OnesignalService>());
+			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/GameOpenChecker").text, services.AddComponent<GameOpenChecker>());
+			services.SetActive(true);
 			SoundManager sounds = SoundManager.Instance;
-			GameOpenChecker openChecker = app.AddComponent<GameOpenChecker>();
-			openChecker.starsGood = Resources.Load<Good>("Goods/star");
-			openChecker.unlimitedGood = Resources.Load<Good>("Goods/full_version");
-			app.AddComponent<MathGateGoal>();
-			app.AddComponent<ParentalGate>();
-			app.AddComponent<LocalizationController>();
 		}
 		App.Navigate(firstNavigation);
 	}

@@ -81,6 +81,7 @@ namespace Game.Tests
 		{
 			GameObject boot = Obj("Splash");
 			boot.SetActive(false);
+			boot.AddComponent<LocalizationController>();
 			AppLoader loader = boot.AddComponent<AppLoader>();
 			loader.enabled = false;
 			loader.firstNavigation = Resources.Load<NavigationInfo>("Navigation/Start");
@@ -128,9 +129,14 @@ namespace Game.Tests
 			Gameplay.Context.Update(0f);
 		}
 
-		static Project.Game[] FreeGames()
+		/// <summary>Rounds with five stars in the first games of the list, results fixed.</summary>
+		static void WinGames(int count)
 		{
-			return Array.FindAll(App.GameManager.GetAllGames(), g => App.GameManager.GetRequiredStars(g, App.CurrentDifficulty) == 0);
+			for (int i = 0; i < count; i++)
+			{
+				PlayRound(App.GameManager.GetAllGames()[i], 5);
+				Gameplay.Context.FixResults();
+			}
 		}
 
 		/// <summary>Five stars shown or hidden, sending unlock particles from the shown ones.</summary>
@@ -190,11 +196,7 @@ namespace Game.Tests
 		{
 			StartApp();
 			Analytics();
-			foreach (Project.Game game in FreeGames())
-			{
-				PlayRound(game, 5);
-				Gameplay.Context.FixResults();
-			}
+			WinGames(2);
 			GameObject start;
 			UICenterOnChild center;
 			DifficultyView[] cards = StartScene(out start, out center);
@@ -277,24 +279,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SelectGame_ALockedGameTellsTheStarsItNeeds_NoCandyFlashesTheHud_WithCandyTheGameRuns()
+		public void SelectGame_NoCandyFlashesTheHud_WithCandyTheGameRuns_ALockedGameTellsTheStarsItNeeds()
 		{
-			StartApp();
+			StartWithGate();
 			Go("Main");
 			GameObject hudCandy;
 			GameObject grid = MainScene(out hudCandy);
-			Project.Game locked = Array.Find(App.GameManager.GetAllGames(), g => App.GameManager.GetRequiredStars(g, DifficultyMode.Easy) == 5);
-			Project.Game free = FreeGames()[0];
-
-			TapGame(grid, locked);
-			Run(0.5f);
-			Assert.Equal("Collect 5 stars more to open it", AnswerDialog());
-			Assert.True(ParentalGate.Visible);
-			GUI.ClickedButtons.Add("");
-			Run(0.5f);
+			Project.Game game = App.GameManager.GetAllGames()[1];
 
 			IGameplayContext before = Gameplay.Context;
-			TapGame(grid, free);
+			TapGame(grid, game);
 			Run(0.3f);
 			Assert.True(hudCandy.transform.localScale.x > 1.05f);
 			Assert.True(ParentalGate.Visible);
@@ -304,12 +298,24 @@ namespace Game.Tests
 			Assert.Same(before, Gameplay.Context);
 
 			StoreService.GiveItem("candy", 1);
-			TapGame(grid, free);
+			TapGame(grid, game);
 			Run(3f);
 			Assert.Equal(0, StoreService.GetBalance("candy"));
-			Assert.Equal(free.sceneName, Application.loadedLevelName);
-			Assert.Equal(free.id, Gameplay.Context.Game.id);
-			Assert.Equal(free.id + "Easy", PlayerPrefs.GetString("last_played_game"));
+			Assert.Equal(game.sceneName, Application.loadedLevelName);
+			Assert.Equal(game.id, Gameplay.Context.Game.id);
+			Assert.Equal(game.id + "Easy", PlayerPrefs.GetString("last_played_game"));
+
+			// The player switches the list to the next difficulty, not open yet.
+			Go("Main");
+			GameObject change = Obj("Difficulty", null, typeof(ChangeDifficultyButton));
+			Label("Label", change);
+			UICamera.Click(change);
+			grid = MainScene(out hudCandy);
+			Assert.Equal("Normal", change.GetComponentInChildren<UILabel>().text);
+			TapGame(grid, game);
+			Run(0.5f);
+			Assert.Equal("Collect 10 stars more to open it", AnswerDialog());
+			Assert.Equal("Main", Application.loadedLevelName);
 			Assert.Empty(EngineLoop.Errors);
 		}
 
@@ -336,39 +342,47 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Results_KeepTheBestScore_OpenTheNextGame_ShowTheNewRank_AndAreSaved()
+		public void Results_OpenTheNextDifficulty_ShowTheNewRank_KeepTheBestScore_AndAreSaved()
 		{
 			StartApp();
 			Project.Game[] games = App.GameManager.GetAllGames();
-			Project.Game game = Array.Find(FreeGames(), g => g.id != games[games.Length - 1].id);
-			Project.Game locked = Array.Find(games, g => App.GameManager.GetRequiredStars(g, DifficultyMode.Easy) == 5);
+			Project.Game last = games[games.Length - 1];
+			WinGames(1);
 			GameObject next, record;
 
-			PlayRound(game, 5);
+			PlayRound(last, 5);
 			Go("GameOver");
 			GameObject panel = ResultsScene(out next, out record);
 			Assert.False(panel.activeSelf);
 			Assert.Equal("New rank!", AnswerDialog());
+			Assert.Equal("Helper", App.Player.GetRankName());
 			Assert.True(panel.activeSelf && record.activeSelf && next.activeSelf);
+			Assert.True(App.Player.Progress.GameIsJustOpened(games[0].id, DifficultyMode.Normal));
 			Run(1.3f);
 			Assert.True(next.transform.localScale.x > 1.05f);
-			Assert.True(App.Player.Progress.GameIsOpened(locked.id, DifficultyMode.Easy));
-			Assert.Equal("Helper", App.Player.GetRankName());
 
-			PlayRound(game, 2);
+			PlayRound(last, 2);
 			Go("Main");
 			Go("GameOver");
 			panel = ResultsScene(out next, out record);
 			Run(0.5f);
 			Assert.True(panel.activeSelf);
 			Assert.False(record.activeSelf);
-
 			Assert.Empty(EngineLoop.Errors);
+
 			EngineLoop.Reset(keepSavedData: true);
 			StartApp();
-			Assert.Equal(game.difficulty.GetParameters(DifficultyMode.Easy).scoreToComplete, App.Player.Progress.GetGameLevelResult(game.id, DifficultyMode.Easy).score);
-			Assert.Equal(5, App.Player.Progress.Stars);
+			Assert.Equal(last.difficulty.GetParameters(DifficultyMode.Easy).scoreToComplete, App.Player.Progress.GetGameLevelResult(last.id, DifficultyMode.Easy).score);
+			Assert.Equal(10, App.Player.Progress.Stars);
 			Assert.Empty(EngineLoop.Errors);
+		}
+
+		/// <summary>The program started, with the parental gate the first scene holds (it stays across scenes).</summary>
+		static void StartWithGate()
+		{
+			StartApp();
+			Obj("ParentalGate", null, typeof(MathGateGoal), typeof(ParentalGate));
+			Run(0.1f);
 		}
 
 		/// <summary>The parent answers the gate's product, rightly or wrongly (the answers are the product and the numbers after it).</summary>
@@ -393,7 +407,7 @@ namespace Game.Tests
 		[Fact]
 		public void Navigation_BackFollowsTheHistoryAndQuitsOnStart_AParentalScreenOpensOnlyForTheRightAnswer()
 		{
-			StartApp();
+			StartWithGate();
 			Go("Main");
 			Go("Settings");
 			AnswerGate(false);
@@ -444,7 +458,7 @@ namespace Game.Tests
 		[Fact]
 		public void Settings_SoundAndMusicSwitchesMuteAndStaySoAfterARestart_TheLanguageButtonChangesTheTexts()
 		{
-			StartApp();
+			StartWithGate();
 			GameObject sound, music, language;
 			UILabel title = SettingsScene(out sound, out music, out language);
 			Assert.Equal("Sound", title.text);
@@ -463,7 +477,7 @@ namespace Game.Tests
 
 			Application.Quit();
 			EngineLoop.Reset(keepSavedData: true);
-			StartApp();
+			StartWithGate();
 			title = SettingsScene(out sound, out music, out language);
 			Assert.True(SoundManager.Instance.SoundMute && SoundManager.Instance.MusicMute);
 			Assert.True(GameObject.Find("Tune").GetComponent<AudioSource>().mute);
@@ -475,10 +489,9 @@ namespace Game.Tests
 		[Fact]
 		public void ResetProgress_OnlyAfterItsConfirmDialog_ClearsTheStarsForGood()
 		{
-			StartApp();
-			Project.Game game = FreeGames()[0];
-			PlayRound(game, 5);
-			Gameplay.Context.FixResults();
+			StartWithGate();
+			Project.Game game = App.GameManager.GetAllGames()[0];
+			WinGames(1);
 			Go("Settings");
 			AnswerGate(true);
 			GameObject reset = Obj("Reset");
@@ -496,7 +509,7 @@ namespace Game.Tests
 			Assert.Empty(EngineLoop.Errors);
 
 			EngineLoop.Reset(keepSavedData: true);
-			StartApp();
+			StartWithGate();
 			Assert.Equal(0, App.Player.Progress.Stars);
 			Assert.Equal(0, App.Player.Progress.GetGameLevelResult(game.id, DifficultyMode.Easy).score);
 		}

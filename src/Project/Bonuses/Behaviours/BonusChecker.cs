@@ -246,7 +246,7 @@ namespace Project.Bonuses.Behaviours
 
 			// _candysGate starts at 0, so the first check always passes. After a bonus is given,
 			// it waits NotificationBlockHours on the "24hDelay" timer.
-			if(TimerManager.Global.GetTime("24hDelay").Hours >= _candysGate)
+			if(TimerManager.Global.GetTime("24hDelay").TotalHours >= _candysGate)
 			{
 				BonusReady = true;
 				
@@ -320,18 +320,18 @@ namespace Project.Bonuses.Behaviours
 		//------------------------------------------
 		public void StartNotifications()
 		{
-			// The candy reminder applies only to the non-full version when a bonus can be earned.
-			if( !FullVersion && BonusReady ){
-				updateNotification();
-			}
-
-			// Guards against scheduling daily reminders twice, since both focus loss and quit call
+			// Guards against scheduling the reminders twice, since both focus loss and quit call
 			// this.
 			if ( _dailyNotifActivated )
 				return;
 			
 			_dailyNotifActivated = true;
 			
+			// The candy reminder applies only to the non-full version when a bonus can be earned.
+			if( !FullVersion && BonusReady ){
+				updateNotification();
+			}
+
 			for ( int i = 0 ; i < daysNotifications.Length ; i++ )
 			{
 				daysNotifications[i].ScheduleFromDelay( ChechBlackZone(DailyNotificationsDelay.GetDayNotificationTime(i)) );
