@@ -27,7 +27,7 @@ namespace Game.Tests
 		[Fact]
 		public void LocalizationObjectsSwitcher_ShowsOnlyTheCurrentLanguagesObjects()
 		{
-			PlayerPrefs.SetString("LocalizationController_languageCode", "ru");
+			LocalizationController.ChangeLanguage("ru", true);
 			GameObject en = new GameObject("Logo en"), ru = new GameObject("Logo ru");
 			GameObject go = new GameObject("Logos");
 			go.SetActive(false);
