@@ -4,6 +4,7 @@ using Project;
 using Project.Adv;
 using Project.Analytics;
 using Project.Bonuses.Behaviours;
+using Project.Checkers;
 using Project.Services;
 using Project.Social;
 using Project.Sync;
@@ -41,6 +42,7 @@ public class AppLoader : MonoBehaviour
 			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/BonusChecker").text, services.AddComponent<BonusChecker>());
 			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/OnesignalServiceListener").text, services.AddComponent<OnesignalServiceListener>());
 			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/OnesignalService").text, services.AddComponent<OnesignalService>());
+			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/GameOpenChecker").text, services.AddComponent<GameOpenChecker>());
 			services.AddComponent<AdvSwitcher>().Services = new MonoBehaviour[] { services.AddComponent<AppodealAdsAdvService>() };
 			services.SetActive(true);
 			SoundManager sounds = SoundManager.Instance;

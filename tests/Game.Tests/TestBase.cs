@@ -41,6 +41,7 @@ namespace Game.Tests
 		{
 			GameObject boot = new GameObject("Splash");
 			boot.SetActive(false);
+			boot.AddComponent<Project.Controllers.LocalizationController>();
 			AppLoader loader = boot.AddComponent<AppLoader>();
 			loader.firstNavigation = Resources.Load<NavigationInfo>("Navigation/Start");
 			boot.SetActive(true);
