@@ -38,6 +38,7 @@ namespace Game.Tests
 			SocialData.Current = null;
 			GUI.Shown.Clear();
 			GUI.ClickedButtons.Clear();
+			QuestionnaireScript.SurveyClosed = false;
 			ParseServer.Clear();
 			Leaderboard.Current.Clear();
 		}
@@ -196,6 +197,7 @@ namespace Game.Tests
 			disable.DoOnClick();
 			Run(0.5f);
 			BuyAdsfreeView view = Dialogs().Single().GetComponent<BuyAdsfreeView>();
+			Assert.Equal("Switch off advertising", view.HeaderLabel.text);
 			view.Destroy();
 			Run(0.1f);
 			Assert.Empty(Dialogs());
@@ -440,7 +442,6 @@ namespace Game.Tests
 			Assert.Single(NerdFlurry.Events, e => e.Id == "first_launch");
 			StoreService.GiveItem("candy", 1);
 			Project.Game game = App.GameManager.GetAllGames().First(g => App.GameManager.GetRequiredStars(g, App.CurrentDifficulty) == 0);
-			App.Player.Progress.UpdateGameOpenedState(game.id, App.CurrentDifficulty, true);
 			App.Player.Progress.UpdateGameJustOpenedState(game.id, App.CurrentDifficulty, false);
 			Go("Main");
 			GameObject grid = MainScene();
@@ -461,6 +462,41 @@ namespace Game.Tests
 			ResultsScene();
 			Assert.Equal(new[] { "finish_game_lose", "finish_game_win" }, NerdFlurry.Events.Where(e => e.Id == first.Game.name)
 				.SelectMany(e => e.Parameters.Keys).Where(k => k.StartsWith("finish_game")));
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		[Fact]
+		public void Survey_TheAgeStaysWithinOneToNineteen_AfterOkItIsNotShownAgain_ClosedItIsHiddenForTheRun()
+		{
+			StartApp();
+			GameObject survey = new GameObject("Survey", typeof(QuestionnaireScript));
+			UILabel age = Label("Age", survey);
+			QuestionnaireScript script = survey.GetComponent<QuestionnaireScript>();
+			for (int i = 0; i < 20; i++) script.OnAgeIncrease(age);
+			Assert.Equal("19", age.text);
+			for (int i = 0; i < 20; i++) script.OnAgeDecrease(age);
+			Assert.Equal("1", age.text);
+			script.OnOkButton();
+			Assert.False(new GameObject("Survey", typeof(QuestionnaireScript)).activeSelf);
+
+			PlayerPrefs.DeleteKey(QuestionnaireScript.PlayerPrefsKey);
+			Assert.True(new GameObject("Survey", typeof(QuestionnaireScript)).activeSelf);
+			script.OnCloseButton();
+			Assert.False(new GameObject("Survey", typeof(QuestionnaireScript)).activeSelf);
+			Assert.Empty(EngineLoop.Errors);
+		}
+
+		[Fact]
+		public void VersionLabel_ShowsTheBuildsVersionAfterTheLocalizedWord_AndFollowsTheLanguage()
+		{
+			StartApp();
+			GameObject label = new GameObject("Version", typeof(UILabel));
+			label.SetActive(false);
+			Set(label.AddComponent<ProjectVersionHUD>(), "localiationText", "VERSION");
+			label.SetActive(true);
+			Assert.Equal("Version 1.0.1", label.GetComponent<UILabel>().text);
+			LocalizationController.ChangeLanguage("ru", false);
+			Assert.Equal("Версия 1.0.1", label.GetComponent<UILabel>().text);
 			Assert.Empty(EngineLoop.Errors);
 		}
 	}
