@@ -4,9 +4,9 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using AppodealAds.Unity.Api;
+using Parse;
 using Project;
 using Project.Adv;
-using Parse;
 using Project.Controllers;
 using Project.Dialogs;
 using Project.HUD;
@@ -14,9 +14,9 @@ using Project.Parental;
 using Project.Services;
 using Project.Social;
 using Project.Social.Actions;
+using Project.Shop;
 using Project.Social.Buttons;
 using Project.Views;
-using Project.Shop;
 using Soomla.Profile;
 using Soomla.Store;
 using UnityEngine;
@@ -139,11 +139,9 @@ namespace Game.Tests
 		}
 
 		/// <summary>The scene's connection check, with a bad-connection dialog for each kind of check.</summary>
-		static DialogInfo[] Popups()
+		static void Popups()
 		{
-			var popups = new GameObject("Popups").AddComponent<PopupController>();
-			popups.DialogInfos = new[] { "Shop", "WatchVideo", "GameResult", "SocianNet" }.Select(n => DialogAsset("BadConnection" + n)).ToArray();
-			return popups.DialogInfos;
+			new GameObject("Popups").AddComponent<PopupController>().DialogInfos = new[] { "Shop", "WatchVideo", "GameResult", "SocianNet" }.Select(n => DialogAsset("BadConnection" + n)).ToArray();
 		}
 
 		[Fact]
@@ -267,7 +265,7 @@ namespace Game.Tests
 			Assert.True(disconnected.activeSelf);
 			Assert.Null(SocialData.Current);
 
-			SoomlaProfile.SignInForTest(new UserProfile(Provider.FACEBOOK, "me", "Ann", "Lee"), new UserProfile(Provider.FACEBOOK, "pal", "Bob", "Ray"));
+			SoomlaProfile.SignInForTest(Me(), Pal());
 			Assert.Equal("me", SocialData.Current.Profile.ProfileId);
 			Assert.Equal("pal", SocialData.Current.Contacts.Single().ProfileId);
 			Assert.True(friends.activeSelf && connected.activeSelf && !disconnected.activeSelf);
@@ -306,6 +304,7 @@ namespace Game.Tests
 		}
 
 		static UserProfile Me() { return new UserProfile(Provider.FACEBOOK, "me", "Ann", "Lee"); }
+		static UserProfile Pal() { return new UserProfile(Provider.FACEBOOK, "pal", "Bob", "Ray"); }
 
 		static int CloudScore(string userId)
 		{
@@ -342,7 +341,7 @@ namespace Game.Tests
 			Assert.Equal(0, Leaderboard.Current.Count);
 
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			SoomlaProfile.SignInForTest(Me(), new UserProfile(Provider.FACEBOOK, "pal", "Bob", "Ray"));
+			SoomlaProfile.SignInForTest(Me(), Pal());
 			Run(0.5f);
 			int score = ScoreEncoder.Encode(App.Player.Progress.Stars, App.Player.Progress.GetCompletedAchievements().Length);
 			Assert.Equal(score, CloudScore("me"));
