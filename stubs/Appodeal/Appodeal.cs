@@ -55,7 +55,7 @@ namespace AppodealAds.Unity.Api
 		static AdScreen screen;
 		static GameObject sdk;
 
-		internal static void ResetSettings() { interstitialSeconds = 3f; videoSeconds = 5f; }
+		internal static void ResetSettings() { interstitialSeconds = 3f; videoSeconds = 5f; NoFill = false; }
 
 		/// <summary>The SDK lives for one run of the app: after the engine is reset (a new start) it begins again from nothing.</summary>
 		static void Fresh()
@@ -71,7 +71,11 @@ namespace AppodealAds.Unity.Api
 			AppKey = null;
 			Shown.Clear();
 			BannerShowing = false;
+			NoFill = false;
 		}
+
+		/// <summary>Set by a test: the ad network has no ad to give, so nothing loads.</summary>
+		public static bool NoFill;
 
 		/// <summary>What the SDK was asked: the app key, every full-screen ad shown (by type), the ad on screen now (0 for none), the banner.</summary>
 		public static string AppKey { get; private set; }
@@ -107,6 +111,7 @@ namespace AppodealAds.Unity.Api
 
 		static void Load(int adTypes)
 		{
+			if (NoFill) return;
 			loaded |= adTypes;
 			if ((adTypes & INTERSTITIAL) != 0 && interstitialListener != null) interstitialListener.onInterstitialLoaded();
 			if ((adTypes & SKIPPABLE_VIDEO) != 0 && skippableListener != null) skippableListener.onSkippableVideoLoaded();

@@ -65,8 +65,8 @@ namespace Soomla.Store
 			StoreEvents.ResetEvents();
 		}
 
-		/// <summary>For tests only: a new market account, which paid for nothing.</summary>
-		public static void ResetForTest()
+		/// <summary>A new market account, which paid for nothing (EngineLoop.ResetWorld).</summary>
+		internal static void ResetAccount()
 		{
 			paidLifetimeGoods.Clear();
 		}

@@ -11,19 +11,9 @@ namespace UnityEngine
 			Object.ResetIds();
 			Time.fixedDeltaTime = 0.02f;
 			Time.maximumDeltaTime = 0.3333333f;
-			Application.platform = RuntimePlatform.Android;
-			Application.version = "1.0";
-			Application.bundleIdentifier = "com.game.app";
-			Application.productName = "Game";
-			Application.companyName = "";
 			Application.targetFrameRate = -1;
 			Application.runInBackground = false;
-			Application.systemLanguage = SystemLanguage.English;
-			Application.internetReachability = NetworkReachability.NotReachable;
 			Application.OpenedUrls.Clear();
-			Screen.width = 1280;
-			Screen.height = 720;
-			Screen.dpi = 160f;
 			Screen.sleepTimeout = 0;
 			Screen.fullScreen = true;
 			Screen.orientation = ScreenOrientation.LandscapeLeft;
@@ -65,6 +55,29 @@ namespace UnityEngine
 			Soomla.Profile.ProfileEvents.ResetEvents();
 			AppodealAds.Unity.Api.Appodeal.ResetSettings();
 			FB.SentRequests.Clear();
+		}
+
+		/// <summary>
+		/// For tests: what lives outside the app as a test begins: the device's settings (platform, language, screen,
+		/// network, hosts file), the build's name and version, a new market account, nobody signed in, an empty cloud.
+		/// Reset keeps these, so a test can start the app again (or install it anew) on the same device.
+		/// </summary>
+		public static void ResetWorld()
+		{
+			Application.platform = RuntimePlatform.Android;
+			Application.version = "1.0";
+			Application.bundleIdentifier = "com.game.app";
+			Application.productName = "Game";
+			Application.companyName = "";
+			Application.systemLanguage = SystemLanguage.English;
+			Application.internetReachability = NetworkReachability.NotReachable;
+			Screen.width = 1280;
+			Screen.height = 720;
+			Screen.dpi = 160f;
+			WWW.Hosts.Clear();
+			Soomla.Store.SoomlaStore.ResetAccount();
+			Soomla.Profile.SoomlaProfile.ResetForTest();
+			Parse.ParseServer.Clear();
 		}
 	}
 

@@ -4,10 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using Parse;
 using Project;
-using Soomla.Profile;
-using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
@@ -57,12 +54,9 @@ namespace Game.Tests
 		protected TestBase()
 		{
 			EngineLoop.Reset();
-			// A new start of the program: its statics as at start; what lives outside the device (the market account, the
-			// social sign-in, the cloud) is new too.
+			// A new start of the program (its statics as at start) on a device and accounts as a test begins with them.
 			resetGameStatics?.Invoke();
-			SoomlaStore.ResetForTest();
-			SoomlaProfile.ResetForTest();
-			ParseServer.Clear();
+			EngineLoop.ResetWorld();
 			UnityEngine.Debug.Lines.Clear();
 		}
 
@@ -82,6 +76,7 @@ namespace Game.Tests
 		{
 			GameObject boot = new GameObject("Splash");
 			boot.SetActive(false);
+			boot.AddComponent<Project.Controllers.LocalizationController>();
 			AppLoader loader = boot.AddComponent<AppLoader>();
 			loader.firstNavigation = Resources.Load<NavigationInfo>("Navigation/Start");
 			boot.SetActive(true);
