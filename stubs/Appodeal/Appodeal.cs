@@ -55,7 +55,14 @@ namespace AppodealAds.Unity.Api
 		static AdScreen screen;
 		static GameObject sdk;
 
-		internal static void ResetSettings() { interstitialSeconds = 3f; videoSeconds = 5f; NoFill = false; }
+		/// <summary>A new run of the app (EngineLoop.Reset): the SDK not started, the test's settings as they begin.</summary>
+		internal static void ResetSdk()
+		{
+			interstitialSeconds = 3f;
+			videoSeconds = 5f;
+			sdk = null;
+			Forget();
+		}
 
 		/// <summary>The SDK lives for one run of the app: after the engine is reset (a new start) it begins again from nothing.</summary>
 		static void Fresh()
@@ -63,6 +70,11 @@ namespace AppodealAds.Unity.Api
 			if (sdk != null) return;
 			sdk = new GameObject("Appodeal SDK");
 			Object.DontDestroyOnLoad(sdk);
+			Forget();
+		}
+
+		static void Forget()
+		{
 			initialized = loaded = confirmed = autoCacheOff = 0;
 			interstitialListener = null;
 			skippableListener = null;

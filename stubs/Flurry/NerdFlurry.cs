@@ -18,6 +18,9 @@ public class NerdFlurry
 	static readonly List<LoggedEvent> events = new List<LoggedEvent>();
 	static readonly List<string> sessions = new List<string>();
 
+	/// <summary>A new run of the app (EngineLoop.Reset): nothing recorded yet.</summary>
+	internal static void ResetRun() { run = null; inSession = false; events.Clear(); sessions.Clear(); }
+
 	/// <summary>What Flurry was told in this run of the app: the events in order, and "start KEY" / "end" for each session change.</summary>
 	public static List<LoggedEvent> Events { get { Fresh(); return events; } }
 	public static List<string> Sessions { get { Fresh(); return sessions; } }

@@ -15,6 +15,9 @@ public class MobileNativeRateUs
 	static GameObject run;
 	static readonly List<MobileNativeRateUs> started = new List<MobileNativeRateUs>();
 
+	/// <summary>A new run of the app (EngineLoop.Reset): no dialog shown yet.</summary>
+	internal static void ResetRun() { run = null; started.Clear(); }
+
 	public string title, message, yes, later, no;
 	public string url, appleId;
 	public event Action<MNDialogResult> OnComplete = delegate { };

@@ -11,6 +11,9 @@ public class OneSignal
 
 	public static string AppId { get; private set; }
 
+	/// <summary>A new run of the app (EngineLoop.Reset): the SDK is not initialized.</summary>
+	internal static void ResetSdk() { run = null; AppId = null; handler = null; }
+
 	/// <summary>The SDK lives for one run of the app: after the engine is reset (a new start) it is not initialized.</summary>
 	static void Fresh()
 	{

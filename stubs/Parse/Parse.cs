@@ -25,6 +25,7 @@ namespace Parse
 		public static void Clear()
 		{
 			tables.Clear();
+			lastId = 0;
 		}
 	}
 

@@ -53,7 +53,10 @@ namespace UnityEngine
 			TouchScript.TouchManager.ResetManager();
 			Soomla.Store.SoomlaStore.ResetSdk();
 			Soomla.Profile.ProfileEvents.ResetEvents();
-			AppodealAds.Unity.Api.Appodeal.ResetSettings();
+			AppodealAds.Unity.Api.Appodeal.ResetSdk();
+			OneSignal.ResetSdk();
+			NerdFlurry.ResetRun();
+			MobileNativeRateUs.ResetRun();
 			FB.SentRequests.Clear();
 		}
 
