@@ -361,7 +361,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Back to a fresh player: every object destroyed without messages, loops emptied, assets forgotten.
+		/// Back to a fresh player: every object destroyed, loops emptied, assets forgotten, the engine's settings and the
+		/// plug-in SDKs as a new run has them (FreshStart). What lives outside the app stays (ResetWorld).
 		/// keepSavedData false also deletes the saved PlayerPrefs (a new install); true reads them back (a second start).
 		/// </summary>
 		public static void Reset(bool keepSavedData = false)

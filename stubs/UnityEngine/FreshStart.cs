@@ -1,6 +1,4 @@
 // Stand-in for the Unity player's start-up state: what EngineLoop.Reset puts back so that each reset begins as a new run of the player.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public static partial class EngineLoop
