@@ -115,13 +115,12 @@ namespace UnityEngine
 				{
 					string rel = Path.GetRelativePath(Root, f).Replace('\\', '/');
 					Object o = Load(rel.Substring(0, rel.Length - 5), type);
-					if (o != null && type.IsInstanceOfType(o) && !IsPlaceholderOnly(o)) result.Add(o);
+					if (o != null && type.IsInstanceOfType(o)) result.Add(o);
 				}
 			foreach (var kv in registered)
 				if ((path.Length == 0 || kv.Key.StartsWith(path + "/", StringComparison.OrdinalIgnoreCase)) && type.IsInstanceOfType(kv.Value)) result.Add(kv.Value);
 			return result.ToArray();
 		}
-		static bool IsPlaceholderOnly(Object o) { return false; }
 
 		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }

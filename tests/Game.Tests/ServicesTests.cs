@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using AppodealAds.Unity.Api;
 using Parse;
@@ -53,15 +52,7 @@ namespace Game.Tests
 		/// <summary>The device is online: a server on this machine answers for the sites the code probes.</summary>
 		void Online()
 		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			string root = "http://localhost:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop();
-			HttpListener server = internet = new HttpListener();
-			server.Prefixes.Add(root);
-			server.Start();
-			new Thread(() => { try { while (true) server.GetContext().Response.Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
-			WWW.Hosts["www.google.com"] = WWW.Hosts["www.vk.com"] = root;
+			internet = ServeProbedSites();
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 

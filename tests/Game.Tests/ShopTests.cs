@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Project;
 using Project.Adv;
@@ -40,15 +39,7 @@ namespace Game.Tests
 		/// <summary>The sites of the connection check answer: a server on this machine stands in for them.</summary>
 		void Online()
 		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			string root = "http://localhost:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop();
-			HttpListener server = internet = new HttpListener();
-			server.Prefixes.Add(root);
-			server.Start();
-			new Thread(() => { try { while (true) server.GetContext().Response.Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
-			WWW.Hosts["www.google.com"] = WWW.Hosts["www.vk.com"] = root;
+			internet = ServeProbedSites();
 		}
 
 		/// <summary>Frames until the answer from the network (real time) has let the game go on.</summary>

@@ -2,6 +2,9 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Project;
@@ -82,6 +85,21 @@ namespace Game.Tests
 			boot.SetActive(true);
 			for (int i = 0; i < 500 && Application.loadedLevelName != loader.firstNavigation.sceneName; i++) EngineLoop.Step(0.02f);
 			Run(0.1f);
+		}
+
+		/// <summary>A server on this machine answers for the sites the code probes (the WWW stand-in's hosts table points them at it).</summary>
+		protected static HttpListener ServeProbedSites()
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			string root = "http://localhost:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop();
+			var server = new HttpListener();
+			server.Prefixes.Add(root);
+			server.Start();
+			new Thread(() => { try { while (true) server.GetContext().Response.Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
+			WWW.Hosts["www.google.com"] = WWW.Hosts["www.vk.com"] = root;
+			return server;
 		}
 
 		/// <summary>Runs frames of 20 ms for the given seconds.</summary>
