@@ -45,7 +45,6 @@ public class AppLoader : MonoBehaviour
 			JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("App/GameOpenChecker").text, services.AddComponent<GameOpenChecker>());
 			services.AddComponent<AdvSwitcher>().Services = new MonoBehaviour[] { services.AddComponent<AppodealAdsAdvService>() };
 			services.SetActive(true);
-			SoundManager sounds = SoundManager.Instance;
 		}
 		App.Navigate(firstNavigation);
 	}

@@ -29,7 +29,8 @@ public class SoundManager : MonoBehaviour
 	private bool _allMuted;
 
 	/// <summary>
-	/// The object named "SoundManager", made on first use when the scene has none.
+	/// The scene's SoundManager, or the object named "SoundManager", made on first use when the
+	/// scene has none; one made so has no table and gives way to a scene's own.
 	/// </summary>
 	public static SoundManager Instance
 	{
@@ -62,7 +63,7 @@ public class SoundManager : MonoBehaviour
 
 	private void Awake()
 	{
-		if (_instance == null)
+		if (_instance == null || _instance.actionSounds.Length == 0)
 			_instance = this;
 		_voiceSource = gameObject.AddComponent<AudioSource>();
 		_voiceSource.playOnAwake = false;

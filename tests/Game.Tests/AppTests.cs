@@ -435,13 +435,14 @@ namespace Game.Tests
 			return go;
 		}
 
-		/// <summary>The settings scene (behind the parental gate): sound and music switches, the language button, a localized title.</summary>
+		/// <summary>The settings scene (behind the parental gate): its sound manager, sound and music switches, the language button, a localized title.</summary>
 		static UILabel SettingsScene(out GameObject sound, out GameObject music, out GameObject language)
 		{
 			Go("Settings");
 			AnswerGate(true);
 			GameObject screen = Obj("SettingsScene");
 			screen.SetActive(false);
+			Obj("SoundManager", screen, typeof(SoundManager));
 			sound = Switch<SoundSwitchButton>("Sound", screen);
 			music = Switch<MusicSwitchButton>("Music", screen);
 			language = Obj("Language", screen);

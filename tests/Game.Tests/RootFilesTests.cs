@@ -1,3 +1,4 @@
+using System.Linq;
 using Project;
 using Project.Controllers;
 using UnityEngine;
@@ -9,8 +10,12 @@ namespace Game.Tests
 	public class RootFilesTests : TestBase
 	{
 		[Fact]
-		public void ButtonSounds_TapPlaysTheActionsSound()
+		public void ButtonSounds_TapPlaysTheScenesSound_NotWithSoundOff()
 		{
+			StartApp();
+			SoundManager.Instance.PlaySound("tap");
+			App.Navigate(Resources.Load<NavigationInfo>("Navigation/Main"));
+			Run(1f);
 			SoundManager sounds = new GameObject("SoundManager").AddComponent<SoundManager>();
 			Set(sounds, "actionSounds", new[] { new SceneActionSounds { ActionName = "tap", VoiceIds = new int[0], SfxVoice = new int[0], Sfx = new[] { 0 } } });
 			AudioClip clip = new AudioClip();
@@ -20,8 +25,10 @@ namespace Game.Tests
 			Run(0.1f);
 
 			UICamera.Click(button);
+			SoundManager.Instance.MuteSound(true);
+			UICamera.Click(button);
 
-			Assert.Single(sounds.GetComponents<AudioSource>(), s => s.PlayedOneShots.Contains(clip));
+			Assert.Single(sounds.GetComponents<AudioSource>().SelectMany(s => s.PlayedOneShots), clip);
 		}
 
 		[Fact]
