@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Project.Views
 {
 	/// <summary>
-	/// Five stars: the reached ones are shown, each with the score it needs; reached stars can
-	/// send unlock particles.
+	/// Five stars: the reached ones are shown, each with the score it needs; every star slot can
+	/// send an unlock particle.
 	/// </summary>
 	public class StarsView : MonoBehaviour
 	{
@@ -36,7 +36,8 @@ namespace Project.Views
 		}
 
 		/// <summary>
-		/// One particle at each shown star.
+		/// One particle at each star slot, reached or not, so that a card with no stars yet still
+		/// unlocks the next one.
 		/// </summary>
 		public List<UnlockParticleController> InitUnlockParticles()
 		{
@@ -45,7 +46,7 @@ namespace Project.Views
 				return particles;
 			foreach (GameObject star in stars)
 			{
-				if (star != null && star.activeInHierarchy)
+				if (star != null)
 					particles.Add((UnlockParticleController)Instantiate(unlockParticlePrefab, star.transform.position, Quaternion.identity));
 			}
 			return particles;
