@@ -57,6 +57,9 @@ public class ScenarioController : MonoBehaviour, IGameplayElement
 
 	void Start()
 	{
+		// A scene loaded again (restart) while the last round plays or is over starts a new round.
+		if (Gameplay.IsPlaying || Gameplay.Finished)
+			Gameplay.Restart();
 		Gameplay.Run();
 	}
 

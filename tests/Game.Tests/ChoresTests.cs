@@ -15,19 +15,24 @@ namespace Game.Tests
 	/// </summary>
 	public class ChoresTests : TestBase
 	{
-		readonly GameObject scene;
-		readonly ScenarioController scenario;
-		readonly UIController ui;
-		readonly HandPointerController hand;
-		readonly ParticleSystem stars;
-		readonly GameObject foreground;
+		GameObject scene;
+		ScenarioController scenario;
+		UIController ui;
+		HandPointerController hand;
+		ParticleSystem stars;
+		GameObject foreground;
 
 		public ChoresTests()
 		{
 			// Gameplay keeps the elements of earlier tests registered.
 			((IList)typeof(Gameplay).GetField("_elements", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 			Gameplay.Init(new Project.Examples.TestContext());
-			// Built inactive; Play wakes it as loading the scene would.
+			BuildScene();
+		}
+
+		/// <summary>The scene's objects, built inactive; Play wakes them as loading the scene would.</summary>
+		void BuildScene()
+		{
 			scene = new GameObject("Scene");
 			scene.SetActive(false);
 			GameObject cam = Go("Camera");
@@ -143,14 +148,14 @@ namespace Game.Tests
 		static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual); }
 
 		[Fact]
-		public void Round_StepsStartInOrder_TheLastFinishesTheRoundAndLeadsToGameOver()
+		public void Round_RunFromTheGameList_StepsStartInOrder_TheLastFinishesItIntoGameOverAndTheProgress()
 		{
-			// The app runs to its first scene; this one is loaded over it.
+			// The game's scene is loaded over the app.
 			Object.DontDestroyOnLoad(scene);
-			StartApp();
-			Run(1f);
+			MashaScene.EnterRound("Chores", DifficultyMode.Easy);
+			Assert.Contains(App.GameManager.GetAllGames(), g => g.id == "Chores");
 			Set(ui, "gameOverNavigation", Resources.Load<NavigationInfo>("Navigation/GameOver"));
-			scenario.candyMinCount = 4;
+			scenario.candyMinCount = 2;
 			TapStateController plate = Step<TapStateController>("plate", -2, 0);
 			TapStateController cup = Step<TapStateController>("cup", 2, 0);
 			Play();
@@ -166,9 +171,29 @@ namespace Game.Tests
 			Tap(cup.transform.position);
 			Run(0.1f);
 			Assert.True(Gameplay.Finished);
-			Assert.Equal(4, Gameplay.Context.Score);
 			Run(1.5f);
 			Assert.Equal("GameOver", EngineLoop.ActiveSceneName);
+			Gameplay.Context.FixResults();	// as the results screen does
+			Assert.Equal(2, App.Player.Progress.GetGameLevelResult("Chores", DifficultyMode.Easy).score);
+		}
+
+		[Fact]
+		public void Restart_TheReloadedSceneStartsANewRoundAtItsFirstStep()
+		{
+			TapStateController plate = Step<TapStateController>("plate", -2, 0);
+			Step<TapStateController>("cup", 2, 0);
+			Play();
+			Tap(plate.transform.position);
+			Run(0.1f);
+
+			ui.RestartGame();
+			Run(0.1f);
+			BuildScene();
+			plate = Step<TapStateController>("plate", -2, 0);
+			Step<TapStateController>("cup", 2, 0);
+			Play();
+			Assert.True(Gameplay.IsPlaying);
+			Assert.True(plate.enabled);
 		}
 
 		[Fact]
