@@ -11,7 +11,7 @@ using Project.Services;
 namespace Project
 {
 	/// <summary>
-	/// Главный контроллер приложения: builds the managers, keeps the progress in PlayerPrefs,
+	/// The app's main controller: builds the managers, keeps the progress in PlayerPrefs,
 	/// navigates between scenes and starts the games.
 	/// </summary>
 	public class AppController : MonoBehaviour, IAppController, IEventListener<PlayerEvent>
@@ -185,6 +185,8 @@ namespace Project
 				return;
 			}
 			Gameplay.Init(new GameplayContext(game, CurrentDifficulty));
+			// A game's scene is no navigation entry: the next navigation remembers none.
+			_current = null;
 			SceneLoader.LoadScene(game.sceneName);
 		}
 	}

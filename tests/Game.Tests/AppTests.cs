@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Project;
 using Project.Analytics;
 using Project.Avatars.Masha;
@@ -139,7 +140,7 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>Five stars shown or hidden, sending unlock particles from the shown ones.</summary>
+		/// <summary>Five stars shown or hidden, each sending an unlock particle.</summary>
 		static StarsView Stars(GameObject parent)
 		{
 			StarsView view = Obj("Stars", parent).AddComponent<StarsView>();
@@ -232,6 +233,7 @@ namespace Game.Tests
 			GameObject screen = Obj("MainScene");
 			screen.SetActive(false);
 			screen.AddComponent<DialogCandy>().Bonus = Resources.Load<Good>("Goods/candy");
+			screen.AddComponent<PopupController>();
 			GameObject hud = Obj("HUD", screen);
 			hudCandy = Obj("Candies", hud, typeof(UISprite));
 			hud.AddComponent<HUDFlashingContainer>().onGameClick = hudCandy.AddComponent<FlashingController>();
@@ -248,6 +250,7 @@ namespace Game.Tests
 			Set(view, "titleHolder", Label("Title", card).gameObject);
 			Set(view, "closedView", Obj("Lock", card));
 			Set(view, "openedView", Obj("Picture", card, typeof(UITexture)));
+			Set(view, "starsHolder", Stars(card));
 			Obj("Tap", card, typeof(BoxCollider));
 			Resources.Register("GameCard", card);
 
@@ -264,6 +267,7 @@ namespace Game.Tests
 			Set(controller, "candyParticleObject", hudCandy);
 			Set(controller, "listView", listView);
 			Set(controller, "closedGameDialog", MessageDialog("ClosedGameDialog", "CLOSED_GAME_TITLE", "CLOSED_GAME_TEXT"));
+			Set(controller, "newGameOpenedDialog", MessageDialog("NewGameDialog", "NEW_GAME_TITLE", "NEW_GAME_TITLE"));
 			screen.SetActive(true);
 			Run(2f);
 			return grid;
@@ -279,7 +283,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SelectGame_NoCandyFlashesTheHud_WithCandyTheGameRuns_ALockedGameTellsTheStarsItNeeds()
+		public void SelectGame_NoCandyFlashesTheHud_WithCandyTheGameRuns_ALockedGameTellsTheStarsItNeeds_ANewlyOpenedOneIsUnlocked()
 		{
 			StartWithGate();
 			Go("Main");
@@ -316,10 +320,22 @@ namespace Game.Tests
 			Run(0.5f);
 			Assert.Equal("Collect 10 stars more to open it", AnswerDialog());
 			Assert.Equal("Main", Application.loadedLevelName);
+
+			// Ten stars open Normal, its first game shown open (as the difficulty's unlock leaves it): the
+			// stars of that card, none reached yet on Normal, fly to the next game's lock.
+			App.ChangeDifficulty(DifficultyMode.Easy);
+			WinGames(2);
+			App.ChangeDifficulty(DifficultyMode.Normal);
+			App.Player.Progress.UpdateGameJustOpenedState(App.GameManager.GetAllGames()[0].id, DifficultyMode.Normal, false);
+			Go("Main");
+			MainScene(out hudCandy);
+			Assert.Equal("A new game is open!", AnswerDialog());
+			Run(3f);
+			Assert.False(App.Player.Progress.GameIsJustOpened(game.id, DifficultyMode.Normal));
 			Assert.Empty(EngineLoop.Errors);
 		}
 
-		/// <summary>The results scene: the results panel with its record label and stars, the next-game and restart buttons, the new-rank dialog.</summary>
+		/// <summary>The results scene: the results panel with its record label and stars, the next-game and restart buttons, the new-rank and achievement dialogs.</summary>
 		static GameObject ResultsScene(out GameObject nextButton, out GameObject newRecord)
 		{
 			GameObject screen = Obj("GameOverScene");
@@ -336,26 +352,45 @@ namespace Game.Tests
 			Set(controller, "runLastOpenedGameButton", nextButton);
 			Set(controller, "restartGameButton", Obj("Restart", screen, typeof(UISprite), typeof(FlashingController)));
 			Set(controller, "newRankDialog", MessageDialog("NewRankDialog", "NEW_RANK_TITLE", "NEW_RANK_TITLE"));
+			DialogInfo achievement = MessageDialog("AchievementDialog", "", "");
+			GameObject content = achievement.prefab.GetComponent<DialogController>().content;
+			Set(content.AddComponent<AchievementView>(), "title", Label("Name", content).gameObject);
+			Set(controller, "newAchivementDialog", achievement);
 			screen.SetActive(true);
 			Run(0.5f);
 			return panel;
 		}
 
 		[Fact]
-		public void Results_OpenTheNextDifficulty_ShowTheNewRank_KeepTheBestScore_AndAreSaved()
+		public void Results_OpenTheNextDifficulty_ShowTheNewRankAndTheAchievement_KeepTheBestScore_AndAreSaved()
 		{
 			StartApp();
+			Analytics();
 			Project.Game[] games = App.GameManager.GetAllGames();
 			Project.Game last = games[games.Length - 1];
 			WinGames(1);
 			GameObject next, record;
 
-			PlayRound(last, 5);
+			// The game's scene holds its achievements checker; the round scores past the game's achievement.
+			App.RunGame(last, true, false);
+			Run(1f);
+			Set(Obj("Achievements").AddComponent<Project.Checkers.GameAchievementsChecker>(), "game", last);
+			Gameplay.Run();
+			Run(0.1f);
+			Achievement achievement = App.AchievementManager.GetAchievementsForGame(last).Single();
+			int score = achievement.scoreAmount + 1;
+			Gameplay.Context.AddScore(score);
+			Gameplay.Finish();
+			Run(0.1f);
 			Go("GameOver");
 			GameObject panel = ResultsScene(out next, out record);
 			Assert.False(panel.activeSelf);
 			Assert.Equal("New rank!", AnswerDialog());
 			Assert.Equal("Helper", App.Player.GetRankName());
+			Assert.Equal(achievement.title, UnityEngine.Object.FindObjectOfType<AchievementView>().transform.Find("Name").GetComponent<UILabel>().text);
+			AnswerDialog();
+			Assert.Equal(achievement.id, App.Player.Progress.GetCompletedAchievements().Single());
+			Assert.Contains(NerdFlurry.Events, e => e.Id == last.name && e.Parameters.TryGetValue("earn_score", out string v) && v == "Easy=" + score);
 			Assert.True(panel.activeSelf && record.activeSelf && next.activeSelf);
 			Assert.True(App.Player.Progress.GameIsJustOpened(games[0].id, DifficultyMode.Normal));
 			Run(1.3f);
@@ -372,8 +407,9 @@ namespace Game.Tests
 
 			EngineLoop.Reset(keepSavedData: true);
 			StartApp();
-			Assert.Equal(last.difficulty.GetParameters(DifficultyMode.Easy).scoreToComplete, App.Player.Progress.GetGameLevelResult(last.id, DifficultyMode.Easy).score);
+			Assert.Equal(score, App.Player.Progress.GetGameLevelResult(last.id, DifficultyMode.Easy).score);
 			Assert.Equal(10, App.Player.Progress.Stars);
+			Assert.True(App.Player.Progress.AchievementIsCompleted(achievement.id));
 			Assert.Empty(EngineLoop.Errors);
 		}
 
@@ -405,7 +441,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Navigation_BackFollowsTheHistoryAndQuitsOnStart_AParentalScreenOpensOnlyForTheRightAnswer()
+		public void Navigation_BackFollowsTheHistoryPastAGameAndQuitsOnStart_AParentalScreenOpensOnlyForTheRightAnswer()
 		{
 			StartWithGate();
 			Go("Main");
@@ -418,6 +454,11 @@ namespace Game.Tests
 
 			Back();
 			Assert.Equal("Main", Application.loadedLevelName);
+			// A game and its results are no entries of the history.
+			App.RunGame(App.GameManager.GetAllGames()[0], true, false);
+			Run(1f);
+			Go("GameOver");
+			Go("Main");
 			Back();
 			Assert.Equal("Start", Application.loadedLevelName);
 			Assert.False(EngineLoop.QuitRequested);
@@ -485,6 +526,21 @@ namespace Game.Tests
 			Assert.Equal("Выкл", sound.transform.Find("State").GetComponent<UILabel>().text);
 			Assert.Equal("Звук", title.text);
 			Assert.Empty(EngineLoop.Errors);
+		}
+
+		[Fact]
+		public void Localization_EveryKeyOfTheGamesGoodsDialogsAndAchievementsHasItsTextInBothLanguages()
+		{
+			StartApp();
+			string[] keys = App.GameManager.GetAllGames().Select(g => g.title)
+				.Concat(Resources.LoadAll<Good>("Goods").SelectMany(g => new[] { g.title, g.description }))
+				.Concat(Resources.LoadAll<DialogInfo>("Dialogs").SelectMany(d => new[] { d.title, d.text }))
+				.Concat(App.AchievementManager.GetAchievements().SelectMany(a => new[] { a.title, a.description })).ToArray();
+			foreach (string language in new[] { "ru", "en" })
+			{
+				LocalizationController.ChangeLanguage(language, false);
+				Assert.All(keys, key => Assert.NotNull(SmartLocalization.LanguageManager.Instance.GetTextValue(key)));
+			}
 		}
 
 		[Fact]

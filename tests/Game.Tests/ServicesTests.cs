@@ -232,7 +232,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SocialAction_BehindTheGate_SignedOutTheLoginFailsAndEndsIt_SignedInTheStoryIsPublished()
+		public void SocialAction_BehindTheGate_SignedOutTheLoginFailsAndEndsIt_SignedInTheStoryIsPublishedFromItsTemplate()
 		{
 			StartApp();
 			new GameObject("Gate", typeof(MathGateGoal)).AddComponent<ParentalGate>();
@@ -264,7 +264,10 @@ namespace Game.Tests
 			UICamera.Click(button);
 			Run(0.1f);
 			AnswerGate();
-			Assert.Equal(Provider.FACEBOOK, SoomlaProfile.PublishedStories.Single().Provider);
+			var story = SoomlaProfile.PublishedStories.Single();
+			Assert.Equal(Provider.FACEBOOK, story.Provider);
+			Assert.Equal("A new achievement!", story.Name);
+			Assert.StartsWith("https://", story.Link);
 			Assert.Empty(EngineLoop.Errors);
 		}
 

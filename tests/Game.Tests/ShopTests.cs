@@ -309,7 +309,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CandyBonus_GoingAwayWithFewSchedulesTheReminders_NoneAtNight_ComingBackAfterThePeriodGivesTenAndCancelsThem()
+		public void CandyBonus_GoingAwayWithFewSchedulesTheReminders_NoneAtNight_ComingBackAfterThePeriodFillsUpToTheMaximumAndCancelsThem()
 		{
 			AndroidLocalNotificationCenter.Pending.Clear();
 			// The daily reminders five hours apart: whatever the hour now, some fall in the night.
@@ -337,7 +337,7 @@ namespace Game.Tests
 			EngineLoop.SetFocus(true);
 			Assert.Empty(AndroidLocalNotificationCenter.Pending);
 			Run(2.1f);
-			Assert.Equal(12, StoreService.GetBalance("candy"));
+			Assert.Equal(10, StoreService.GetBalance("candy"));
 		}
 
 		[Fact]

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Project.Analytics
 {
@@ -105,7 +106,12 @@ namespace Project.Analytics
 		{
 			var values = new Dictionary<string, string>();
 			foreach (DictionaryEntry parameter in parameters)
-				values.Add(parameter.Key.ToString(), System.Convert.ToString(parameter.Value));
+			{
+				// A table inside the table (difficulty to value) is written as its entries: Easy=307.
+				var inner = parameter.Value as Hashtable;
+				values.Add(parameter.Key.ToString(), inner == null ? System.Convert.ToString(parameter.Value)
+					: string.Join(",", inner.Cast<DictionaryEntry>().Select(e => e.Key + "=" + e.Value)));
+			}
 			_flurry.LogEvent(eventId, values, false);
 		}
 

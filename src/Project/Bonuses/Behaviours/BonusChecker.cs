@@ -296,7 +296,7 @@ namespace Project.Bonuses.Behaviours
 			bonus.MaximumReached = true;
 			HappenedEvents.Global.TakenBonuses.Add(bonus);
 
-			StoreService.GiveItem( bonus.good.itemId, 10 );
+			StoreService.GiveItem( bonus.good.itemId, pastTimeAmount );
 			
 			BonusState state = App.BonusStateManager.GetState(bonus.id);
 			state.Taken(pastTimeAmount);
