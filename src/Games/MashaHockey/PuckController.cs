@@ -125,21 +125,21 @@ namespace Games.MashaHockey
                         MoveTo(targetPosition, speedMove, GetIfActivate());
                         // Once tapped, the idle timer and further taps are off for this object.
                         ifTap = true;
-                    // The shot sound plays only for a tap that shoots.
-                    switch (typeObject)
-                    {
-                        case TypeObject.PUCK:
-                            SoundManager.Instance.PlaySound("puckHit", false, false, false, 1f);
-                        break;
+                        // The shot sound plays only for a tap that shoots.
+                        switch (typeObject)
+                        {
+                            case TypeObject.PUCK:
+                                SoundManager.Instance.PlaySound("puckHit", false, false, false, 1f);
+                            break;
 
-                        case TypeObject.SNOWBALL:
-                            SoundManager.Instance.PlaySound("snowballHit", false, false, false, 1f);
-                        break;
+                            case TypeObject.SNOWBALL:
+                                SoundManager.Instance.PlaySound("snowballHit", false, false, false, 1f);
+                            break;
 
-                        case TypeObject.GOLD_PUCK:
-                            SoundManager.Instance.PlaySound("goldenPuckHit", false, false, false, 1f);
-                        break;
-                    }
+                            case TypeObject.GOLD_PUCK:
+                                SoundManager.Instance.PlaySound("goldenPuckHit", false, false, false, 1f);
+                            break;
+                        }
                     }
 
                 }
