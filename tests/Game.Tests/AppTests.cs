@@ -2,6 +2,7 @@ using System;
 using Project;
 using Project.Analytics;
 using Project.Avatars.Masha;
+using Project.Behaviours;
 using Project.Buttons;
 using Project.Controllers;
 using Project.Dialogs;
@@ -405,7 +406,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Navigation_BackFollowsTheHistoryAndQuitsOnStart_AParentalScreenOpensOnlyForTheRightAnswer()
+		public void Navigation_BackFollowsTheHistory_AClearedOneLeadsToStart_QuitsOnStart_AParentalScreenOpensOnlyForTheRightAnswer()
 		{
 			StartWithGate();
 			Go("Main");
@@ -418,6 +419,10 @@ namespace Game.Tests
 
 			Back();
 			Assert.Equal("Main", Application.loadedLevelName);
+			// A scene that clears the history: back goes to the history's default, the start scene.
+			Go("Settings");
+			AnswerGate(true);
+			Obj("ClearHistory", null, typeof(ClearNavHistoryBehaviour));
 			Back();
 			Assert.Equal("Start", Application.loadedLevelName);
 			Assert.False(EngineLoop.QuitRequested);

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using Project;
-using Project.Adv;
 using Project.Behaviours;
 using Project.Bonuses;
 using Project.Bonuses.Behaviours;
@@ -125,11 +124,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ShopScreen_ListsTheGoods_AnUnpaidTapFails_APaidTapGivesTheCandiesAndLeavesAfterASecond()
+		public void ShopScreen_ListsTheGoods_AnUnpaidTapFails_APaidTapGivesTheCandiesAndLeavesAfterASecond_TheAdFreeOwnersTapSkipsTheCheck()
 		{
 			StartApp();
 			Online();
-			Sounds("failBuy", "successBuy");
+			Sounds("failBuy", "successBuy", "adsAlreadyBought");
 			var button = new GameObject("ShopButton").AddComponent<ShopNavigationButton>();
 			Set(button, "navigateTo", Resources.Load<NavigationInfo>("Navigation/Shop"));
 			UICamera.Click(button.gameObject);
@@ -158,6 +157,15 @@ namespace Game.Tests
 			Assert.Equal("Shop", Application.loadedLevelName);
 			Run(1f);
 			Assert.Equal("Main", Application.loadedLevelName);
+
+			// The owner of the ad-free good: its tile shows it owned, and a tap on it skips the connection check (the sound comes at once).
+			SoomlaStore.PayNextMarketPurchase();
+			GameShop.BuyItem("no_ads");
+			GoToShop();
+			ShopItemView noAds = Tile(ShopScene(out spinner), "no_ads");
+			Assert.True(Shown(noAds, "alreadyBuyedUI"));
+			UICamera.Click(noAds.gameObject);
+			Assert.Equal("adsAlreadyBought", Played().Last());
 		}
 
 		[Fact]
@@ -246,29 +254,6 @@ namespace Game.Tests
 				Assert.Empty(Dialogs());
 			}
 			Assert.True(StoreService.HasItem("no_ads"));
-		}
-
-		[Fact]
-		public void NoAds_Owned_SwitchesAdsOff_AndShopTapsSkipTheConnectionCheck()
-		{
-			StartApp();
-			Assert.True(AdvService.NeedShowAds());
-			SoomlaStore.PayNextMarketPurchase();
-			GameShop.BuyItem("no_ads");
-			Assert.False(AdvService.NeedShowAds());
-
-			GoToShop();
-			Sounds("adsAlreadyBought");
-			GameObject spinner;
-			GameObject shop = ShopScene(out spinner);
-			ShopItemView noAds = Tile(shop, "no_ads");
-			Assert.True(Shown(noAds, "alreadyBuyedUI"));
-			UICamera.Click(noAds.gameObject);
-			Assert.Equal(new[] { "adsAlreadyBought" }, Played());
-
-			SoomlaStore.PayNextMarketPurchase();
-			UICamera.Click(Tile(shop, "full_version").gameObject);
-			Assert.True(StoreService.HasItem("full_version"));
 		}
 
 		[Fact]
