@@ -1,13 +1,14 @@
-using System.Reflection;
 using Games.MashaHockey;
 using Project;
+using Project.Controllers;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.MashaScene;
 
 namespace Game.Tests
 {
-	/// <summary>The hockey scene built as its objects stand, entered as the program enters a game.</summary>
+	/// <summary>The hockey game: the round is entered as App.RunGame enters it, then the scene's objects are built.</summary>
 	public class HockeyTests : TestBase
 	{
 		GamaeManager manager;
@@ -17,85 +18,57 @@ namespace Game.Tests
 		Text timerText, countdownText, scoreText;
 		GameObject tutorial, pausePanel, endPanel, uiPanel;
 
-		static void Set(object o, string field, object value)
-		{
-			o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
-		}
-
-		static GameObject Make(string name, Transform parent, Vector3 localPosition, params System.Type[] components)
-		{
-			var go = new GameObject(name);
-			go.transform.SetParent(parent, false);
-			go.transform.localPosition = localPosition;
-			foreach (System.Type t in components) go.AddComponent(t);
-			return go;
-		}
-
-		/// <summary>A Spine skeleton whose data holds the named animations.</summary>
-		internal static SkeletonAnimation Skeleton(GameObject go, params string[] animations)
-		{
-			var data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
-			data.skeletonJSON = new TextAsset("{\"bones\":[{\"name\":\"root\"}],\"animations\":{" + string.Join(",", System.Array.ConvertAll(animations, a => "\"" + a + "\":{}")) + "}}");
-			SkeletonAnimation skeleton = go.AddComponent<SkeletonAnimation>();
-			skeleton.skeletonDataAsset = data;
-			return skeleton;
-		}
-
 		Transform Template(Transform rink, PuckController.TypeObject type)
 		{
-			GameObject go = Make(type.ToString(), rink, Vector3.zero, typeof(BoxCollider), typeof(AudioSource), typeof(PuckController));
+			GameObject go = Node(type.ToString(), rink, 0, 0, 0, typeof(BoxCollider), typeof(AudioSource), typeof(PuckController));
 			go.GetComponent<BoxCollider>().size = new Vector3(60, 60, 60);
 			go.GetComponent<PuckController>().typeObject = type;
 			go.SetActive(false);
 			return go.transform;
 		}
 
-		/// <summary>The rink is a panel in pixels (1/200 of a world unit); taps land on its collider.</summary>
+		/// <summary>The round entered as the program enters it, then the scene's objects built. The rink is a panel in pixels (1/200 of a world unit); taps land on its collider.</summary>
 		void Build(int goldWhen = 0, int starWhen = 0, int clockWhen = 0)
 		{
-			new GameObject("App").AddComponent<AppController>().Init(Resources.Load<NavigationInfo>("Navigation/Start"));
-			Project.Game game = Project.Game.LoadByGameId("Hockey");
-			Gameplay.Init(new GameplayContext(game, App.CurrentDifficulty));
-
+			EnterRound("Hockey", DifficultyMode.Easy);
 			var scene = new GameObject("Scene");
 			scene.SetActive(false);
-			GameObject cam = Make("Camera", scene.transform, new Vector3(0, 0, -10), typeof(Camera));
-			cam.tag = "MainCamera";
-			GameObject rink = Make("Rink", scene.transform, Vector3.zero, typeof(BoxCollider));
+			Node("Camera", scene.transform, 0, 0, -10, typeof(Camera)).tag = "MainCamera";
+			GameObject rink = Node("Rink", scene.transform, 0, 0, 0, typeof(BoxCollider));
 			rink.transform.localScale = Vector3.one / 200f;
 			rink.GetComponent<BoxCollider>().size = new Vector3(3000, 2000, 10);
-			penguin = Make("Penguin", rink.transform, new Vector3(304, 0, -71), typeof(BoxCollider), typeof(Animator), typeof(AudioSource), typeof(PenguinController)).GetComponent<PenguinController>();
-			gate = Make("Gate", rink.transform, new Vector3(700, 0, -71), typeof(BoxCollider), typeof(AudioSource), typeof(GateController)).GetComponent<GateController>();
+			penguin = Node("Penguin", rink.transform, 304, 0, -71, typeof(BoxCollider), typeof(Animator), typeof(AudioSource)).AddComponent<PenguinController>();
+			gate = Node("Gate", rink.transform, 700, 0, -71, typeof(BoxCollider), typeof(AudioSource)).AddComponent<GateController>();
 			gate.GetComponent<BoxCollider>().isTrigger = true;
-			Transform target = Make("ConveyorTarget", rink.transform, new Vector3(-200, -395, -71)).transform;
-			conveyor = Make("Conveyor", scene.transform, Vector3.zero, typeof(ConveyorController)).GetComponent<ConveyorController>();
-			GameObject masha = Make("Masha", scene.transform, Vector3.zero);
+			Transform target = Node("ConveyorTarget", rink.transform, -200, -395, -71).transform;
+			conveyor = Panel<ConveyorController>("Conveyor", scene.transform);
+			GameObject masha = Node("Masha", scene.transform);
 			Skeleton(masha, "masha_lol", "masha_stryke", "masha_sad", "masha_idle");
 			masha.AddComponent<AudioSource>();
 			masha.AddComponent<MashaSoundController>();
 			masha.AddComponent<MashaAnimationController>();
-			Make("Sounds", scene.transform, Vector3.zero, typeof(SoundController));
-			Transform star = Make("StarBonus", rink.transform, new Vector3(400, 600, -71), typeof(BoxCollider)).transform;
-			Transform clock = Make("ClockBonus", rink.transform, new Vector3(-400, 600, -71), typeof(BoxCollider)).transform;
+			Panel<SoundController>("Sounds", scene.transform);
+			Transform star = Node("StarBonus", rink.transform, 400, 600, -71, typeof(BoxCollider)).transform;
+			Transform clock = Node("ClockBonus", rink.transform, -400, 600, -71, typeof(BoxCollider)).transform;
 			star.GetComponent<BoxCollider>().size = clock.GetComponent<BoxCollider>().size = new Vector3(100, 100, 100);
 			star.gameObject.SetActive(false);
 			clock.gameObject.SetActive(false);
 
-			GameObject canvas = Make("Canvas", scene.transform, Vector3.zero);
-			timerText = Make("Timer", canvas.transform, Vector3.zero, typeof(Text)).GetComponent<Text>();
-			countdownText = Make("Countdown", canvas.transform, Vector3.zero, typeof(Text)).GetComponent<Text>();
+			GameObject canvas = Node("Canvas", scene.transform);
+			timerText = NewText("Timer", canvas.transform);
+			countdownText = NewText("Countdown", canvas.transform);
 			countdownText.gameObject.SetActive(false);
-			scoreText = Make("Score", canvas.transform, Vector3.zero, typeof(Text)).GetComponent<Text>();
-			tutorial = Make("Tutorial", canvas.transform, Vector3.zero);
-			pausePanel = Make("PausePanel", canvas.transform, Vector3.zero);
-			endPanel = Make("EndPanel", canvas.transform, Vector3.zero);
-			uiPanel = Make("UiPanel", canvas.transform, Vector3.zero);
+			scoreText = NewText("Score", canvas.transform);
+			tutorial = Node("Tutorial", canvas.transform);
+			pausePanel = Node("PausePanel", canvas.transform);
+			endPanel = Node("EndPanel", canvas.transform);
+			uiPanel = Node("UiPanel", canvas.transform);
 			CanvasInterface panels = canvas.AddComponent<CanvasInterface>();
 			Set(panels, "pausePanel", pausePanel);
 			Set(panels, "gameEndPanel", endPanel);
 			Set(panels, "uiPanel", uiPanel);
 
-			Settings settings = Make("Settings", scene.transform, Vector3.zero, typeof(Settings)).GetComponent<Settings>();
+			Settings settings = Panel<Settings>("Settings", scene.transform);
 			settings.gameSettings = new GameSettings { time = 60, scoreValue = 10, bonusClockValue = 5, bonusStarValue = 20, instGoldPuckWhen = goldWhen, instStarBonusWhen = starWhen, instClockBonusWhen = clockWhen };
 			settings.puckSettings = new PuckSettings { speed = 800 };
 			settings.conveyorSettings = new ConveyorSettings { parent = rink.transform, target = target };
@@ -109,11 +82,11 @@ namespace Game.Tests
 				clockBonus = clock
 			};
 
-			manager = Make("GameManager", scene.transform, Vector3.zero, typeof(GamaeManager)).GetComponent<GamaeManager>();
+			manager = Panel<GamaeManager>("GameManager", scene.transform);
 			manager.gate = gate;
 			manager.conveyor = conveyor;
 			manager.penguin = penguin;
-			manager.game = game;
+			manager.game = Gameplay.Context.Game;
 			scene.SetActive(true);
 			EngineLoop.Step(0.02f);
 		}
@@ -171,9 +144,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ShotsIntoTheGoalScoreByKind()
+		public void Round_ShotsIntoTheGoalScoreByKind_TheTimeOutEndsItAndTheScoreReachesTheProgress()
 		{
 			Build(goldWhen: 2);
+			// The game's HUD takes the finished round to the results screen.
+			Set(new GameObject("GameplayUI").AddComponent<GameplayUIController>(), "gameOverNavigation", Resources.Load<NavigationInfo>("Navigation/GameOver"));
 			Random.InitState(1);	// the first draw brings a puck
 			Countdown();
 
@@ -191,6 +166,13 @@ namespace Game.Tests
 			gate.SendMessage("OnTriggerEnter", gold.GetComponent<Collider>());
 			Assert.Equal(80, Gameplay.Context.Score);
 			Assert.Equal("80", scoreText.text);
+
+			// The round ends at the time-out; a second later the HUD has moved on to the results screen.
+			Run(Gameplay.Context.Time.TimerValue + 1.5f);
+			Assert.Equal("GameOver", Application.loadedLevelName);
+			ResultsScene();
+			Assert.Equal(80, App.Player.Progress.GetGameLevelResult("Hockey", DifficultyMode.Easy).score);
+			Assert.Empty(EngineLoop.Errors);
 		}
 
 		[Fact]
@@ -293,6 +275,7 @@ namespace Game.Tests
 			Assert.Equal(0, Gameplay.Context.Score);
 		}
 
+		/// <summary>The game's own clock ends the round (the HUD, which would end it too, is left out).</summary>
 		[Fact]
 		public void TimeOutFinishesTheRound()
 		{

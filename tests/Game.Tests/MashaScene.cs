@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Project;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -12,23 +11,14 @@ namespace Game.Tests
 	/// <summary>Scene building shared by the Masha mini-game tests (the scenes are not written: a test builds their objects).</summary>
 	static class MashaScene
 	{
-		/// <summary>Sets a serialized field, as the inspector does.</summary>
-		public static void Set(object o, string field, object value)
-		{
-			for (Type t = o.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null) { f.SetValue(o, value); return; }
-			}
-			throw new ArgumentException(field);
-		}
-
-		public static GameObject Node(string name, Transform parent, float x = 0, float y = 0)
+		/// <summary>A scene object at its local place under the parent, with the given components.</summary>
+		public static GameObject Node(string name, Transform parent, float x = 0, float y = 0, float z = 0, params Type[] components)
 		{
 			var g = new GameObject(name);
 			g.AddComponent<RectTransform>();
 			if (parent != null) g.transform.SetParent(parent, false);
-			g.transform.localPosition = new Vector3(x, y, 0);
+			g.transform.localPosition = new Vector3(x, y, z);
+			foreach (Type t in components) g.AddComponent(t);
 			return g;
 		}
 
@@ -65,6 +55,16 @@ namespace Game.Tests
 			g.AddComponent<SkeletonAnimation>().skeletonDataAsset = data;
 			Resources.Register("Test/Masha", g);
 			return g;
+		}
+
+		/// <summary>A Spine skeleton whose data holds the named animations.</summary>
+		public static SkeletonAnimation Skeleton(GameObject go, params string[] animations)
+		{
+			var data = ScriptableObject.CreateInstance<SkeletonDataAsset>();
+			data.skeletonJSON = new TextAsset("{\"bones\":[{\"name\":\"root\"}],\"animations\":{" + string.Join(",", animations.Select(a => "\"" + a + "\":{}")) + "}}");
+			SkeletonAnimation skeleton = go.AddComponent<SkeletonAnimation>();
+			skeleton.skeletonDataAsset = data;
+			return skeleton;
 		}
 
 		/// <summary>The animation name of a Masha animation type: MashaSad2 plays "sad2".</summary>

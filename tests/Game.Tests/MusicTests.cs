@@ -1,17 +1,18 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Games.ZenvotoMusic;
 using Project;
+using Project.Controllers;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.MashaScene;
 using MusicManager = Games.ZenvotoMusic.GameManager;
 
 namespace Game.Tests
 {
-	/// <summary>The music scene built as its objects stand, entered as the program enters a game.</summary>
+	/// <summary>The music game: the round is entered as App.RunGame enters it, then the scene's objects are built.</summary>
 	public class MusicTests : TestBase
 	{
 		MusicManager manager;
@@ -22,51 +23,34 @@ namespace Game.Tests
 
 		static string TimingFile { get { return FileHandler.GetPath() + "timing.txt"; } }
 
-		static void Set(object o, string field, object value)
+		static GameObject Note(string path, ObjType type)
 		{
-			o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
-		}
-
-		static GameObject Make(string name, Transform parent, Vector3 localPosition, params System.Type[] components)
-		{
-			var go = new GameObject(name);
-			go.transform.SetParent(parent, false);
-			go.transform.localPosition = localPosition;
-			foreach (System.Type t in components) go.AddComponent(t);
-			return go;
-		}
-
-		static GameObject Prefab(string path, ObjType type)
-		{
-			GameObject go = Make(path, null, Vector3.zero, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(NoteController));
+			GameObject go = Prefab(path).gameObject;
 			go.tag = "QUANEVEX_Note";
-			go.GetComponent<BoxCollider2D>().size = new Vector2(50, 50);
-			go.GetComponent<NoteController>().type = type;
-			Resources.Register(path, go);
+			go.AddComponent<BoxCollider2D>().size = new Vector2(50, 50);
+			go.AddComponent<Rigidbody2D>();
+			go.AddComponent<NoteController>().type = type;
 			return go;
 		}
 
-		/// <summary>Four lanes in a panel of pixels (1/100 of a world unit): notes fall from y 500 through the hit zones at -300.</summary>
+		/// <summary>The round entered as the program enters it, then the scene's objects built: four lanes in a panel of pixels (1/100 of a world unit), notes fall from y 500 through the hit zones at -300.</summary>
 		void Build(string chart)
 		{
 			if (File.Exists(TimingFile)) File.Delete(TimingFile);
-			new GameObject("App").AddComponent<AppController>().Init(Resources.Load<NavigationInfo>("Navigation/Start"));
-			Project.Game game = Project.Game.LoadByGameId("Music");
-			Gameplay.Init(new GameplayContext(game, App.CurrentDifficulty));
-
+			EnterRound("Music", DifficultyMode.Easy);
 			var scene = new GameObject("Scene");
 			scene.SetActive(false);
-			SoundsController sounds = Make("Sounds", scene.transform, Vector3.zero, typeof(AudioSource), typeof(SoundsController)).GetComponent<SoundsController>();
-			plus = Make("Plus", scene.transform, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
+			SoundsController sounds = Node("Sounds", scene.transform, 0, 0, 0, typeof(AudioSource)).AddComponent<SoundsController>();
+			plus = Panel<AudioSource>("Plus", scene.transform);
 			Set(sounds, "plusAudioSource", plus);
 			Set(sounds, "eventsWithSounds", new SoundsController.EventsWithSounds[0]);
-			Make("BonusSounds", scene.transform, Vector3.zero, typeof(AudioSource), typeof(BonusSoundsSource));
+			Node("BonusSounds", scene.transform, 0, 0, 0, typeof(AudioSource), typeof(BonusSoundsSource));
 
-			manager = Make("GameManager", scene.transform, Vector3.zero, typeof(MusicManager)).GetComponent<MusicManager>();
-			manager.game = game;
+			manager = Panel<MusicManager>("GameManager", scene.transform);
+			manager.game = Gameplay.Context.Game;
 			manager.timingDataEasy = manager.timingDataNormal = manager.timingDataHard = chart;
 			manager.timePath = new float[] { 1, 1, 1, 1 };
-			manager.parrent = Make("Lanes", scene.transform, Vector3.zero).transform;
+			manager.parrent = Node("Lanes", scene.transform).transform;
 			manager.parrent.localScale = Vector3.one / 100f;
 			manager.note = new GameObject[4];
 			manager.goldNote = new GameObject[4];
@@ -77,29 +61,29 @@ namespace Game.Tests
 			for (int i = 0; i < 4; i++)
 			{
 				float x = -300 + 200 * i;
-				manager.note[i] = Prefab("Music/Note" + i, ObjType.NOTE);
-				manager.goldNote[i] = Prefab("Music/GoldNote" + i, ObjType.GOLD_NOTE);
-				spawns[i] = Make("Spawn" + i, manager.parrent, new Vector3(x, 500, 0)).transform;
-				manager.targets[i] = Make("Target" + i, manager.parrent, new Vector3(x, -600, 0)).transform;
-				zones[i] = Make("Zone" + i, manager.parrent, new Vector3(x, -300, 0), typeof(BoxCollider2D), typeof(CollidersController)).GetComponent<CollidersController>();
+				manager.note[i] = Note("Music/Note" + i, ObjType.NOTE);
+				manager.goldNote[i] = Note("Music/GoldNote" + i, ObjType.GOLD_NOTE);
+				spawns[i] = Node("Spawn" + i, manager.parrent, x, 500).transform;
+				manager.targets[i] = Node("Target" + i, manager.parrent, x, -600).transform;
+				zones[i] = Node("Zone" + i, manager.parrent, x, -300, 0, typeof(BoxCollider2D)).AddComponent<CollidersController>();
 				zones[i].GetComponent<BoxCollider2D>().size = new Vector2(100, 100);
 				zones[i].GetComponent<BoxCollider2D>().isTrigger = true;
-				manager.btn[i] = Make("Button" + i, scene.transform, Vector3.zero, typeof(Animator), typeof(Button), typeof(BtnHandler)).GetComponent<Button>();
-				buttons[i] = manager.btn[i].GetComponent<BtnHandler>();
+				manager.btn[i] = Node("Button" + i, scene.transform, 0, 0, 0, typeof(Animator)).AddComponent<Button>();
+				buttons[i] = manager.btn[i].gameObject.AddComponent<BtnHandler>();
 				Set(buttons[i], "btnType", (BtnHandler.BtnType)i);
 			}
-			manager.alarm = Prefab("Music/Alarm", ObjType.ALARM);
-			manager.roads = Make("Roads", scene.transform, Vector3.zero, typeof(Animator));
-			manager.tutorial = Make("Tutorial", scene.transform, Vector3.zero);
-			manager.skeletonAnimation = HockeyTests.Skeleton(Make("Masha", scene.transform, Vector3.zero), "animation");
-			manager.canvasInterface = Make("Canvas", scene.transform, Vector3.zero);
+			manager.alarm = Note("Music/Alarm", ObjType.ALARM);
+			manager.roads = Panel<Animator>("Roads", scene.transform).gameObject;
+			manager.tutorial = Node("Tutorial", scene.transform);
+			manager.skeletonAnimation = Skeleton(Node("Masha", scene.transform), "animation");
+			manager.canvasInterface = Node("Canvas", scene.transform);
 			Transform canvas = manager.canvasInterface.transform;
-			manager.timerText = Make("Timer", canvas, Vector3.zero, typeof(Text)).GetComponent<Text>();
-			manager.screenTimerText = Make("Countdown", canvas, Vector3.zero, typeof(Text)).GetComponent<Text>();
-			manager.scoreText = Make("Score", canvas, Vector3.zero, typeof(Text)).GetComponent<Text>();
-			manager.comboText = Make("Combo", canvas, Vector3.zero, typeof(Animator), typeof(Text)).GetComponent<Text>();
-			manager.pausePanel = Make("PausePanel", canvas, Vector3.zero);
-			manager.pauseBtn = Make("PauseButton", canvas, Vector3.zero, typeof(Button)).GetComponent<Button>();
+			manager.timerText = NewText("Timer", canvas);
+			manager.screenTimerText = NewText("Countdown", canvas);
+			manager.scoreText = NewText("Score", canvas);
+			manager.comboText = Node("Combo", canvas, 0, 0, 0, typeof(Animator)).AddComponent<Text>();
+			manager.pausePanel = Node("PausePanel", canvas);
+			manager.pauseBtn = NewButton("PauseButton", canvas);
 			scene.SetActive(true);
 			EngineLoop.Step(0.02f);
 		}
@@ -153,9 +137,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void HitsInTheZoneScoreGoldComboAndAlarm()
+		public void Round_HitsInTheZoneScoreGoldComboAndAlarm_TheTimeOutEndsItAndTheScoreReachesTheProgress()
 		{
 			Build(string.Join("\n", Enumerable.Range(2, 21).Select(t => "l 1 t " + t)));
+			// The game's HUD takes the finished round to the results screen.
+			Set(new GameObject("GameplayUI").AddComponent<GameplayUIController>(), "gameOverNavigation", Resources.Load<NavigationInfo>("Navigation/GameOver"));
 			Countdown();
 			for (int i = 1; i <= 20; i++) Hit(0);
 			// 20 notes: 17 plain (1 each), gold notes 6, 11, 16 (3 each), two combos (25 each).
@@ -169,6 +155,12 @@ namespace Game.Tests
 			Tap(0);
 			Assert.True(Gameplay.Context.Time.TimerValue > left + 4.9f);
 			Assert.Equal(76, Gameplay.Context.Score);
+
+			// The round ends at the time-out; a second later the HUD has moved on to the results screen.
+			Run(Gameplay.Context.Time.TimerValue + 1.5f);
+			Assert.Equal("GameOver", Application.loadedLevelName);
+			ResultsScene();
+			Assert.Equal(76, App.Player.Progress.GetGameLevelResult("Music", DifficultyMode.Easy).score);
 			Assert.Empty(EngineLoop.Errors);
 		}
 
@@ -246,6 +238,7 @@ namespace Game.Tests
 			Assert.Equal(spawns[2].position.x, Assert.Single(Notes()).transform.position.x);
 		}
 
+		/// <summary>The game's own clock ends the round (the HUD, which would end it too, is left out).</summary>
 		[Fact]
 		public void TimeOutFinishesTheRound()
 		{

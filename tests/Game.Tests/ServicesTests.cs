@@ -413,18 +413,6 @@ namespace Game.Tests
 			return grid;
 		}
 
-		/// <summary>The results scene as far as its controller needs it.</summary>
-		static void ResultsScene()
-		{
-			GameObject screen = new GameObject("GameOverScene");
-			screen.SetActive(false);
-			GameResultsController controller = screen.AddComponent<GameResultsController>();
-			Set(controller, "runLastOpenedGameButton", new GameObject("RunNext"));
-			Set(controller, "restartGameButton", new GameObject("Restart"));
-			screen.SetActive(true);
-			Run(1f);
-		}
-
 		[Fact]
 		public void Analytics_FirstLaunch_AGameStartedWithACandy_AndItsLossOrWin_ReachFlurry()
 		{

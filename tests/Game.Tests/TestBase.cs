@@ -8,6 +8,7 @@ using System.Threading;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Project;
+using Project.Controllers;
 using UnityEngine;
 using Xunit;
 
@@ -85,6 +86,18 @@ namespace Game.Tests
 			boot.SetActive(true);
 			for (int i = 0; i < 500 && Application.loadedLevelName != loader.firstNavigation.sceneName; i++) EngineLoop.Step(0.02f);
 			Run(0.1f);
+		}
+
+		/// <summary>The results scene as far as its controller needs it: it fixes the round's result in the player's progress.</summary>
+		protected static void ResultsScene()
+		{
+			GameObject screen = new GameObject("GameOverScene");
+			screen.SetActive(false);
+			GameResultsController controller = screen.AddComponent<GameResultsController>();
+			Set(controller, "runLastOpenedGameButton", new GameObject("RunNext"));
+			Set(controller, "restartGameButton", new GameObject("Restart"));
+			screen.SetActive(true);
+			Run(1f);
 		}
 
 		/// <summary>A server on this machine answers for the sites the code probes (the WWW stand-in's hosts table points them at it).</summary>
