@@ -3,6 +3,7 @@ using System.Linq;
 using Project;
 using Project.Analytics;
 using Project.Avatars.Masha;
+using Project.Behaviours;
 using Project.Buttons;
 using Project.Controllers;
 using Project.Dialogs;
@@ -441,7 +442,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void Navigation_BackFollowsTheHistoryPastAGameAndQuitsOnStart_AParentalScreenOpensOnlyForTheRightAnswer()
+		public void Navigation_BackFollowsTheHistoryPastAGame_AClearedOneLeadsToStart_QuitsOnStart_AParentalScreenOpensOnlyForTheRightAnswer()
 		{
 			StartWithGate();
 			Go("Main");
@@ -459,6 +460,13 @@ namespace Game.Tests
 			Run(1f);
 			Go("GameOver");
 			Go("Main");
+			Back();
+			Assert.Equal("Start", Application.loadedLevelName);
+			// A scene that clears the history: back goes to the history's default, the start scene.
+			Go("Main");
+			Go("Settings");
+			AnswerGate(true);
+			Obj("ClearHistory", null, typeof(ClearNavHistoryBehaviour));
 			Back();
 			Assert.Equal("Start", Application.loadedLevelName);
 			Assert.False(EngineLoop.QuitRequested);

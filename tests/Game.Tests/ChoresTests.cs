@@ -173,7 +173,7 @@ namespace Game.Tests
 			Assert.True(Gameplay.Finished);
 			Run(1.5f);
 			Assert.Equal("GameOver", EngineLoop.ActiveSceneName);
-			Gameplay.Context.FixResults();	// as the results screen does
+			ResultsScene();
 			Assert.Equal(2, App.Player.Progress.GetGameLevelResult("Chores", DifficultyMode.Easy).score);
 		}
 
