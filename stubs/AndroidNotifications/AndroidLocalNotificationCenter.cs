@@ -8,8 +8,6 @@ public static class AndroidLocalNotificationCenter
 	{
 		public int id;
 		public long delaySeconds;
-		public string title;
-		public string message;
 	}
 
 	/// <summary>The notifications scheduled and not cancelled, by id.</summary>
@@ -17,7 +15,7 @@ public static class AndroidLocalNotificationCenter
 
 	public static void SendNotification(int id, long delay, string title, string message, Color32 bgColor, bool sound, bool vibrate, bool lights, string bigIcon)
 	{
-		Pending[id] = new Scheduled { id = id, delaySeconds = delay, title = title, message = message };
+		Pending[id] = new Scheduled { id = id, delaySeconds = delay };
 	}
 
 	public static void CancelNotification(int id)

@@ -42,7 +42,6 @@ namespace AppodealAds.Unity.Api
 		public const int SKIPPABLE_VIDEO = 2;
 		public const int BANNER = 4;
 		public const int BANNER_BOTTOM = 8;
-		public const int BANNER_TOP = 16;
 		public const int REWARDED_VIDEO = 128;
 
 		/// <summary>How long (unscaled seconds) an interstitial stays up before the user closes it, and how long a video plays.</summary>
@@ -80,7 +79,6 @@ namespace AppodealAds.Unity.Api
 			skippableListener = null;
 			rewardedListener = null;
 			screen = null;
-			AppKey = null;
 			Shown.Clear();
 			BannerShowing = false;
 			NoFill = false;
@@ -89,8 +87,7 @@ namespace AppodealAds.Unity.Api
 		/// <summary>Set by a test: the ad network has no ad to give, so nothing loads.</summary>
 		public static bool NoFill;
 
-		/// <summary>What the SDK was asked: the app key, every full-screen ad shown (by type), the ad on screen now (0 for none), the banner.</summary>
-		public static string AppKey { get; private set; }
+		/// <summary>What the SDK was asked: every full-screen ad shown (by type), the ad on screen now (0 for none), the banner.</summary>
 		public static readonly List<int> Shown = new List<int>();
 		public static int Showing { get { return screen != null ? screen.type : NONE; } }
 		public static bool BannerShowing { get; private set; }
@@ -98,7 +95,6 @@ namespace AppodealAds.Unity.Api
 		public static void initialize(string appKey, int adTypes)
 		{
 			Fresh();
-			AppKey = appKey;
 			initialized = adTypes & ~(SKIPPABLE_VIDEO & ~confirmed);
 			Debug.Log("Appodeal: initialize " + appKey + " for " + initialized);
 			Load(initialized & ~autoCacheOff);
@@ -134,7 +130,7 @@ namespace AppodealAds.Unity.Api
 		public static bool show(int adTypes)
 		{
 			Fresh();
-			if ((adTypes & (BANNER | BANNER_BOTTOM | BANNER_TOP)) != 0)
+			if ((adTypes & (BANNER | BANNER_BOTTOM)) != 0)
 			{
 				if (!isLoaded(BANNER)) return false;
 				BannerShowing = true;
@@ -158,7 +154,7 @@ namespace AppodealAds.Unity.Api
 		public static void hide(int adTypes)
 		{
 			Fresh();
-			if ((adTypes & (BANNER | BANNER_BOTTOM | BANNER_TOP)) != 0) BannerShowing = false;
+			if ((adTypes & (BANNER | BANNER_BOTTOM)) != 0) BannerShowing = false;
 		}
 
 		/// <summary>The ad on screen has played to its end: a video reports finished, then the ad closes and, with auto-cache, the next one loads.</summary>

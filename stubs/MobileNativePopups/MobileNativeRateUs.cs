@@ -12,43 +12,30 @@ public enum MNDialogResult
 
 public class MobileNativeRateUs
 {
-	static GameObject run;
 	static readonly List<MobileNativeRateUs> started = new List<MobileNativeRateUs>();
 
 	/// <summary>A new run of the app (EngineLoop.Reset): no dialog shown yet.</summary>
-	internal static void ResetRun() { run = null; started.Clear(); }
+	internal static void ResetRun() { started.Clear(); }
 
-	public string title, message, yes, later, no;
-	public string url, appleId;
+	public string title, message;
+	public string url;
 	public event Action<MNDialogResult> OnComplete = delegate { };
 
 	/// <summary>The rate dialogs shown in this run of the app; the last one is on screen until it is answered.</summary>
-	public static List<MobileNativeRateUs> Started { get { Fresh(); return started; } }
+	public static List<MobileNativeRateUs> Started { get { return started; } }
 	public bool Answered { get; private set; }
-
-	static void Fresh()
-	{
-		if (run != null) return;
-		run = new GameObject("Native popups");
-		UnityEngine.Object.DontDestroyOnLoad(run);
-		started.Clear();
-	}
 
 	public MobileNativeRateUs(string title, string message, string yes, string later, string no)
 	{
 		this.title = title;
 		this.message = message;
-		this.yes = yes;
-		this.later = later;
-		this.no = no;
 	}
 
 	public void SetAndroidAppUrl(string url) { this.url = url; }
-	public void SetAppleId(string appleId) { this.appleId = appleId; }
+	public void SetAppleId(string appleId) { }
 
 	public void Start()
 	{
-		Fresh();
 		started.Add(this);
 		Debug.Log("Rate dialog: " + title + " / " + message);
 	}

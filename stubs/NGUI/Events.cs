@@ -13,10 +13,7 @@ public class UICamera : MonoBehaviour
 {
 	static GameObject mPressed;
 
-	/// <summary>The object the last touch went down on.</summary>
-	public static GameObject hoveredObject;
-
-	internal static void ResetTouch() { mPressed = hoveredObject = null; }
+	internal static void ResetTouch() { mPressed = null; }
 
 	/// <summary>A touch goes down on go and lifts again: OnPress(true), OnPress(false), OnClick. False when go cannot be hit.</summary>
 	public static bool Click(GameObject go)
@@ -32,7 +29,6 @@ public class UICamera : MonoBehaviour
 		if (mPressed != null) Release();
 		if (!IsHit(go)) return false;
 		mPressed = go;
-		hoveredObject = go;
 		Notify(go, "OnPress", true);
 		return true;
 	}
@@ -71,7 +67,6 @@ public class UIEventListener : MonoBehaviour
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
 
-	public object parameter;
 	public VoidDelegate onClick;
 	public BoolDelegate onPress;
 
@@ -104,7 +99,6 @@ public class EventDelegate
 		public string field;
 
 		public Parameter() { }
-		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
 
 		public object value
 		{
@@ -129,11 +123,6 @@ public class EventDelegate
 	public EventDelegate() { }
 	public EventDelegate(Callback call) { mCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
-
-	public MonoBehaviour target { get { return mTarget; } }
-	public string methodName { get { return mMethodName; } }
-	public Parameter[] parameters { get { return mParameters; } set { mParameters = value; } }
-	public bool isValid { get { return mCallback != null || mTarget != null && !string.IsNullOrEmpty(mMethodName); } }
 
 	/// <summary>Makes the call; false when there is nothing to call.</summary>
 	public bool Execute()
@@ -190,13 +179,5 @@ public class EventDelegate
 		var del = new EventDelegate(callback) { oneShot = oneShot };
 		list.Add(del);
 		return del;
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; i++)
-			if (list[i] != null && list[i].Holds(callback)) { list.RemoveAt(i); return true; }
-		return false;
 	}
 }

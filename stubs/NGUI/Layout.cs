@@ -7,7 +7,7 @@ using UnityEngine;
 [RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted }
+	public enum Movement { Horizontal, Vertical }
 
 	public Movement movement = Movement.Horizontal;
 	[HideInInspector] public UICenterOnChild centerOnChild;
@@ -153,9 +153,6 @@ public class SpringPanel : MonoBehaviour
 /// <summary>Lays its children out in cells (top-left first), at Start and on Reposition.</summary>
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
@@ -178,9 +175,7 @@ public class UIGrid : MonoBehaviour
 		foreach (Transform t in GetChildList())
 		{
 			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, z)
-				: new Vector3(cellWidth * y, -cellHeight * x, z);
+			t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
 				x = 0;
@@ -247,12 +242,5 @@ public static class NGUITools
 				set(item, ++start);
 			}
 		}
-	}
-
-	/// <summary>Sets the layer of the object and all its children.</summary>
-	public static void SetLayer(GameObject go, int layer)
-	{
-		go.layer = layer;
-		foreach (Transform child in go.transform) SetLayer(child.gameObject, layer);
 	}
 }

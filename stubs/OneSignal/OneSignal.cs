@@ -6,27 +6,15 @@ public class OneSignal
 {
 	public delegate void NotificationReceived(string message, Dictionary<string, object> additionalData, bool isActive);
 
-	static GameObject run;
 	static NotificationReceived handler;
 
 	public static string AppId { get; private set; }
 
 	/// <summary>A new run of the app (EngineLoop.Reset): the SDK is not initialized.</summary>
-	internal static void ResetSdk() { run = null; AppId = null; handler = null; }
-
-	/// <summary>The SDK lives for one run of the app: after the engine is reset (a new start) it is not initialized.</summary>
-	static void Fresh()
-	{
-		if (run != null) return;
-		run = new GameObject("OneSignal SDK");
-		Object.DontDestroyOnLoad(run);
-		AppId = null;
-		handler = null;
-	}
+	internal static void ResetSdk() { AppId = null; handler = null; }
 
 	public static void Init(string appId, string googleProjectNumber, NotificationReceived inNotificationDelegate)
 	{
-		Fresh();
 		AppId = appId;
 		handler = inNotificationDelegate;
 		Debug.Log("OneSignal: init " + appId);
@@ -35,7 +23,6 @@ public class OneSignal
 	/// <summary>A push reaches the device: an initialized SDK hands it to the app's handler (isActive: the app was in front).</summary>
 	public static void ReceivePush(string message, Dictionary<string, object> additionalData, bool isActive)
 	{
-		Fresh();
 		Debug.Log("OneSignal: push " + message);
 		if (AppId != null && handler != null) handler(message, additionalData ?? new Dictionary<string, object>(), isActive);
 	}

@@ -32,7 +32,6 @@ namespace Soomla.Profile
 	public class Story
 	{
 		public Provider Provider;
-		public string Message, Name, Caption, Description, Link, PictureUrl;
 	}
 
 	public static class ProfileEvents
@@ -96,7 +95,7 @@ namespace Soomla.Profile
 		public static void UpdateStory(Provider provider, string message, string name, string caption, string description, string link, string pictureUrl, string payload = "")
 		{
 			if (!IsLoggedIn(provider)) return;
-			PublishedStories.Add(new Story { Provider = provider, Message = message, Name = name, Caption = caption, Description = description, Link = link, PictureUrl = pictureUrl });
+			PublishedStories.Add(new Story { Provider = provider });
 		}
 
 		/// <summary>

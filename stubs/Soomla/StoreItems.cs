@@ -29,14 +29,10 @@ namespace Soomla.Store
 
 	public abstract class VirtualItem
 	{
-		public string Name;
-		public string Description;
 		public string ItemId;
 
 		protected VirtualItem(string name, string description, string itemId)
 		{
-			Name = name;
-			Description = description;
 			ItemId = itemId;
 		}
 
@@ -143,17 +139,7 @@ namespace Soomla.Store
 		internal override void Take(int amount) { StoreInfo.GetItemByItemId(CurrencyItemId).Take(CurrencyAmount * amount); }
 	}
 
-	public class VirtualCategory
-	{
-		public string Name;
-		public List<string> GoodItemIds;
-
-		public VirtualCategory(string name, List<string> goodItemIds)
-		{
-			Name = name;
-			GoodItemIds = goodItemIds;
-		}
-	}
+	public class VirtualCategory { }
 
 	public abstract class PurchaseType
 	{

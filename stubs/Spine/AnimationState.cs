@@ -13,18 +13,11 @@ namespace Spine
 
 	public class TrackEntry
 	{
-		internal TrackEntry next;
 		internal Animation animation;
 		internal bool loop;
-		internal float delay, time, lastTime = -1, endTime, timeScale = 1;
+		internal float time, lastTime = -1, endTime;
 
 		public Animation Animation { get { return animation; } }
-		public float Delay { get { return delay; } set { delay = value; } }
-		public float Time { get { return time; } set { time = value; } }
-		public float LastTime { get { return lastTime; } set { lastTime = value; } }
-		public float EndTime { get { return endTime; } set { endTime = value; } }
-		public float TimeScale { get { return timeScale; } set { timeScale = value; } }
-		public bool Loop { get { return loop; } set { loop = value; } }
 
 		public event AnimationState.StartEndDelegate Start, End;
 		public event AnimationState.CompleteDelegate Complete;
@@ -43,10 +36,8 @@ namespace Spine
 
 		readonly AnimationStateData data;
 		readonly List<TrackEntry> tracks = new List<TrackEntry>();
-		float timeScale = 1;
 
 		public AnimationStateData Data { get { return data; } }
-		public float TimeScale { get { return timeScale; } set { timeScale = value; } }
 
 		public event StartEndDelegate Start, End;
 		public event CompleteDelegate Complete;
@@ -57,15 +48,14 @@ namespace Spine
 			this.data = data;
 		}
 
-		/// <summary>Advances every track; a track that passes its end raises Complete, then the next queued entry starts or a non-looping one ends.</summary>
+		/// <summary>Advances every track; a track that passes its end raises Complete, then a non-looping one ends.</summary>
 		public void Update(float delta)
 		{
-			delta *= timeScale;
 			for (int i = 0; i < tracks.Count; i++)
 			{
 				TrackEntry current = tracks[i];
 				if (current == null) continue;
-				float time = current.time + delta * current.timeScale;
+				float time = current.time + delta;
 				float endTime = current.endTime;
 				current.time = time;
 				if (current.loop ? (current.lastTime % endTime > time % endTime) : (current.lastTime < endTime && time >= endTime))
@@ -74,13 +64,7 @@ namespace Spine
 					current.OnComplete(this, i, count);
 					if (Complete != null) Complete(this, i, count);
 				}
-				TrackEntry next = current.next;
-				if (next != null)
-				{
-					next.time = current.lastTime - next.delay;
-					if (next.time >= 0) SetCurrent(i, next);
-				}
-				else if (!current.loop && current.lastTime >= current.endTime)
+				if (!current.loop && current.lastTime >= current.endTime)
 					ClearTrack(i);
 			}
 		}
@@ -90,12 +74,6 @@ namespace Spine
 		{
 			foreach (TrackEntry current in tracks)
 				if (current != null) current.lastTime = current.time;
-		}
-
-		public void ClearTracks()
-		{
-			for (int i = 0; i < tracks.Count; i++) ClearTrack(i);
-			tracks.Clear();
 		}
 
 		public void ClearTrack(int trackIndex)
@@ -136,34 +114,12 @@ namespace Spine
 
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) { return SetAnimation(trackIndex, Find(animationName), loop); }
 
-		/// <summary>Plays the animation at once on the track, dropping what was queued there.</summary>
+		/// <summary>Plays the animation at once on the track.</summary>
 		public TrackEntry SetAnimation(int trackIndex, Animation animation, bool loop)
 		{
 			if (animation == null) throw new ArgumentNullException("animation", "animation cannot be null.");
-			TrackEntry current = ExpandToIndex(trackIndex);
-			if (current != null) current.next = null;
 			var entry = new TrackEntry { animation = animation, loop = loop, time = 0, endTime = animation.duration };
 			SetCurrent(trackIndex, entry);
-			return entry;
-		}
-
-		public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay) { return AddAnimation(trackIndex, Find(animationName), loop, delay); }
-
-		/// <summary>Queues the animation after the track's last entry; a delay of 0 or less starts it when that entry ends.</summary>
-		public TrackEntry AddAnimation(int trackIndex, Animation animation, bool loop, float delay)
-		{
-			if (animation == null) throw new ArgumentNullException("animation", "animation cannot be null.");
-			var entry = new TrackEntry { animation = animation, loop = loop, time = 0, endTime = animation.duration };
-			TrackEntry last = ExpandToIndex(trackIndex);
-			if (last != null)
-			{
-				while (last.next != null) last = last.next;
-				last.next = entry;
-			}
-			else
-				tracks[trackIndex] = entry;
-			if (delay <= 0) delay = last != null ? delay + last.endTime : 0;
-			entry.delay = delay;
 			return entry;
 		}
 

@@ -9,24 +9,16 @@ namespace Spine
 	public class BoneData
 	{
 		public string name;
-		public BoneData parent;
 		public float rotation;
-		public BoneData(string name, BoneData parent) { this.name = name; this.parent = parent; }
-		public string Name { get { return name; } }
-		public BoneData Parent { get { return parent; } }
-		public float Rotation { get { return rotation; } set { rotation = value; } }
+		public BoneData(string name) { this.name = name; }
 		public override string ToString() { return name; }
 	}
 
 	public class Bone
 	{
 		public BoneData data;
-		public Bone parent;
 		public float rotation;
-		public Bone(BoneData data, Bone parent) { this.data = data; this.parent = parent; rotation = data.rotation; }
-		public BoneData Data { get { return data; } }
-		public Bone Parent { get { return parent; } }
-		public float Rotation { get { return rotation; } set { rotation = value; } }
+		public Bone(BoneData data) { this.data = data; rotation = data.rotation; }
 		public override string ToString() { return data.name; }
 	}
 
@@ -37,7 +29,6 @@ namespace Spine
 		public float duration;
 		public Animation(string name, float duration) { this.name = name; this.duration = duration; }
 		public string Name { get { return name; } }
-		public float Duration { get { return duration; } set { duration = value; } }
 
 		/// <summary>Index of the first key (of step values each) after target.</summary>
 		public static int binarySearch(float[] values, float target, int step)
@@ -59,9 +50,7 @@ namespace Spine
 	/// <summary>A timeline whose keys are eased between; the keys here are linear.</summary>
 	public abstract class CurveTimeline
 	{
-		readonly int frameCount;
-		protected CurveTimeline(int frameCount) { this.frameCount = frameCount; }
-		public int FrameCount { get { return frameCount; } }
+		protected CurveTimeline(int frameCount) { }
 		public abstract void Apply(Skeleton skeleton, float lastTime, float time, List<Event> firedEvents, float alpha);
 		public float GetCurvePercent(int frameIndex, float percent) { return percent; }
 	}
@@ -69,26 +58,15 @@ namespace Spine
 	public class Event
 	{
 		public string name;
-		public Event(string name) { this.name = name; }
 		public override string ToString() { return name; }
 	}
 
-	public class AtlasPage
-	{
-		public string name;
-		public object rendererObject;
-		public int width, height;
-	}
+	public class AtlasPage { }
 
 	public class SkeletonData
 	{
-		public string name;
 		public List<BoneData> bones = new List<BoneData>();
 		public List<Animation> animations = new List<Animation>();
-
-		public string Name { get { return name; } }
-		public List<BoneData> Bones { get { return bones; } }
-		public List<Animation> Animations { get { return animations; } }
 
 		public BoneData FindBone(string boneName)
 		{
@@ -109,20 +87,19 @@ namespace Spine
 		bool placeholder;
 
 		/// <summary>A blank skeleton standing for art that is not here: no bones, and any animation asked for lasts PlaceholderDuration.</summary>
-		public static SkeletonData Placeholder(string name) { return new SkeletonData { name = name, placeholder = true }; }
+		public static SkeletonData Placeholder() { return new SkeletonData { placeholder = true }; }
 
 		/// <summary>Reads the bones and the animations of a Spine JSON export; an animation lasts until its last keyed "time".</summary>
-		public static SkeletonData ReadJson(string json, string name)
+		public static SkeletonData ReadJson(string json)
 		{
 			JObject root = JObject.Parse(json);
-			var data = new SkeletonData { name = name };
+			var data = new SkeletonData();
 			if (root["bones"] is JArray bones)
 				foreach (JObject b in bones)
 				{
 					string parentName = (string)b["parent"];
-					BoneData parent = parentName == null ? null : data.FindBone(parentName);
-					if (parentName != null && parent == null) throw new Exception("Parent bone not found: " + parentName);
-					data.bones.Add(new BoneData((string)b["name"], parent) { rotation = (float?)b["rotation"] ?? 0f });
+					if (parentName != null && data.FindBone(parentName) == null) throw new Exception("Parent bone not found: " + parentName);
+					data.bones.Add(new BoneData((string)b["name"]) { rotation = (float?)b["rotation"] ?? 0f });
 				}
 			if (root["animations"] is JObject animations)
 				foreach (JProperty a in animations.Properties())
@@ -136,21 +113,15 @@ namespace Spine
 
 	public class Skeleton
 	{
-		public SkeletonData data;
 		public List<Bone> bones = new List<Bone>();
 		public float time;
 
 		public Skeleton(SkeletonData data)
 		{
 			if (data == null) throw new ArgumentNullException("data", "data cannot be null.");
-			this.data = data;
 			foreach (BoneData boneData in data.bones)
-				bones.Add(new Bone(boneData, boneData.parent == null ? null : bones[data.bones.IndexOf(boneData.parent)]));
+				bones.Add(new Bone(boneData));
 		}
-
-		public SkeletonData Data { get { return data; } }
-		public List<Bone> Bones { get { return bones; } }
-		public float Time { get { return time; } set { time = value; } }
 
 		public void Update(float delta) { time += delta; }
 

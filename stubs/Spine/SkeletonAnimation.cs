@@ -7,16 +7,15 @@ using UnityEngine;
 public class SkeletonDataAsset : ScriptableObject
 {
 	public TextAsset skeletonJSON;
-	public float scale = 1f;
 	[NonSerialized] SkeletonData skeletonData;
 	[NonSerialized] AnimationStateData stateData;
 
 	public SkeletonData GetSkeletonData(bool quiet)
 	{
-		if (skeletonData == null && skeletonJSON == null) skeletonData = SkeletonData.Placeholder(name);
+		if (skeletonData == null && skeletonJSON == null) skeletonData = SkeletonData.Placeholder();
 		if (skeletonData == null)
 		{
-			try { skeletonData = SkeletonData.ReadJson(skeletonJSON.text, name); }
+			try { skeletonData = SkeletonData.ReadJson(skeletonJSON.text); }
 			catch (Exception e) { if (!quiet) Debug.LogError("Error reading skeleton JSON file for SkeletonData asset: " + name + "\n" + e.Message); return null; }
 		}
 		return skeletonData;
@@ -37,7 +36,6 @@ public class SkeletonDataAsset : ScriptableObject
 public class SkeletonRenderer : MonoBehaviour
 {
 	public SkeletonDataAsset skeletonDataAsset;
-	public string initialSkinName;
 	[NonSerialized] public bool valid;
 	[NonSerialized] public Skeleton skeleton;
 

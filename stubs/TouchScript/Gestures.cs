@@ -8,8 +8,7 @@ namespace TouchScript.Gestures
 	public class GestureStateChangeEventArgs : EventArgs
 	{
 		public Gesture.GestureState State { get; private set; }
-		public Gesture.GestureState PreviousState { get; private set; }
-		public GestureStateChangeEventArgs(Gesture.GestureState state, Gesture.GestureState previousState) { State = state; PreviousState = previousState; }
+		public GestureStateChangeEventArgs(Gesture.GestureState state) { State = state; }
 	}
 
 	public class MetaGestureEventArgs : EventArgs
@@ -21,28 +20,18 @@ namespace TouchScript.Gestures
 	/// <summary>A recognizer on an object: it gets the touches that go down on the object and reports its state changes.</summary>
 	public abstract class Gesture : MonoBehaviour
 	{
-		public enum GestureState { Possible, Began, Changed, Ended, Cancelled, Failed, Recognized = Ended }
+		public enum GestureState { Possible, Ended = 3, Cancelled, Failed, Recognized = Ended }
 
 		GestureState state = GestureState.Possible;
 		protected readonly List<TouchPoint> activeTouches = new List<TouchPoint>();
 
 		public event EventHandler<GestureStateChangeEventArgs> StateChanged;
 
-		public GestureState State { get { return state; } }
-
 		protected void SetState(GestureState value)
 		{
 			if (value == state) return;
-			GestureState previous = state;
 			state = value;
-			if (StateChanged != null) StateChanged(this, new GestureStateChangeEventArgs(value, previous));
-		}
-
-		/// <summary>Driver for the tests: the gesture is recognized now, as its recognizer does at the end of a matching touch sequence, then waits for the next one.</summary>
-		public void Recognize()
-		{
-			SetState(GestureState.Recognized);
-			SetState(GestureState.Possible);
+			if (StateChanged != null) StateChanged(this, new GestureStateChangeEventArgs(value));
 		}
 
 		internal virtual void TouchesBegan(IList<TouchPoint> touches) { activeTouches.AddRange(touches); }

@@ -10,7 +10,6 @@ namespace TouchScript
 	/// <summary>One finger (or the mouse) on the screen, in screen pixels; Target is the object it went down on.</summary>
 	public class TouchPoint
 	{
-		public int Id { get; internal set; }
 		public Vector2 Position { get; internal set; }
 		public Vector2 PreviousPosition { get; internal set; }
 		public Transform Target { get; internal set; }
@@ -29,7 +28,6 @@ namespace TouchScript
 		static TouchManager instance;
 		readonly List<TouchPoint> touches = new List<TouchPoint>();
 		readonly Dictionary<int, TouchPoint> bySource = new Dictionary<int, TouchPoint>();
-		int nextId;
 
 		public event EventHandler<TouchEventArgs> TouchesBegan, TouchesMoved, TouchesEnded, TouchesCancelled;
 
@@ -88,7 +86,7 @@ namespace TouchScript
 
 		TouchPoint Begin(int source, Vector2 position)
 		{
-			var touch = new TouchPoint { Id = nextId++, Position = position, PreviousPosition = position, Target = HitTarget(position) };
+			var touch = new TouchPoint { Position = position, PreviousPosition = position, Target = HitTarget(position) };
 			bySource[source] = touch;
 			touches.Add(touch);
 			return touch;

@@ -28,9 +28,7 @@ namespace UnityEngine
 		class PendingLoad { public string name; public bool additive; public AsyncOperation op; }
 
 		internal static void AddToScene(GameObject go) { if (!objects.Contains(go)) objects.Add(go); }
-		internal static void RemoveFromScene(GameObject go) { objects.Remove(go); }
 		internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed && !g.isAsset).ToArray(); }
-		public static int ObjectCount { get { return objects.Count(g => !g.destroyed && !g.isAsset); } }
 
 		/// <summary>Finds a type by its full or short name in every loaded assembly.</summary>
 		public static Type FindType(string name)
@@ -241,7 +239,6 @@ namespace UnityEngine
 			invokes.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + time, repeat = repeat });
 		}
 		internal static void CancelInvoke(MonoBehaviour owner, string method) { invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method)); }
 
 		static void RunInvokes()
 		{
@@ -334,7 +331,6 @@ namespace UnityEngine
 						if (!g.destroyed && !g.isAsset && g.transform.parent == null && !g.dontDestroyOnLoad) DestroyNow(g);
 					ActiveSceneName = l.name;
 					ActiveSceneIndex = SceneIndexOf(l.name);
-					Time.levelLoadTime = Time.time;
 				}
 				Debug.Log("Scene loaded: " + l.name + (l.additive ? " (additive)" : ""));
 				l.op.progressInternal = 1f;
@@ -412,7 +408,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed partial class WaitForEndOfFrame : YieldInstruction { }
-	public sealed partial class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract partial class CustomYieldInstruction : IEnumerator
 	{
@@ -420,32 +415,6 @@ namespace UnityEngine
 		public object Current { get { return null; } }
 		public bool MoveNext() { return keepWaiting; }
 		public void Reset() { }
-	}
-	public partial class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		public float waitTime;
-		float deadline = -1f;
-		public WaitForSecondsRealtime(float time) { waitTime = time; }
-		public override bool keepWaiting
-		{
-			get
-			{
-				if (deadline < 0) deadline = Time.realtimeSinceStartup + waitTime;
-				return Time.realtimeSinceStartup < deadline - 1e-5f;
-			}
-		}
-	}
-	public sealed partial class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-	public sealed partial class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
 	}
 
 	public partial class AsyncOperation : YieldInstruction
@@ -455,12 +424,5 @@ namespace UnityEngine
 		public bool isDone { get { return isDoneInternal; } }
 		public float progress { get { return progressInternal; } }
 		public bool allowSceneActivation = true;
-		public int priority;
-	}
-
-	public partial class ResourceRequest : AsyncOperation
-	{
-		internal Object assetInternal;
-		public Object asset { get { return assetInternal; } }
 	}
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
 {
 	public partial struct ContactPoint
 	{
-		public Vector3 point;
 		public Vector3 normal;
 	}
 
@@ -14,7 +13,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 		public ContactPoint[] contacts { get; private set; }
 
-		public Collision() { contacts = new ContactPoint[0]; }
 		/// <summary>A contact with the other collider at the given points.</summary>
 		public Collision(Collider other, params ContactPoint[] contacts) { collider = other; this.contacts = contacts; }
 	}

@@ -62,7 +62,7 @@ namespace UnityEngine
 		/// <summary>One physics step: a simulated, non-kinematic body moves by its velocity.</summary>
 		internal void Move(float dt)
 		{
-			if (simulated && !isKinematic && bodyType == RigidbodyType2D.Dynamic && velocity != Vector2.zero)
+			if (simulated && !isKinematic && velocity != Vector2.zero)
 				transform.position += (Vector3)(velocity * dt);
 		}
 	}

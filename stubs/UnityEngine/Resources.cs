@@ -17,7 +17,6 @@ namespace UnityEngine
 		public TextAsset() : this("") { }
 		public TextAsset(string text) { _text = text; }
 		public string text { get { return _text; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(_text); } }
 	}
 
 	public static partial class Resources
@@ -104,7 +103,6 @@ namespace UnityEngine
 		}
 
 		public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		public static Object[] LoadAll(string path, Type type)
 		{
 			path = Normalize(path);
@@ -121,18 +119,6 @@ namespace UnityEngine
 				if ((path.Length == 0 || kv.Key.StartsWith(path + "/", StringComparison.OrdinalIgnoreCase)) && type.IsInstanceOfType(kv.Value)) result.Add(kv.Value);
 			return result.ToArray();
 		}
-
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-		public static ResourceRequest LoadAsync(string path, Type type)
-		{
-			var r = new ResourceRequest { assetInternal = Load(path, type) };
-			r.isDoneInternal = true;
-			r.progressInternal = 1f;
-			return r;
-		}
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDoneInternal = true, progressInternal = 1f }; }
-		public static void UnloadAsset(Object asset) { }
 
 		// ----- JSON of Unity-serialized objects: public and [SerializeField] fields; a field holding an asset holds its Resources path -----
 		internal static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
