@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's built-in components and assets: renderers, sprites, textures, audio (knows what plays),
-// Animator (records triggers), Animation, particles, camera, colliders and rigidbodies (bounds tests only, no simulation).
+// Animator (records triggers; states have the tags given them), Animation, particles, camera, and physics: colliders, rigidbodies,
+// joints and 3D contact data (bounds tests, 2D triggers, 2D bodies moved by their velocity; no gravity, no collisions).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -130,9 +131,16 @@ namespace UnityEngine
 
 	public partial struct AnimatorStateInfo
 	{
+		internal int tagHashInternal;
+		public int tagHash { get { return tagHashInternal; } }
 		public bool IsTag(string tag) { return tagHashInternal != 0 && Animator.StringToHash(tag) == tagHashInternal; }
 	}
-	public partial struct AnimatorTransitionInfo { }
+	/// <summary>The stand-in has no transitions (IsInTransition is false), so no transition has a user name.</summary>
+	public partial struct AnimatorTransitionInfo
+	{
+		public int userNameHash { get { return 0; } }
+		public bool IsUserName(string name) { return false; }
+	}
 
 	/// <summary>Records what it is told: the triggers and the state played.</summary>
 	public partial class Animator : Behaviour
@@ -150,6 +158,10 @@ namespace UnityEngine
 		public readonly List<string> Triggers = new List<string>();
 		public float speed = 1f;
 		int stateHash;
+		readonly Dictionary<int, int> stateTags = new Dictionary<int, int>();
+		/// <summary>Gives a state its tag, as the controller asset does.</summary>
+		public void SetStateTag(string stateName, string tag) { stateTags[StringToHash(stateName)] = StringToHash(tag); }
+		internal int TagOf(int state) { return stateTags.TryGetValue(state, out int t) ? t : 0; }
 
 		public void SetTrigger(string name) { Triggers.Add(name); }
 		public void ResetTrigger(string name) { }
@@ -245,7 +257,7 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 p) { Vector3 w = ScreenToWorldPoint(p); return new Ray(new Vector3(w.x, w.y, transform.position.z), Vector3.forward); }
 	}
 
-	// ---------- physics: bounds tests only ----------
+	// ---------- physics: bounds tests, 2D triggers and 2D bodies moved by their velocity ----------
 	public partial class Collider : Component
 	{
 		[SerializeField] bool m_Enabled = true;
@@ -292,12 +304,43 @@ namespace UnityEngine
 		public bool simulated = true;
 		public void AddForce(Vector2 f) { velocity += f / mass * Time.fixedDeltaTime; }
 		public void AddForce(Vector2 f, ForceMode2D mode) { velocity += mode == ForceMode2D.Impulse ? f / mass : f / mass * Time.fixedDeltaTime; }
+		/// <summary>One physics step: a simulated, non-kinematic body moves by its velocity.</summary>
+		internal void Move(float dt)
+		{
+			if (simulated && !isKinematic && velocity != Vector2.zero)
+				transform.position += (Vector3)(velocity * dt);
+		}
+	}
+
+	/// <summary>A 3D joint: the anchor on the connected body; the stand-in simulates no joints.</summary>
+	public partial class Joint : Component
+	{
+		public Vector3 connectedAnchor;
 	}
 
 	public partial struct RaycastHit
 	{
 		public Collider collider;
 		public Vector3 point;
+	}
+
+	public partial struct ContactPoint
+	{
+		public Vector3 normal;
+	}
+
+	/// <summary>
+	/// What OnCollisionEnter receives. The stand-in simulates no 3D physics, so a test (as the physics engine would)
+	/// builds one and sends it with SendMessage.
+	/// </summary>
+	public partial class Collision
+	{
+		public Collider collider { get; private set; }
+		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
+		public ContactPoint[] contacts { get; private set; }
+
+		/// <summary>A contact with the other collider at the given contact points.</summary>
+		public Collision(Collider other, params ContactPoint[] contacts) { collider = other; this.contacts = contacts; }
 	}
 
 	public static partial class Physics
@@ -313,7 +356,10 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>2D physics by bounds: once a frame it sends OnTriggerEnter2D/Stay2D/Exit2D between overlapping trigger colliders where one side has a Rigidbody2D.</summary>
+	/// <summary>
+	/// 2D physics by bounds: once a frame the bodies move by their velocity, then it sends OnTriggerEnter2D/Stay2D/Exit2D between
+	/// overlapping trigger colliders where one side has a Rigidbody2D.
+	/// </summary>
 	public static partial class Physics2D
 	{
 		static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
@@ -360,6 +406,14 @@ namespace UnityEngine
 				}
 			touching.Clear();
 			touching.UnionWith(now);
+		}
+
+		/// <summary>A trigger message goes to the collider's object and, for a child collider of a body, to the body's object too.</summary>
+		static void Send2D(Collider2D self, string message, Collider2D other)
+		{
+			self.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
+			Rigidbody2D body = self.attachedRigidbody;
+			if (body != null && body.gameObject != self.gameObject) body.gameObject.SendMessage(message, other, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -159,6 +159,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return down.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return up.Contains(button); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+		/// <summary>Keys by their Unity name ("space", "escape", ...).</summary>
+		public static bool GetKeyDown(string name) { return Enum.TryParse(name.Replace(" ", ""), true, out KeyCode k) && GetKeyDown(k); }
 
 		// ----- driver: the host and the tests set the input for the next frame -----
 		public static void SetMousePosition(Vector2 screen) { mousePosition = new Vector3(screen.x, screen.y, 0); }
