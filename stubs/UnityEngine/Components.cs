@@ -117,7 +117,6 @@ namespace UnityEngine
 		public bool isPlaying { get { return playing && !paused && (loop || clip == null || Time.time - startedAt < clip.length || Time.frameCount == 0); } }
 		void Awake() { if (playOnAwake && clip != null) Play(); }
 		public void Play() { playing = true; paused = false; startedAt = Time.time; }
-		public void Play(ulong delay) { Play(); }
 		public void PlayOneShot(AudioClip c) { PlayedOneShots.Add(c); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { PlayedOneShots.Add(c); }
 		public void Stop() { playing = false; paused = false; }
@@ -166,10 +165,7 @@ namespace UnityEngine
 		public void SetTrigger(string name) { Triggers.Add(name); }
 		public void ResetTrigger(string name) { }
 		public void Play(string stateName) { Play(StringToHash(stateName)); }
-		public void Play(string stateName, int layer) { Play(stateName); }
-		public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
 		public void Play(int stateNameHash) { stateHash = stateNameHash; }
-		public void Play(int stateNameHash, int layer, float normalizedTime) { Play(stateNameHash); }
 		public void Update(float deltaTime) { }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { tagHashInternal = TagOf(stateHash) }; }
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layer) { return new AnimatorTransitionInfo(); }
@@ -203,7 +199,6 @@ namespace UnityEngine
 		public AnimationClip GetClip(string name) { return this[name]?.clip; }
 		public void AddClip(AnimationClip c, string newName) { if (c != null) states[newName] = new AnimationState { clip = c }; }
 		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(PlayMode mode) { return Play(); }
 		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
 		public bool Play(string name, PlayMode mode) { return this[name] != null; }
 		public void Rewind() { }
@@ -216,10 +211,8 @@ namespace UnityEngine
 		public float startSize = 1f;
 		public float playbackSpeed = 1f;
 		public void Play() { }
-		public void Play(bool withChildren) { Play(); }
 		public void Stop() { }
 		public void Pause() { }
-		public void Pause(bool withChildren) { Pause(); }
 		public void Emit(int count) { Emitted += count; }
 	}
 

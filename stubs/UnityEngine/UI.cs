@@ -10,7 +10,7 @@ namespace UnityEngine.EventSystems
 	{
 		public virtual bool IsActive() { return isActiveAndEnabled; }
 	}
-	public partial class BaseEventData { public void Use() { } }
+	public partial class BaseEventData { }
 	public partial class PointerEventData : BaseEventData
 	{
 		public PointerEventData(EventSystem eventSystem) { }
