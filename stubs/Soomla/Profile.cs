@@ -32,6 +32,7 @@ namespace Soomla.Profile
 	public class Story
 	{
 		public Provider Provider;
+		public string Name, Link;
 	}
 
 	public static class ProfileEvents
@@ -95,7 +96,7 @@ namespace Soomla.Profile
 		public static void UpdateStory(Provider provider, string message, string name, string caption, string description, string link, string pictureUrl, string payload = "")
 		{
 			if (!IsLoggedIn(provider)) return;
-			PublishedStories.Add(new Story { Provider = provider });
+			PublishedStories.Add(new Story { Provider = provider, Name = name, Link = link });
 		}
 
 		/// <summary>

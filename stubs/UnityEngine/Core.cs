@@ -167,8 +167,6 @@ namespace UnityEngine
 		public static void PressMouse(Vector2 screen, int button = 0) { SetMousePosition(screen); buttons.Add(button); down.Add(button); }
 		public static void ReleaseMouse(int button = 0) { buttons.Remove(button); up.Add(button); }
 		public static void PressKey(KeyCode key) { keysDown.Add(key); }
-		/// <summary>Only GetKeyDown is asked of the keys here, so letting one go changes nothing.</summary>
-		public static void ReleaseKey(KeyCode key) { }
 		public static void SetTouches(params Touch[] t) { _touches = t ?? new Touch[0]; }
 
 		internal static void EndFrame()

@@ -438,7 +438,6 @@ namespace Game.Tests
 			Obj("HWButtons").AddComponent<HWButtonsController>();
 			Input.PressKey(KeyCode.Escape);
 			Run(1f);
-			Input.ReleaseKey(KeyCode.Escape);
 		}
 
 		[Fact]
