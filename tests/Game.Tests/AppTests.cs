@@ -101,6 +101,8 @@ namespace Game.Tests
 
 			Project.Game game = App.GameManager.GetAllGames()[0];
 			PlayRound(game, 2);
+			int stars = Gameplay.Context.GetReachedStars();
+			Assert.True(stars > 0);
 			Gameplay.Context.FixResults();
 
 			Assert.Empty(EngineLoop.Errors);
@@ -108,7 +110,7 @@ namespace Game.Tests
 			StartApp();
 			Assert.False(App.IsFirstRun);
 			Assert.Equal(game.id, App.GameManager.GetAllGames()[0].id);
-			Assert.Equal(2, App.Player.Progress.GetGameLevelResult(game.id, DifficultyMode.Easy).stars);
+			Assert.Equal(stars, App.Player.Progress.GetGameLevelResult(game.id, DifficultyMode.Easy).stars);
 			Assert.Empty(EngineLoop.Errors);
 		}
 
@@ -123,7 +125,7 @@ namespace Game.Tests
 			Run(0.1f);
 		}
 
-		/// <summary>A round of the game played to the given stars (the results screen fixes them).</summary>
+		/// <summary>A round of the game scored at the given fifths of its goal (a small goal may reach fewer stars; the results screen fixes them).</summary>
 		static void PlayRound(Project.Game game, int stars)
 		{
 			Gameplay.Init(new GameplayContext(game, App.CurrentDifficulty));
