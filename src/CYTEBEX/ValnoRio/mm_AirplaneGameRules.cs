@@ -181,8 +181,7 @@ namespace CYTEBEX.ValnoRio {
 					_currentAppleLevel = UnityEngine.Random.Range (-5, 5+1);
 					_skipCount --;
 				}
-
-				if (_skipCount == 0) {
+				else {
 					// At most one apple set every 5 seconds, taking the place of a single apple.
 					if(_setsTimer > 5)
 					{
