@@ -466,6 +466,17 @@ namespace Game.Tests
 				Assert.Equal(expected, Score);
 			}
 			Assert.True(good >= 6);
+
+			// A bad log thrown to the bear costs five seconds and no score.
+			settings.goodRatio = 0;
+			mm_Log bad = null;
+			for (int i = 0; i < 60 && (bad = Object.FindObjectOfType<mm_Log>()) == null; i++) Run(0.05f);
+			Run(0.04f);
+			float before = TimeLeft;
+			Swipe(bad.transform.position, 40);
+			for (int i = 0; i < 60 && bad; i++) Run(0.05f);
+			Assert.InRange(before - TimeLeft, 5f, 9f);
+			Assert.Equal(expected, Score);
 			Assert.Equal("state_02", fire.Triggers.First());
 			Assert.Contains(fire.Triggers.Zip(fire.Triggers.Skip(1)), step => string.CompareOrdinal(step.Second, step.First) < 0);
 		}

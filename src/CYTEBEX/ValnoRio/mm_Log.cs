@@ -161,6 +161,7 @@ namespace CYTEBEX.ValnoRio {
 					}
 				} else {
 					SoundManager.Instance.PlaySound("badToBear");
+					mm_basicGameRules.inst.applyTimeChange(timeModifier, new Vector3(-350, 250, 0));
 					MashaNewAnimator.Instance.PlaySadAnim();
 				}
 				break;
