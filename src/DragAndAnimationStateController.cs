@@ -78,7 +78,7 @@ public class DragAndAnimationStateController : BaseStateController
             }
             return;
         }
-        else if(!isClosed)
+        else if(!isClosed && _isPressed)
         {
             if (_isPressed && _isDragging && _onPosition)
             {
@@ -159,7 +159,7 @@ public class DragAndAnimationStateController : BaseStateController
                 {
                     // Arriving on animationPosition parks the piece for the tap or tilt launch and
                     // locks further dragging.
-                    if (transform.position.Equals(animationPosition))
+                    if (transform.position == animationPosition)
                     {
                         _isMoving = false;
                         _isWaitingForTiling = true;
