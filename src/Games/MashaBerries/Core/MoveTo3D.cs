@@ -20,6 +20,7 @@ namespace Games.MashaBerries.Core
 		private Vector3 moveVector;
 		private Vector3 startPosition;	
 		private float sqrStartMagnitude;
+		private float constantSpeed;
 		private Transform hashTransform;
 
 		private BRITETIX_Timer delayTimer = new BRITETIX_Timer();
@@ -86,7 +87,7 @@ namespace Games.MashaBerries.Core
 		
 				Vector3 tempMoveVector = moveTo - startPosition;
 				moveVector = tempMoveVector.normalized;
-				this.moveSpeed = this.moveSpeed * 500;
+				constantSpeed = this.moveSpeed * 500;
 				sqrStartMagnitude = tempMoveVector.sqrMagnitude;
 			}
 
@@ -153,7 +154,7 @@ namespace Games.MashaBerries.Core
 					}
 					else
 					{
-						GetHashTransform().localPosition = GetHashTransform().localPosition + new Vector3(moveVector.x, moveVector.y, moveVector.z) * moveSpeed * Time.deltaTime;
+						GetHashTransform().localPosition = GetHashTransform().localPosition + new Vector3(moveVector.x, moveVector.y, moveVector.z) * constantSpeed * Time.deltaTime;
 						// Stops as soon as the object is farther from the start than the target
 						// was.
 						if (sqrStartMagnitude < (GetHashTransform().localPosition - startPosition).sqrMagnitude)
@@ -170,7 +171,7 @@ namespace Games.MashaBerries.Core
 					}
 					else
 					{
-						GetHashTransform().position = GetHashTransform().position + new Vector3(moveVector.x, moveVector.y, moveVector.z) * moveSpeed * Time.deltaTime;
+						GetHashTransform().position = GetHashTransform().position + new Vector3(moveVector.x, moveVector.y, moveVector.z) * constantSpeed * Time.deltaTime;
 						if (sqrStartMagnitude < (GetHashTransform().position - startPosition).sqrMagnitude)
 						{
 							break;
