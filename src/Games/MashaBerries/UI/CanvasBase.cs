@@ -83,9 +83,8 @@ namespace Games.MashaBerries.UI
 			{
 				if (panel is T)
 				{
-					// ChangeType returns the panel object itself here, so this acts as a plain
-					// cast.
-					return (T) Convert.ChangeType(panel, typeof(T));
+					// The type test above guarantees this is a plain reference cast.
+					return (T) panel;
 				}
 			}
 
