@@ -54,6 +54,10 @@ namespace Games.MashaDumplings.Core
         /// </summary>
         private bool isLerpMovement;
         /// <summary>
+        /// Множитель скорости для обычного режима (без применения Lerp)
+        /// </summary>
+        private float moveSpeedFactor = 500f;
+        /// <summary>
         /// Вектор направления движения объекта
         /// </summary>
         private Vector3 moveVector;
@@ -124,7 +128,7 @@ namespace Games.MashaDumplings.Core
 			// null engine or manager here makes the coroutine throw.
 			this.gameManager = Games.MashaDumplings.GameEngine.GameEngine.GetInstance().GetManager<Games.MashaDumplings.GameEngine.Managers.GameManager.GameManager>();
 			
-            // Overwrites the field, so the scaled speed of a non-Lerp move stays stored and
+            // Overwrites the field, so the speed passed here stays stored and
             // GetMoveSpeed returns it afterwards.
             this.moveSpeed = moveSpeed;
             this.isLocalPosition = isLocalPosition;
@@ -139,7 +143,7 @@ namespace Games.MashaDumplings.Core
                 // advances and relies on the stop-distance check instead.
                 this.moveVector = vectorToTarget.normalized;
                 // Немного ускорим процесс движения
-                this.moveSpeed *= 500f;
+                this.moveSpeedFactor = 500f;
                 // Стартовый квадрат расстояния
                 this.sqrStartMagnitude = vectorToTarget.sqrMagnitude;
             }
@@ -153,16 +157,15 @@ namespace Games.MashaDumplings.Core
             // Статут движения
             this.isMoving = false;
 
-            // Выполняем первую конрутину для перемещения к target            
-            StartCoroutine ("MovingTo", moveTo);
-            // Set only after StartCoroutine, because the previous move must still report itself as
-            // moving when DispatchInteraption runs above.
+            // Set before StartCoroutine, because the coroutine may finish within that call; the
+            // previous move has already been reported by DispatchInteraption above.
             this.isMoving = true;
-            // Fires after the coroutine has already taken its first step, since StartCoroutine
-            // runs it up to its first yield.
+            // Fires before the coroutine takes its first step, so it always precedes OnMovingStop.
             if (this.OnMovingStart != null) {
                 this.OnMovingStart (this);
             }
+            // Выполняем первую конрутину для перемещения к target            
+            StartCoroutine ("MovingTo", moveTo);
         }
 
         /// <summary>
@@ -233,7 +236,7 @@ namespace Games.MashaDumplings.Core
                         this.GetHashTransform ().localPosition = Vector3.Lerp (this.GetHashTransform ().localPosition, target, this.moveSpeed * Time.deltaTime);
                     } else {
                         // Обычный режим (без применения Lerp), расчитываем позицию к которой нужно перейти и меняем её
-                        this.GetHashTransform ().localPosition = this.GetHashTransform ().localPosition + new Vector3 (this.moveVector.x, this.moveVector.y, this.moveVector.z) * this.moveSpeed * Time.deltaTime;
+                        this.GetHashTransform ().localPosition = this.GetHashTransform ().localPosition + new Vector3 (this.moveVector.x, this.moveVector.y, this.moveVector.z) * this.moveSpeed * this.moveSpeedFactor * Time.deltaTime;
 
                         /* Из-за разных перододичностей кадров, маленький перевес в погрешностях означает что объект вышел из под контроля (перепрыгнул с коридорами)
                          * Это происходит по причине неточных измерений Time.deltaTime (неточное время между циклами), поэтому мы запаиваем его через следующую
@@ -254,7 +257,7 @@ namespace Games.MashaDumplings.Core
                         this.GetHashTransform ().position = Vector3.Lerp (this.GetHashTransform ().position, target, this.moveSpeed * Time.deltaTime);
                     } else {
                         // Обычный режим (без применения Lerp), расчитываем позицию к которой нужно перейти и меняем её
-                        this.GetHashTransform ().position = this.GetHashTransform ().position + new Vector3 (this.moveVector.x, this.moveVector.y, this.moveVector.z) * this.moveSpeed * Time.deltaTime;
+                        this.GetHashTransform ().position = this.GetHashTransform ().position + new Vector3 (this.moveVector.x, this.moveVector.y, this.moveVector.z) * this.moveSpeed * this.moveSpeedFactor * Time.deltaTime;
 
                         /* Из-за разных перододичностей кадров, маленький перевес в погрешностях означает что объект вышел из под контроля (перепрыгнул с коридорами)
                          * Это происходит по причине неточных измерений Time.deltaTime (неточное время между циклами), поэтому мы запаиваем его через следующую
