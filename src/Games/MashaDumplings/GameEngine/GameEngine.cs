@@ -184,7 +184,8 @@ namespace Games.MashaDumplings.GameEngine
 		private void Initilization () {
 			if (this.gameEngineToken == null) {
 				// Reuses an existing token component so a repeat start keeps the same token.
-				this.gameEngineToken = this.GetComponent<GameEngineToken> () ?? this.gameObject.AddComponent<GameEngineToken> ();
+				GameEngineToken existingToken = this.GetComponent<GameEngineToken> ();
+				this.gameEngineToken = existingToken != null ? existingToken : this.gameObject.AddComponent<GameEngineToken> ();
 			}
 
 			/// Уничтожаем старые загрузки и скрываем 'Canvas' элемент и дочки.
