@@ -22,6 +22,10 @@ namespace Games.MashaHockey
 
 		private void OnTriggerEnter(Collider col)
 		{
+			if(col.gameObject != incomingObject)
+			{
+				within = false;
+			}
 			incomingObject = col.gameObject;
 
 			if(!within)
