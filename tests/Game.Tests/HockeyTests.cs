@@ -275,14 +275,18 @@ namespace Game.Tests
 			Assert.Equal(0, Gameplay.Context.Score);
 		}
 
-		/// <summary>The game's own clock ends the round (the HUD, which would end it too, is left out).</summary>
-		[Fact]
-		public void TimeOutFinishesTheRound()
+		/// <summary>The game's own clock ends the round, whether its label shows or not (the HUD, which would end it too, is left out).</summary>
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void TimeOutFinishesTheRound(bool timerShown)
 		{
 			Build();
+			timerText.gameObject.SetActive(timerShown);
 			Countdown();
 			Run(57f);
 			Assert.True(Gameplay.Finished);
+			Assert.Equal(StateGame.ENDGAME, manager.GetStateGame());
 			Assert.True(endPanel.activeSelf);
 			Assert.False(uiPanel.activeSelf);
 			Assert.Empty(EngineLoop.Errors);

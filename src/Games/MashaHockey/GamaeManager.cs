@@ -427,9 +427,9 @@ break;
         }
         private void Timer_OnTimeOutListener()
         {
-            // The clock always stops, but the game finishes only while the timer label is visible.
+            // The clock always stops and the game finishes, whether or not the timer label is visible.
             Gameplay.Context.Time.Stop();
-            if (timerText != null && timerText.IsActive())
+            SetStateGame(StateGame.ENDGAME);
             
              Gameplay.Finish();
             
