@@ -119,6 +119,7 @@ namespace Games.MashaHockey
         public void GameStart(IGameplayContext context)
         {
             countHit = 0;
+            speed    = _nominalSpeed;
         }
         public void GameUpdate(IGameplayContext context)
         {
