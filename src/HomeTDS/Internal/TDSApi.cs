@@ -142,6 +142,8 @@ namespace HomeTDS.Internal
             if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.LogError("Failed to load banner:" + www.error);
+                if (TDSManager.OnInterstitialLoadFailed != null)
+                    TDSManager.OnInterstitialLoadFailed(string.Format(ErrorFormat, "Failed to load banner", www.error, www.text));
             }
             else
             {
@@ -161,6 +163,8 @@ namespace HomeTDS.Internal
                 yield return StartCoroutine(_cacheInterstitial());
                 iData = mCache.GetCachedData();
             }
+            if (iData == null)
+                yield break;
             mRender.Render(iData);
             mRender.Show();
             if (TDSManager.OnInterstitialOpened != null)
