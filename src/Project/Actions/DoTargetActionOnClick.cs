@@ -17,8 +17,8 @@ namespace Project.Actions
 		// Use this for initialization
 		void Start ()
 		{
-			// Defaults to this object, but this runs in Start, after the first OnEnable, so that
-			// first subscription is skipped when button was left empty.
+			// Defaults to this object. OnEnable applies the same default, since the first
+			// OnEnable runs before Start.
 			if(button == null)
 			{
 				button = this.gameObject;
@@ -33,6 +33,10 @@ namespace Project.Actions
 
 		void OnEnable()
 		{
+			if(button == null)
+			{
+				button = this.gameObject;
+			}
 			if(button != null)
 			{
 				// Subscribing on enable and unsubscribing on disable keeps a disabled button from
