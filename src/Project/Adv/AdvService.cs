@@ -104,11 +104,11 @@ namespace Project.Adv
 		/// <param name="adType">Ad type.</param>
 		public static void Request(AdType adType)
 		{
-			var service = GetServiceToShow(adType);
-			if (service == null)
+			if (_services.Count == 0)
 				return;
 
-			service.Request(adType);
+			foreach (var service in _services)
+				service.Request(adType);
 			Debug.Log("REQUEST ADS " + adType.ToString());
 		}
 		
