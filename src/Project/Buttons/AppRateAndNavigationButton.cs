@@ -60,7 +60,7 @@ namespace Project.Buttons
 					var ctx = Gameplay.Context;
 					// Users who never answered are asked only in the configured scene after a
 					// result of at least 5 stars.
-					if(ctx.Game.sceneName.Equals(scenesToShowRatePopup) && ctx.Stars >= 5)
+					if(ctx.Game != null && ctx.Game.sceneName.Equals(scenesToShowRatePopup) && ctx.Stars >= 5)
 					{
 						PlayerPrefs.SetInt("rate_pop_time", GetUnixTimeSeconds());
 						NativePopups.ShowRatePopup(OnRatePopUpClose);					
