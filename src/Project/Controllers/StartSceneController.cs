@@ -67,8 +67,12 @@ namespace Project.Controllers
         {
             // Detached at once so repeated taps cannot start navigation twice; it is never
             // reattached here.
+            GameObject centered = listView.GetComponent<UIScrollView>().centerOnChild.centeredObject;
+            DifficultyView centeredView = centered != null ? centered.GetComponent<DifficultyView>() : null;
+            if (centeredView == null)
+                return;
             UIHelper.DetachOnClick(startButton, HandleStartButton);
-            DifficultyMode mode = listView.GetComponent<UIScrollView>().centerOnChild.centeredObject.GetComponent<DifficultyView>().Mode;
+            DifficultyMode mode = centeredView.Mode;
             App.ChangeDifficulty (mode);
             Debug.Log("Set difficulty to " + mode);
             GoNext();
