@@ -37,6 +37,7 @@ namespace Project.HUD
         void OnEnable()
         {
             Notification<GoodEvent>.AddListener(this);
+            UpdateLabel();
         }
         
 		void OnDisable()
