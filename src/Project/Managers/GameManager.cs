@@ -104,11 +104,11 @@ namespace Project.Managers
 			for (int i = 0; i < _games.Length; ++i)
 			{
 				Game g = _games[i];
-                // Each pass overwrites the total, so it ends as the last game's last parameter
-                // set's required count.
+                // Each pass keeps the larger value, so it ends as the largest required count
+                // across every game's parameter sets.
                 foreach (var diffParameters in g.difficulty.GetParametersList())
                 {
-                    _totalStarsRequired = diffParameters.requiredStarCount;
+                    _totalStarsRequired = System.Math.Max(_totalStarsRequired, diffParameters.requiredStarCount);
                 }
 			}
 		}
