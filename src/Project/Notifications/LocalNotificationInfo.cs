@@ -12,14 +12,13 @@ namespace Project.Notifications
 
         /// <summary>
         /// Each read picks a new message and stores it in CurrentMessage. Returns empty when
-        /// messages is null, but throws when the array is empty because Random.Range(0, 0) returns
-        /// 0.
+        /// messages is null or empty.
         /// </summary>
         public String GetRandomMessage
         {
             get
             {
-                if (messages != null)
+                if (messages != null && messages.Length > 0)
                 {
                     return this.CurrentMessage = messages[UnityEngine.Random.Range(0, messages.Length)];
                 }
