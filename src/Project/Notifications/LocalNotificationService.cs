@@ -11,7 +11,7 @@ namespace Project.Notifications
         static LocalNotificationService _instance = null;
         /// <summary>
         /// The list is static, so AddNotification and RemoveNotification work before any instance
-        /// exists. It is cleared whenever an instance is destroyed, including a rejected duplicate.
+        /// exists. It is cleared when the surviving instance is destroyed, not when a rejected duplicate is.
         /// </summary>
         static List<LocalNotification> _notifications = new List<LocalNotification>();
 
@@ -54,8 +54,7 @@ namespace Project.Notifications
         
         void OnDestroy()
         {
-            _notifications.Clear();
-            if (this == _instance) { _instance = null; }
+            if (this == _instance) { _notifications.Clear(); _instance = null; }
         }
 
         public static LocalNotification AddNotification()
