@@ -424,13 +424,15 @@ namespace Game.Tests
 			Run(0.1f);
 		}
 
-		/// <summary>The parent answers the gate's product, rightly or wrongly (the answers are the product and the numbers after it).</summary>
+		/// <summary>The parent answers the gate's product, rightly or wrongly (a shown number next to it: the answers are nine numbers in a row around the product).</summary>
 		static void AnswerGate(bool right)
 		{
 			Assert.True(ParentalGate.Visible);
-			string[] question = GUI.Shown.FindLast(t => t != null && t.EndsWith("= ?")).Split(' ');
+			int asked = GUI.Shown.FindLastIndex(t => t != null && t.EndsWith("= ?"));
+			string[] question = GUI.Shown[asked].Split(' ');
 			int product = int.Parse(question[0]) * int.Parse(question[2]);
-			GUI.ClickedButtons.Add((right ? product : product + 1).ToString());
+			int wrong = GUI.Shown.Skip(asked).Contains((product + 1).ToString()) ? product + 1 : product - 1;
+			GUI.ClickedButtons.Add((right ? product : wrong).ToString());
 			Run(1f);
 		}
 
@@ -474,6 +476,16 @@ namespace Game.Tests
 			Back();
 			Assert.True(EngineLoop.QuitRequested);
 			Assert.Empty(EngineLoop.Errors);
+
+			// The right answer is not always the smallest of the nine, so it can't be found without working out the product.
+			var goal = UnityEngine.Object.FindObjectOfType<MathGateGoal>();
+			bool elsewhere = false;
+			for (int i = 0; i < 30 && !elsewhere; i++)
+			{
+				goal.Generate();
+				elsewhere = !goal.CheckAnswer(goal.GetAnswers(9).Min(a => int.Parse(a)).ToString());
+			}
+			Assert.True(elsewhere);
 		}
 
 		static GameObject Switch<T>(string name, GameObject parent) where T : CustomButton

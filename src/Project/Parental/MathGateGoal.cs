@@ -33,9 +33,10 @@ namespace Project.Parental
 		public string[] GetAnswers(int count)
 		{
 			var g = new List<string>();
+			var start = _rightResult - Random.Range(0, count);
 			for (var i = 0; i < count; i++) {
-				// Options are consecutive from the right result, which is always first.
-				g.Add((_rightResult+i).ToString());
+				// Options are consecutive, with the right result at a random position among them.
+				g.Add((start+i).ToString());
 			}
 			return g.ToArray();
 		}
