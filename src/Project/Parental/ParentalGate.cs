@@ -198,9 +198,10 @@ namespace Project.Parental
             
             // The close button sits in the window's top-right corner, sized from its style's
             // background texture.
-            Rect closeButtonStyleRect = new Rect(windowW - closeButtonStyle.normal.background.width, 0f, closeButtonStyle.normal.background.width, closeButtonStyle.normal.background.height);
+            Texture2D closeBackground = closeButtonStyle.normal.background;
+            Rect closeButtonStyleRect = (null != closeBackground) ? new Rect(windowW - closeBackground.width, 0f, closeBackground.width, closeBackground.height) : new Rect();
 
-            if (GUI.Button(closeButtonStyleRect, string.Empty, closeButtonStyle))
+            if (null != closeBackground && GUI.Button(closeButtonStyleRect, string.Empty, closeButtonStyle))
             {
                 // Closing submits an empty answer, which the goal then checks like any other
                 // answer.
