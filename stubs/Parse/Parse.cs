@@ -84,6 +84,18 @@ namespace Parse
 		}
 	}
 
+	public class ParseException : Exception
+	{
+		public enum ErrorCode { ObjectNotFound = 101 }
+
+		public ParseException(ErrorCode code, string message) : base(message)
+		{
+			Code = code;
+		}
+
+		public ErrorCode Code { get; private set; }
+	}
+
 	/// <summary>An immutable query: each condition gives a new query.</summary>
 	public class ParseQuery<T> where T : ParseObject
 	{
@@ -149,7 +161,7 @@ namespace Parse
 		public Task<T> FirstAsync()
 		{
 			List<T> found = Run();
-			if (found.Count == 0) return Task.FromException<T>(new InvalidOperationException("No results matched the query."));
+			if (found.Count == 0) return Task.FromException<T>(new ParseException(ParseException.ErrorCode.ObjectNotFound, "No results matched the query."));
 			return Task.FromResult(found[0]);
 		}
 

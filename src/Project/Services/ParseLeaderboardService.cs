@@ -69,18 +69,25 @@ namespace Project.Services
 			
 			string className = "Leaderboard_"+leaderboardId;
 			
-			// The fetched row is cached and reused while the class name matches, so later updates
+			// The fetched row is cached and reused while the class name and user match, so later updates
 			// skip the query.
-			if(_lineData == null || _lineData.ClassName != className)
+			if(_lineData == null || _lineData.ClassName != className || (_lineData["userId"] as string) != userId)
 			{
 				var q = ParseObject.GetQuery(className).WhereEqualTo("userId", userId);
 				var t = q.FirstAsync();
 				
 				while(!t.IsCompleted) yield return null;
 				
-				// Any failed or canceled lookup starts a new row for this user.
+				// A lookup that finds no row starts a new row for this user; other failures report an error.
 				if(t.IsFaulted || t.IsCanceled)
 				{
+					var pe = t.Exception == null ? null : t.Exception.Flatten().InnerExceptions.OfType<ParseException>().FirstOrDefault();
+					if(pe == null || pe.Code != ParseException.ErrorCode.ObjectNotFound)
+					{
+						_lineData = null;
+						if(callback != null) callback(t.Exception != null ? t.Exception.Message : "Lookup canceled");
+						yield break;
+					}
 					_lineData = new ParseObject(className);
 					_lineData["userId"] = userId;
 				}
