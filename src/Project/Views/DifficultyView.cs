@@ -130,6 +130,11 @@ namespace Project.Views
             {
                 pastDifficultyView = views[views.IndexOf(this) - 1];
             }
+            if (pastDifficultyView == null)
+            {
+                HitLocker();
+                yield break;
+            }
 
             // The counter is reset before particles are hooked up so that leftovers from an
             // earlier run cannot end the wait loop early.
@@ -237,7 +242,11 @@ namespace Project.Views
 
         private void OnEnable()
         {
-            GetComponentInParent<UICenterOnChild>().onFinished += OnItemCentered;
+            UICenterOnChild cOnC = GetComponentInParent<UICenterOnChild>();
+            if (cOnC != null)
+            {
+                cOnC.onFinished += OnItemCentered;
+            }
             Notification<GameEvent>.AddListener(this);
             views.Add(this);
         }
