@@ -324,12 +324,18 @@ namespace Game.Tests
 			Assert.Equal("Collect 10 stars more to open it", AnswerDialog());
 			Assert.Equal("Main", Application.loadedLevelName);
 
-			// Ten stars open Normal, its first game shown open (as the difficulty's unlock leaves it): the
-			// stars of that card, none reached yet on Normal, fly to the next game's lock.
+			// Ten stars open Normal. Switched to by the list's button, its first game has no card before it
+			// to send stars, so it unlocks in place; then the stars of that card, none reached yet on
+			// Normal, fly to the next game's lock.
 			App.ChangeDifficulty(DifficultyMode.Easy);
 			WinGames(2);
 			App.ChangeDifficulty(DifficultyMode.Normal);
-			App.Player.Progress.UpdateGameJustOpenedState(App.GameManager.GetAllGames()[0].id, DifficultyMode.Normal, false);
+			Go("Main");
+			MainScene(out hudCandy);
+			Assert.Equal("A new game is open!", AnswerDialog());
+			Run(1f);
+			Assert.False(App.Player.Progress.GameIsJustOpened(App.GameManager.GetAllGames()[0].id, DifficultyMode.Normal));
+			Assert.Empty(EngineLoop.Errors);
 			Go("Main");
 			MainScene(out hudCandy);
 			Assert.Equal("A new game is open!", AnswerDialog());

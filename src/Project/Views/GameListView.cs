@@ -36,6 +36,7 @@ namespace Project.Views
             // Old children are removed first, so calling this again replaces the list instead of
             // adding to it. Null input leaves the list empty.
             DestroyViews();
+            _gamesViews.Clear();
 
             if (items == null)
             {
@@ -128,7 +129,14 @@ namespace Project.Views
             // Scrolling is turned off while the stars fly, so the target card stays where the
             // particles are heading.
             GetComponent<UIScrollView>().enabled = false;
-            yield return StartCoroutine(previousGameView.UnlockNextGame(justOpenedGameView));
+            if (previousGameView != null)
+            {
+                yield return StartCoroutine(previousGameView.UnlockNextGame(justOpenedGameView));
+            }
+            else
+            {
+                justOpenedGameView.HitLocker();
+            }
             FocusGame(justOpenedGameView.Game);
             GetComponent<UIScrollView>().enabled = true;
         }
