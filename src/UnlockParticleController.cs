@@ -50,7 +50,7 @@ public class UnlockParticleController : MonoBehaviour
                     _banged = true;
                 }
             }
-            else
+            else if (!_destroyed)
             {
                 _target.HitLocker();
                 _banged = true;
