@@ -100,7 +100,7 @@ public class WashableObjectController : BaseStateController
         _targetPostion = targetPosition;
         _targetScale = scale;
         GameplayManager.GetInstance().HideForegroundScreen();
-        _targetRotation = Quaternion.identity;
+        _targetRotation = _oldRotation;
         _isMoving = true;
 
         if (bgCollider)
