@@ -244,7 +244,7 @@ namespace Games.MashaBerries.GameEngine
             foreach (ManagerBase managers in managersList)
             {
                 if (managers is T)
-                    return ((T)System.Convert.ChangeType(managers, typeof(T)));
+                    return ((T)managers);
             }
 
             return (T)(object)null;
@@ -260,7 +260,7 @@ namespace Games.MashaBerries.GameEngine
             foreach (CanvasBase canvase in canvases)
             {
                 if (canvase is T)
-                    return ((T)System.Convert.ChangeType(canvase, typeof(T)));
+                    return ((T)canvase);
             }
 
             return (T)(object)null;

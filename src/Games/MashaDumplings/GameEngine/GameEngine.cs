@@ -301,7 +301,7 @@ namespace Games.MashaDumplings.GameEngine
 			// GameStart.
 			foreach(ManagerBase item in this.managersList) {
 				if(item is T) {
-					return (T)Convert.ChangeType(item, typeof(T));
+					return (T)item;
 				}
 			}
 			return default(T);
@@ -316,7 +316,7 @@ namespace Games.MashaDumplings.GameEngine
 			/// Возвращаем установки с заданным типом.
 			foreach (SettingsBase item in settings) {
 				if (item is T) {
-					return (T)Convert.ChangeType (item, typeof (T));
+					return (T)item;
 				}
 			}
 			return default (T);
@@ -331,7 +331,7 @@ namespace Games.MashaDumplings.GameEngine
 			/// Возвращаем холст с заданным типом.
 			foreach (CanvasBase item in canvases) {
 				if (item is T) {
-					return (T)Convert.ChangeType (item, typeof (T));
+					return (T)item;
 				}
 			}
 			return default (T);

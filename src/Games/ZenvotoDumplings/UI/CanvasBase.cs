@@ -77,7 +77,7 @@ namespace Games.MashaDumplings.UI
 				if (panel is T) {
 					// Returns the first panel of type T; with several panels of the same type the
 					// rest are never returned.
-					return (T)Convert.ChangeType(panel, typeof(T));
+					return (T)panel;
 				}
 			}
 			// Null means the canvas holds no panel of that type.

@@ -25,7 +25,7 @@ namespace Games.MashaBerries.GameEngine.Settings
             foreach (SettingsBase settings in settings)
             {
                 if (settings is T)
-                    return ((T)System.Convert.ChangeType(settings, typeof(T)));
+                    return ((T)settings);
             }
 
             return (T)(object)null;
