@@ -97,13 +97,14 @@ namespace Games.MashaBerries.Core
 			DispatchInteraption ();
 	        isMoving = false;
 
-	        StartCoroutine ("MovingTo", moveTo);
 	        isMoving = true;
 
 			if (null != OnMovingStart)
 			{
 				OnMovingStart (this);
 			}
+
+	        StartCoroutine ("MovingTo", moveTo);
 
 			return this;
 	    }
