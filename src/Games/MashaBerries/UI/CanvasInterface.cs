@@ -52,7 +52,8 @@ namespace Games.MashaBerries.UI
             this.panelInterface.OnTutorialButtonClickEvent += new PanelInterface.ButtonClickDelegate(this.ListenerTutorialButtonClickEvent);
             // The token is looked up on this object and added only when none is found, so
             // OnDisable hands the panels the same token.
-            var gameEngineToken = GetComponent<GameEngineToken>() ?? GetGameObject().AddComponent<GameEngineToken>();
+            var existingToken = GetComponent<GameEngineToken>();
+            var gameEngineToken = existingToken != null ? existingToken : GetGameObject().AddComponent<GameEngineToken>();
             this.panelStartGameTimer.Initialize(gameEngineToken);
             this.panelTimer.Initialize(gameEngineToken);
             this.panelPause.Initialize(gameEngineToken);
@@ -67,7 +68,8 @@ namespace Games.MashaBerries.UI
             this.panelPause.OnResumeClickEvent -= new PanelPause.ButtonClickDelegate(this.ListenerResumeClickEvent);
             this.panelInterface.OnPauseButtonClickEvent -= new PanelInterface.ButtonClickDelegate(this.ListenerPauseButtonClickEvent);
             this.panelInterface.OnTutorialButtonClickEvent -= new PanelInterface.ButtonClickDelegate(this.ListenerTutorialButtonClickEvent);
-            var gameEngineToken = GetComponent<GameEngineToken>() ?? GetGameObject().AddComponent<GameEngineToken>();
+            var existingToken = GetComponent<GameEngineToken>();
+            var gameEngineToken = existingToken != null ? existingToken : GetGameObject().AddComponent<GameEngineToken>();
             this.panelStartGameTimer.Destroy(gameEngineToken);
             this.panelTimer.Destroy(gameEngineToken);
             this.panelPause.Destroy(gameEngineToken);

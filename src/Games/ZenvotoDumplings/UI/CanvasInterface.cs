@@ -54,7 +54,8 @@ namespace Games.MashaDumplings.UI
 
 			// The token is found or created on this object and passed to every panel when
 			// initializing and destroying them.
-			GameEngineToken token = GetComponent<GameEngineToken>() ?? GetGameObject().AddComponent<GameEngineToken>();
+			GameEngineToken existingToken = GetComponent<GameEngineToken>();
+			GameEngineToken token = existingToken != null ? existingToken : GetGameObject().AddComponent<GameEngineToken>();
 
 			panelStartGameTimer.Initialize(token);
 			panelTimer.Initialize(token);
@@ -75,7 +76,8 @@ namespace Games.MashaDumplings.UI
 
 			// The panels are torn down on disable so they can be initialized again the next time
 			// the object is enabled.
-			GameEngineToken token = GetComponent<GameEngineToken>() ?? GetGameObject().AddComponent<GameEngineToken>();
+			GameEngineToken existingToken = GetComponent<GameEngineToken>();
+			GameEngineToken token = existingToken != null ? existingToken : GetGameObject().AddComponent<GameEngineToken>();
 
 			panelStartGameTimer.Destroy(token);
 			panelTimer.Destroy(token);
