@@ -238,11 +238,14 @@ namespace Game.Tests
 			Assert.Equal(spawns[2].position.x, Assert.Single(Notes()).transform.position.x);
 		}
 
-		/// <summary>The game's own clock ends the round (the HUD, which would end it too, is left out).</summary>
-		[Fact]
-		public void TimeOutFinishesTheRound()
+		/// <summary>The game's own clock ends the round, with or without its label (the HUD, which would end it too, is left out).</summary>
+		[Theory]
+		[InlineData(true)]
+		[InlineData(false)]
+		public void TimeOutFinishesTheRound(bool withTimerLabel)
 		{
 			Build("l 1 t 2");
+			if (!withTimerLabel) manager.timerText = null;
 			Countdown();
 			Run(59.5f);
 			Assert.False(Gameplay.Finished);

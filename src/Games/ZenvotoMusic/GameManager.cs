@@ -771,12 +771,9 @@ namespace Games.ZenvotoMusic
             // Stop game segment timer.
             Gameplay.Context.Time.Stop();
 
-            // The timer is always stopped, but the round finishes only while the timer text is
-            // shown.
-            if (timerText != null && timerText.IsActive())
-            {
-                Gameplay.Finish();
-            }
+            // The timer is always stopped and the round finishes, whether or not the timer text
+            // is shown.
+            Gameplay.Finish();
         }
 
         //--===================================--\\
