@@ -77,8 +77,8 @@ class AvatarDragStateHandScenario : HandScenario
 
                 // The target takes the hand's own z, so only x and y must match; a depth
                 // difference on the drag ghost cannot stall the hand.
-                if (Hand.transform.position.Equals(new Vector3(_stateController.DragGhost.transform.position.x,
-                    _stateController.DragGhost.transform.position.y, Hand.transform.position.z)))
+                if (Hand.transform.position == new Vector3(_stateController.DragGhost.transform.position.x,
+                    _stateController.DragGhost.transform.position.y, Hand.transform.position.z))
                 {
                     _currentState = HandStates.Releasing;
                     Hand.StartAnimation(HandPointerController.Release);

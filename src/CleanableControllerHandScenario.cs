@@ -125,17 +125,17 @@ public class CleanableControllerHandScenario : HandScenario
                 
                 _ghostWasher.transform.position = Hand.transform.position;
 
-                if (Hand.transform.position.Equals(_targetPosition))
+                if (Hand.transform.position == _targetPosition)
                 {
                     // Reaching the end point releases; reaching the first point switches the
                     // target to the end point. Example: item at x = 2 gives x 0.75, then x 3.25.
-                    if (Hand.transform.position.Equals(_tutorialEndPosition))
+                    if (Hand.transform.position == _tutorialEndPosition)
                     {
                         _currentState = HandStates.Releasing;
                         Hand.StartAnimation(HandPointerController.Release);
                     }
 
-                    if (Hand.transform.position.Equals(_firstPosition))
+                    if (Hand.transform.position == _firstPosition)
                     {
                         _targetPosition = _tutorialEndPosition;
                     }

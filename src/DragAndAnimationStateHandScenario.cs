@@ -93,8 +93,8 @@ public class DragAndAnimationStateHandScenario : HandScenario
                 _ghostGameObject.transform.position = Hand.transform.position;
 
                 // Only x and y of dragEndPosition are compared; the hand keeps its own z.
-                if (Hand.transform.position.Equals(new Vector3(_stateController.dragEndPosition.x,
-                    _stateController.dragEndPosition.y, Hand.transform.position.z)))
+                if (Hand.transform.position == new Vector3(_stateController.dragEndPosition.x,
+                    _stateController.dragEndPosition.y, Hand.transform.position.z))
                 {
                     _currentState = HandStates.Releasing;
                     Hand.StartAnimation(HandPointerController.Release);

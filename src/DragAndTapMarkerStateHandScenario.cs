@@ -72,8 +72,8 @@ class DragAndTapMarkerStateHandScenario : HandScenario
 
                 // Only x and y are matched, so a depth difference in dragEndPosition cannot stall
                 // the hand.
-                if (Hand.transform.position.Equals(new Vector3(_stateController.dragEndPosition.x,
-                    _stateController.dragEndPosition.y, Hand.transform.position.z)))
+                if (Hand.transform.position == new Vector3(_stateController.dragEndPosition.x,
+                    _stateController.dragEndPosition.y, Hand.transform.position.z))
                 {
                     _currentState = HandStates.Clicking;
                     Hand.StartAnimation(HandPointerController.Click);

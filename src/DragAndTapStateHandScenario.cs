@@ -83,8 +83,8 @@ class DragAndTapStateHandScenario : HandScenario
                 
                 _ghostGameObject.transform.position = Hand.transform.position;
 
-                if (Hand.transform.position.Equals(new Vector3(_stateController.dragEndPosition.x,
-                    _stateController.dragEndPosition.y, Hand.transform.position.z)))
+                if (Hand.transform.position == new Vector3(_stateController.dragEndPosition.x,
+                    _stateController.dragEndPosition.y, Hand.transform.position.z))
                 {
                     _currentState = HandStates.Releasing;
                     Hand.StartAnimation(HandPointerController.Release);

@@ -76,7 +76,7 @@ class DragStateHandScenario : HandScenario
                 Hand.transform.position = Vector3.MoveTowards(Hand.transform.position, _stateController.DragGhost.AgregatorPosition, Time.deltaTime * 1.5f);
                 _ghostGameObject.transform.position = Hand.transform.position;
 
-                if (Hand.transform.position.Equals(new Vector3(_stateController.DragGhost.AgregatorPosition.x, _stateController.DragGhost.AgregatorPosition.y, Hand.transform.position.z)))
+                if (Hand.transform.position == new Vector3(_stateController.DragGhost.AgregatorPosition.x, _stateController.DragGhost.AgregatorPosition.y, Hand.transform.position.z))
                 {
                     _currentState = HandStates.Releasing;
                     Hand.StartAnimation("Release");

@@ -58,7 +58,7 @@ class SpoonBodyStateHandScenario : HandScenario
 				Hand.transform.position = Vector3.MoveTowards(Hand.transform.position, _targetPosition, Time.deltaTime * 3f);
 				_ghostGameObject.transform.position = Hand.transform.position;
 
-				if (Hand.transform.position.Equals(_targetPosition))
+				if (Hand.transform.position == _targetPosition)
 				{
 					Vector3 creaturePosition = _stateController.creatureController.transform.position;
 					creaturePosition.z = _targetPosition.z;

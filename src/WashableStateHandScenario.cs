@@ -106,14 +106,14 @@ public class WashableStateHandScenario : HandScenario
                     // Path: washer position, then _firstPosition, then _tutorialEndPosition, then
                     // "Release". For an object at x = 0 the hand goes to -1.25 and then to 1.25,
                     // covering 2.5 units.
-                    if (Hand.transform.position.Equals(_targetPosition))
+                    if (Hand.transform.position == _targetPosition)
                     {
-                        if (Hand.transform.position.Equals(_tutorialEndPosition))
+                        if (Hand.transform.position == _tutorialEndPosition)
                         {
                             _currentState = HandStates.Releasing;
                             Hand.StartAnimation("Release");
                         }
-                        if (Hand.transform.position.Equals(_firstPosition))
+                        if (Hand.transform.position == _firstPosition)
                         {
                             _targetPosition = _tutorialEndPosition;
                         }
