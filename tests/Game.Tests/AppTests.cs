@@ -324,12 +324,18 @@ namespace Game.Tests
 			Assert.Equal("Collect 10 stars more to open it", AnswerDialog());
 			Assert.Equal("Main", Application.loadedLevelName);
 
-			// Ten stars open Normal, its first game shown open (as the difficulty's unlock leaves it): the
-			// stars of that card, none reached yet on Normal, fly to the next game's lock.
+			// Ten stars open Normal. Switched to by the list's button, its first game has no card before it
+			// to send stars, so it unlocks in place; then the stars of that card, none reached yet on
+			// Normal, fly to the next game's lock.
 			App.ChangeDifficulty(DifficultyMode.Easy);
 			WinGames(2);
 			App.ChangeDifficulty(DifficultyMode.Normal);
-			App.Player.Progress.UpdateGameJustOpenedState(App.GameManager.GetAllGames()[0].id, DifficultyMode.Normal, false);
+			Go("Main");
+			MainScene(out hudCandy);
+			Assert.Equal("A new game is open!", AnswerDialog());
+			Run(1f);
+			Assert.False(App.Player.Progress.GameIsJustOpened(App.GameManager.GetAllGames()[0].id, DifficultyMode.Normal));
+			Assert.Empty(EngineLoop.Errors);
 			Go("Main");
 			MainScene(out hudCandy);
 			Assert.Equal("A new game is open!", AnswerDialog());
@@ -424,13 +430,15 @@ namespace Game.Tests
 			Run(0.1f);
 		}
 
-		/// <summary>The parent answers the gate's product, rightly or wrongly (the answers are the product and the numbers after it).</summary>
+		/// <summary>The parent answers the gate's product, rightly or wrongly (a shown number next to it: the answers are nine numbers in a row around the product).</summary>
 		static void AnswerGate(bool right)
 		{
 			Assert.True(ParentalGate.Visible);
-			string[] question = GUI.Shown.FindLast(t => t != null && t.EndsWith("= ?")).Split(' ');
+			int asked = GUI.Shown.FindLastIndex(t => t != null && t.EndsWith("= ?"));
+			string[] question = GUI.Shown[asked].Split(' ');
 			int product = int.Parse(question[0]) * int.Parse(question[2]);
-			GUI.ClickedButtons.Add((right ? product : product + 1).ToString());
+			int wrong = GUI.Shown.Skip(asked).Contains((product + 1).ToString()) ? product + 1 : product - 1;
+			GUI.ClickedButtons.Add((right ? product : wrong).ToString());
 			Run(1f);
 		}
 
@@ -474,6 +482,16 @@ namespace Game.Tests
 			Back();
 			Assert.True(EngineLoop.QuitRequested);
 			Assert.Empty(EngineLoop.Errors);
+
+			// The right answer is not always the smallest of the nine, so it can't be found without working out the product.
+			var goal = UnityEngine.Object.FindObjectOfType<MathGateGoal>();
+			bool elsewhere = false;
+			for (int i = 0; i < 30 && !elsewhere; i++)
+			{
+				goal.Generate();
+				elsewhere = !goal.CheckAnswer(goal.GetAnswers(9).Min(a => int.Parse(a)).ToString());
+			}
+			Assert.True(elsewhere);
 		}
 
 		static GameObject Switch<T>(string name, GameObject parent) where T : CustomButton

@@ -184,7 +184,8 @@ namespace Games.MashaDumplings.GameEngine
 		private void Initilization () {
 			if (this.gameEngineToken == null) {
 				// Reuses an existing token component so a repeat start keeps the same token.
-				this.gameEngineToken = this.GetComponent<GameEngineToken> () ?? this.gameObject.AddComponent<GameEngineToken> ();
+				GameEngineToken existingToken = this.GetComponent<GameEngineToken> ();
+				this.gameEngineToken = existingToken != null ? existingToken : this.gameObject.AddComponent<GameEngineToken> ();
 			}
 
 			/// Уничтожаем старые загрузки и скрываем 'Canvas' элемент и дочки.
@@ -300,7 +301,7 @@ namespace Games.MashaDumplings.GameEngine
 			// GameStart.
 			foreach(ManagerBase item in this.managersList) {
 				if(item is T) {
-					return (T)Convert.ChangeType(item, typeof(T));
+					return (T)item;
 				}
 			}
 			return default(T);
@@ -315,7 +316,7 @@ namespace Games.MashaDumplings.GameEngine
 			/// Возвращаем установки с заданным типом.
 			foreach (SettingsBase item in settings) {
 				if (item is T) {
-					return (T)Convert.ChangeType (item, typeof (T));
+					return (T)item;
 				}
 			}
 			return default (T);
@@ -330,7 +331,7 @@ namespace Games.MashaDumplings.GameEngine
 			/// Возвращаем холст с заданным типом.
 			foreach (CanvasBase item in canvases) {
 				if (item is T) {
-					return (T)Convert.ChangeType (item, typeof (T));
+					return (T)item;
 				}
 			}
 			return default (T);
