@@ -187,7 +187,7 @@ public class mm_basicGameRules : MonoBehaviour, IEventListener<GameEvent>, IGame
 	public void applyScoreChange(int fscore, Vector3 fpos)
 	{
 		    Gameplay.Context.AddScore(fscore);
-			GameObject res = (GameObject)Resources.Load<GameObject>("ScoreValue");
+			GameObject res = Resources.Load<GameObject>("ScoreValue");
 			res = (GameObject)Instantiate (res, fpos, Quaternion.identity);
 			// Text is set before the message's Start runs, so the popup shows "+" followed by the
 			// amount.

@@ -247,7 +247,7 @@ namespace Games.MashaBerries.GameEngine
                     return ((T)managers);
             }
 
-            return (T)(object)null;
+            return null;
         }
 
         public T GetSettings<T>() where T : SettingsBase
@@ -263,7 +263,7 @@ namespace Games.MashaBerries.GameEngine
                     return ((T)canvase);
             }
 
-            return (T)(object)null;
+            return null;
         }
 
         /// <summary>
@@ -276,16 +276,16 @@ namespace Games.MashaBerries.GameEngine
             {
                 if (canvase == true && canvase.GetGameObject().activeSelf == true)
                 {
-                    PanelBase panel = (PanelBase)canvase.GetPanel<T>();
+                    PanelBase panel = canvase.GetPanel<T>();
 
                     if (panel != null)
                     {
-                        return (T)(object)panel;
+                        return (T)panel;
                     }
                 }
             }
 
-            return (T)(object)null;
+            return null;
         }
 
         /// <summary>

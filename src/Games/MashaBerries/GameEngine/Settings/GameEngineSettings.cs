@@ -28,7 +28,7 @@ namespace Games.MashaBerries.GameEngine.Settings
                     return ((T)settings);
             }
 
-            return (T)(object)null;
+            return null;
         }
     }
 }
