@@ -649,6 +649,11 @@ namespace Game.Tests
 			Run(0.5f);
 			Assert.False(right);
 
+			float[] timers = Object.FindObjectsOfType<mm_photoAnimal>().Select(a => a.activeTimer).ToArray();
+			Assert.NotEmpty(timers);
+			h_photoHuntMasha.ShowPicture(mm_photoAnimal.eAnimal.squirrel);
+			Assert.Equal(mm_photoAnimal.eAnimal.squirrel, picture.animalType);
+			Assert.Equal(timers, Object.FindObjectsOfType<mm_photoAnimal>().Select(a => a.activeTimer));
 			var squirrel = Resources.Load<GameObject>("Test/Squirrel");
 			foreach (bool clock in new[] { true, false })
 			{
@@ -689,10 +694,13 @@ namespace Game.Tests
 			Animator fade = go.GetComponent<Animator>();
 			fade.SetStateTag("Done", "done");
 			fade.SetStateTag("Faded", "faded");
-			fade.Play("Done");
+			fade.Play("FadingIn");
 			go.AddComponent<mm_main>();
 			Run(0.1f);
 			Input.PressKey(KeyCode.Space);
+			Run(0.1f);
+			Assert.DoesNotContain("fadeout", fade.Triggers);
+			fade.Play("Done");
 			Run(0.1f);
 			Assert.Contains("fadeout", fade.Triggers);
 			Assert.Equal("menu", EngineLoop.ActiveSceneName);

@@ -122,18 +122,17 @@ namespace CYTEBEX.ValnoRio
 
             var rnd = UnityEngine.Random.Range(0, animals.Count);
 
+            // Only a randomly chosen animal is activated; a passed type (the squirrel) has its own.
             if (newAnimalType == mm_photoAnimal.eAnimal.none)
             {
                 animalType = animals[rnd].animalType;
+                animals[rnd].activeTimer = 3f;
             }
             else
             {
                 animalType = newAnimalType;
             }
 
-            // The randomly chosen animal is always the one activated, even when a type was passed
-            // in.
-            animals[rnd].activeTimer = 3f;
             _failTimer = 0;
 
             animals.Clear();

@@ -83,15 +83,15 @@ public class mm_main : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Once a scene is requested, the fade out starts when the animator reaches done and
-		// loading starts at once; loadScene clears the request, so it runs only once.
+		// Once a scene is requested, the fade out and the loading start when the animator reaches
+		// done; loadScene clears the request, so they run only once.
 		if(nextSceneName != string.Empty)
 		{
 			if(animInState(doneState))
 			{
 				anim.SetTrigger("fadeout");
+				StartCoroutine(loadScene());
 			}
-        StartCoroutine(loadScene());
 		}
 
 		if(asOp != null && animInState(fadedState))
