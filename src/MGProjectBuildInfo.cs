@@ -127,7 +127,8 @@ public class MGProjectBuildInfo : ScriptableObject {
 	/// Update only BundleVersionCode.
 	/// </summary>
 	public void UpdateBuildVersionCode() {
-		buildVersionCode = int.Parse( System.DateTime.UtcNow.ToString( "yyMMddHHmm" ) );
+		// Minutes since 2000 fit an int, as the yyMMddHHmm date does not from 2022 on.
+		buildVersionCode = (int)( System.DateTime.UtcNow - new System.DateTime( 2000, 1, 1 ) ).TotalMinutes;
 	}
 	
 	public void IncMinorVersion() {

@@ -478,6 +478,10 @@ namespace Game.Tests
 			Assert.Equal("Version 1.0.1", label.GetComponent<UILabel>().text);
 			LocalizationController.ChangeLanguage("ru", false);
 			Assert.Equal("Версия 1.0.1", label.GetComponent<UILabel>().text);
+			MGProjectBuildInfo.current.UpdateBuildVersion();
+			Assert.True(MGProjectBuildInfo.current.BuildVersionCode > 1);
+			LocalizationController.ChangeLanguage("en", false);
+			Assert.Equal("Version 1.0.2", label.GetComponent<UILabel>().text);
 			Assert.Empty(EngineLoop.Errors);
 		}
 	}
