@@ -269,8 +269,8 @@ namespace Project
                 _currentRequest.Done();
                 yield break;
             }
-            // Every scene except the last is loaded additively first. The last scene is then
-            // loaded as the main level.
+            // The last scene is loaded as the main level first. Every other scene is then added
+            // to it, as loading the main level would unload them.
             m_color.a = 0;
             //load loaderScene
             if (!String.IsNullOrEmpty(_currentRequest.LoaderSceneName))
@@ -304,17 +304,6 @@ namespace Project
                     }
                 }
             }
-            // load additive scenes
-            if (scenes.Length > 1)
-            {
-                String[] additiveScenes = new string[scenes.Length - 1];
-                for (int i = 0; i < scenes.Length - 1; ++i)
-                {
-                    additiveScenes[i] = scenes[i];
-                }
-                yield return StartCoroutine(internalLoadAdditiveScenes(additiveScenes));
-            }
-
             AsyncOperation op = Application.LoadLevelAsync(scenes[scenes.Length - 1]);
             // Holding activation stops progress at 0.9, which lets the fade-in finish before the
             // scene switches in.
@@ -331,6 +320,17 @@ namespace Project
             {
                 _currentRequest.UpdateProgress(op.progress);
                 yield return null;
+            }
+
+            // load additive scenes
+            if (scenes.Length > 1)
+            {
+                String[] additiveScenes = new string[scenes.Length - 1];
+                for (int i = 0; i < scenes.Length - 1; ++i)
+                {
+                    additiveScenes[i] = scenes[i];
+                }
+                yield return StartCoroutine(internalLoadAdditiveScenes(additiveScenes));
             }
 
             foreach (var bundle in loadedBundles)

@@ -114,6 +114,20 @@ namespace Game.Tests
 			Assert.Empty(EngineLoop.Errors);
 		}
 
+		[Fact]
+		public void SceneLoader_AListLoadsItsLastSceneAsTheLevel_ThenAddsTheOthersToIt()
+		{
+			StartApp();
+			GameObject hud = null;
+			Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> onLoaded = (scene, mode) => { if (scene.name == "Hud") hud = Obj("HudRoot"); };
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += onLoaded;
+			ILoadRequest request = SceneLoader.LoadScenes(new[] { "Hud", "Main" });
+			for (int i = 0; i < 100 && !request.IsDone; i++) Run(0.1f);
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded -= onLoaded;
+			Assert.Equal("Main", Application.loadedLevelName);
+			Assert.True(hud);
+		}
+
 		/// <summary>The analytics service as a scene would hold it (Flurry underneath).</summary>
 		static void Analytics()
 		{
@@ -305,6 +319,13 @@ namespace Game.Tests
 			Assert.Same(before, Gameplay.Context);
 
 			StoreService.GiveItem("candy", 1);
+			// A game scene to download that can't be had: the candy comes back and the list takes the next tap.
+			JsonUtility.FromJsonOverwrite("{ \"useExternalScenes\": true, \"externalScenes\": [\"" + game.sceneName + "\"] }", MGProjectBuildInfo.current);
+			TapGame(grid, game);
+			Run(3f);
+			Assert.Equal(1, StoreService.GetBalance("candy"));
+			Assert.Equal("Main", Application.loadedLevelName);
+			JsonUtility.FromJsonOverwrite("{ \"useExternalScenes\": false }", MGProjectBuildInfo.current);
 			TapGame(grid, game);
 			Run(3f);
 			Assert.Equal(0, StoreService.GetBalance("candy"));

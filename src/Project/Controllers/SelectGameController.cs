@@ -273,7 +273,7 @@ namespace Project.Controllers {
 				}
 
 				// Only this branch unlocks the list; the candy branch leaves it locked while the
-				// game loads.
+				// game loads, unless the load fails.
 				listView.isLocked = false;
 			}
 		}
@@ -310,14 +310,20 @@ namespace Project.Controllers {
 
 			ifSceneLoaded = null;
 			// App.LoadGame is expected to set ifSceneLoaded through this controller; "false" means
-			// loading failed and nothing more happens.
+			// loading failed: the list takes taps again and a candy already taken is given back.
 			App.LoadGame (game, this);
 
 			while (ifSceneLoaded == null)
 				yield return null;
 
 			if (ifSceneLoaded.Equals("false"))
+			{
+				listView.isLocked = false;
+				Good good = AppSettings.current.goodRequiredForPlayGame;
+				if (isGoodAlreadyConsumed && good != null && !StoreService.IsUnlimited(good.itemId))
+					StoreService.GiveItem(good.itemId, 1);
 				yield break;
+			}
 
 
 			if (!gameIsOpened)
